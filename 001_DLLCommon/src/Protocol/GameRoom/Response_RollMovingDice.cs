@@ -1,0 +1,6 @@
+namespace DLL_Common.Protocol.GameRoom
+{
+    public class Response_RollMovingDice : ResponseHeader
+    {
+    }
+}

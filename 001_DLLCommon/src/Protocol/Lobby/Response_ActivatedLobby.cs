@@ -1,0 +1,6 @@
+namespace DLL_Common.Protocol.Lobby
+{
+    public class Response_ActivatedLobby : ResponseHeader
+    {
+    }
+}
