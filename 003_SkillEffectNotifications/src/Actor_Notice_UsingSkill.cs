@@ -76,15 +76,15 @@ public class Actor_Notice_UsingSkill : Actor
         // event is not acknowledged.
         switch (notice.category)
         {
-            case RewardType.SKILL_CAPTAIN:
+            case RewardType.CARD_CAPTAIN:
                 PlayCaptain();
                 break;
 
-            case RewardType.SKILL_SHIP:
+            case RewardType.CARD_SHIP:
                 PlayShip();
                 break;
 
-            case RewardType.SKILL_CREW:
+            case RewardType.CARD_CREW:
                 PlayCrew();
                 break;
         }
@@ -127,7 +127,7 @@ public class Actor_Notice_UsingSkill : Actor
             GameGUIManager.Instance.tutorial.SetTutorialOff();
         }
 
-        if (notice.category == RewardType.SKILL_SHIP && notice.caster_uid == MyUserData.instance.srvData.accPrimeIf.uid)
+        if (notice.category == RewardType.CARD_SHIP && notice.caster_uid == MyUserData.instance.srvData.accPrimeIf.uid)
         {
             // A local ship skill wakes the waiting warp actor through UsingSkill_Warp, since
             // WarpAsk defers its tile choice while this actor is active.

@@ -68,7 +68,7 @@ public class AnimController : MonoBehaviour {
     /// Also works before Awake has run: Awake is called here by hand when skeletonAnim is still
     /// unset.
     /// </summary>
-    public void InitAnim(string _baseAnim, bool _baseLoop, int _sortOrder, bool _isRandomPlayer)
+    public void InitAnim(string _baseAnim, bool _baseLoop, int _sortOrder, bool _isRandomPlayer = false)
     {
         if (null == skeletonAnim)
         {
@@ -123,6 +123,14 @@ public class AnimController : MonoBehaviour {
         // A later call replaces any callback that is still waiting, so only the latest one fires.
         deleComplete = _deleComplete;
         current_entry = skeletonAnim.state.SetAnimation(1, _name, _isLoop);
+    }
+
+    /// <summary>
+    /// Plays a state of the Animator in the children, whose state behaviours report to the page.
+    /// </summary>
+    public void Play(string _stateName, int _layer, float _normalizedTime)
+    {
+        animator.Play(_stateName, _layer, _normalizedTime);
     }
 
     void OnEvent(Spine.AnimationState state, int trackIndex, Spine.Event e)

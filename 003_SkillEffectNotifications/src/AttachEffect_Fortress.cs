@@ -1,4 +1,5 @@
 using DLL_Common;
+using Enums = DLL_Common.Enums;
 using DLL_DataTables;
 using DLL_DataTables.InGames;
 using DLL_DataTables.UserAssets;

@@ -91,8 +91,8 @@ public class ButtonController : MonoBehaviour
             case SystemLanguage.Russian:        textObjectName = "Text_Btn_Use_Rus"; break;
             case SystemLanguage.ChineseSimplified:      textObjectName = "Text_Btn_Use_ChaCN"; break;
             case SystemLanguage.ChineseTraditional:     textObjectName = "Text_Btn_Use_ChaTW"; break;
-            case SystemLanguage.Indonesia:      textObjectName = "Text_Btn_Use_Ind"; break;
-            case SystemLanguage.Vietnam:        textObjectName = "Text_Btn_Use_Vie"; break;
+            case SystemLanguage.Indonesian:      textObjectName = "Text_Btn_Use_Ind"; break;
+            case SystemLanguage.Vietnamese:        textObjectName = "Text_Btn_Use_Vie"; break;
             case SystemLanguage.Thai:           textObjectName = "Text_Btn_Use_Tha"; break;
             case SystemLanguage.Japanese:       textObjectName = "Text_Btn_Use_Jpn"; break;
             case SystemLanguage.Phillipine:     textObjectName = "Text_Btn_Use_Eng"; break;
@@ -132,17 +132,17 @@ public class ButtonController : MonoBehaviour
         // Crew wins over Ship and Ship over Captain if one id appears in several tables.
         if (skill1.Count > 0)
         {
-            type = RewardType.Card_Captain;
+            type = RewardType.CARD_CAPTAIN;
             slist = skill1;
         }
         if (skill2.Count > 0)
         {
-            type = RewardType.Card_Ship;
+            type = RewardType.CARD_SHIP;
             slist = skill2;
         }
         if (skill3.Count > 0)
         {
-            type = RewardType.Card_Crew;
+            type = RewardType.CARD_CREW;
             slist = skill3;
         }
 
@@ -195,17 +195,17 @@ public class ButtonController : MonoBehaviour
 
         if (skill1.Count > 0)
         {
-            type = RewardType.Card_Captain;
+            type = RewardType.CARD_CAPTAIN;
             slist = skill1;
         }
         if (skill2.Count > 0)
         {
-            type = RewardType.Card_Ship;
+            type = RewardType.CARD_SHIP;
             slist = skill2;
         }
         if (skill3.Count > 0)
         {
-            type = RewardType.Card_Crew;
+            type = RewardType.CARD_CREW;
             slist = skill3;
         }
 
@@ -277,7 +277,7 @@ public class ButtonController : MonoBehaviour
             b = anim.GetBool("able");
         if (b && state != STATE_BT.used)
         {
-            if (type == RewardType.Card_Crew) {
+            if (type == RewardType.CARD_CREW) {
                 GameGUIManager.Instance.buttonManager.GuideDeckTalk_On(slot);
             }
             GameGUIManager.Instance.ShowSkillTime_NoSound();
@@ -300,7 +300,7 @@ public class ButtonController : MonoBehaviour
         anim.Play("Captain_skill_btn_use_able_start", 1, 0f);
         anim.SetBool("able", true);
         anim.Play("Captain_skill_btn_selcet_disable_idle", 2, 0f);
-        if (type == RewardType.Card_Crew) {
+        if (type == RewardType.CARD_CREW) {
                 GameGUIManager.Instance.buttonManager.GuideDeckTalk_On(slot);
         }
         GameGUIManager.Instance.ShowSkillTime_NoSound();

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DLL_Common;
+using Enums = DLL_Common.Enums;
 using DLL_Common.UserAssets;
 
 public class ButtonManager : MonoBehaviour
@@ -37,7 +38,7 @@ public class ButtonManager : MonoBehaviour
     /// Cancels every other button so at most the clicked card stays selected. _bc itself is left
     /// unchanged.
     /// </summary>
-    public void ClickCard(ButtonController _bc)
+    public void ClickCard(ButtonController _bc = null)
     {
         foreach (ButtonController bc in bcs)
         {
@@ -122,7 +123,7 @@ public class ButtonManager : MonoBehaviour
     public void All_SIdle()
     {
         // Tutorial hints exist only in guided practice mode, so they are hidden only there.
-        if (GameManager.GameMode == Enums.GameMode.FRIEND_PRACTICE)
+        if (GameManager.GameMode == Enums.GameMode.GUIDE)
             GuideDeckTalk_Off();
         GameGUIManager.Instance.HideSkillTime_NoSound();
         foreach (ButtonController bc in bcs)
@@ -157,7 +158,7 @@ public class ButtonManager : MonoBehaviour
                 if (bc.type != Enums.RewardType.POTION_SKILL)
                     bc.turn_skill = false;
             }
-            if (GameManager.GameMode == Enums.GameMode.FRIEND_PRACTICE)
+            if (GameManager.GameMode == Enums.GameMode.GUIDE)
                 GuideDeckTalk_Off();
             GameGUIManager.Instance.HideSkillTime_NoSound();
         }
@@ -180,7 +181,7 @@ public class ButtonManager : MonoBehaviour
 
     public void GuideDeckTalk_On(int _slot)
     {
-        if (GameManager.GameMode != Enums.GameMode.FRIEND_PRACTICE) return;
+        if (GameManager.GameMode != Enums.GameMode.GUIDE) return;
         if (MonoSingleton<MyUserData>.instance.srvData.guide_list == null)
             return;
 

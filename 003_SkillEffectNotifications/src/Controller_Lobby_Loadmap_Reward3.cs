@@ -61,10 +61,10 @@ public class Controller_Lobby_Loadmap_Reward3 : MonoBehaviour
 			case DLL_Common.Enums.RewardType.GEM:
 				SetGem();
 				break;
-			case DLL_Common.Enums.RewardType.BOX:
+			case DLL_Common.Enums.RewardType.TCBOX:
 				SetBox(rd.reward_v1);
 				break;
-			case DLL_Common.Enums.RewardType.CARD_CAP:
+			case DLL_Common.Enums.RewardType.CARD_CAPTAIN:
 				SetCard_Captain(rd.reward_v1);
 				break;
 			case DLL_Common.Enums.RewardType.CARD_SHIP:

@@ -117,7 +117,7 @@ public class Controller_Popup_Adventure_Slot : MonoBehaviour
                     comp.GetGameObject("Reward_Gem").SetActive(true);
                     comp.GetLabel("Label_Gem_Num").text = reward.v1.ToString("N0");
                 }
-                if (reward.type == DLL_Common.Enums.RewardType.BOX)
+                if (reward.type == DLL_Common.Enums.RewardType.TCBOX)
                 {
                     // A box index missing from the table gives null and throws on the icon line.
                     DLL_DataTables.DropContainers.TCBoxPrimeInfo tcbox = ConfigData.theTCBoxDataTable.tcbox_list.Find((DLL_DataTables.DropContainers.TCBoxPrimeInfo p) =>
@@ -129,7 +129,7 @@ public class Controller_Popup_Adventure_Slot : MonoBehaviour
                     comp.GetSprite("Sprite_Box01").spriteName = tcbox.icon;
                     comp.GetLabel("Label_Box_Name").text = Util.GetCaption(tcbox.name);
                 }
-                if (reward.type == DLL_Common.Enums.RewardType.CARD_CAP)
+                if (reward.type == DLL_Common.Enums.RewardType.CARD_CAPTAIN)
                 {
                     DLL_DataTables.UserAssets.CaptainCardDesc card = ConfigData.theCaptainCardDataTable.card_list.Find((DLL_DataTables.UserAssets.CaptainCardDesc p) =>
                     {

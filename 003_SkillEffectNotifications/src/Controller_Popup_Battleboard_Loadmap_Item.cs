@@ -82,15 +82,15 @@ public class Controller_Popup_Battleboard_Loadmap_Item : MonoBehaviour
         SetBox(item.reward_v1, item.reward_v2);
         break;
 
-      case RewardType.CAPTAIN:
+      case RewardType.CARD_CAPTAIN:
         SetCardCaptain(item.reward_v1, item.reward_v2);
         break;
 
-      case RewardType.SHIP:
+      case RewardType.CARD_SHIP:
         SetCardShip(item.reward_v1, item.reward_v2);
         break;
 
-      case RewardType.CREW:
+      case RewardType.CARD_CREW:
         SetCardCrew(item.reward_v1, item.reward_v2);
         break;
 

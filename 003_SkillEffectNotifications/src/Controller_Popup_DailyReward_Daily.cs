@@ -69,13 +69,13 @@ public class Controller_Popup_DailyReward_Daily : MonoBehaviour
 		case RewardType.TCBOX:
 			SetTCBox(_attendance.reward_v1,_attendance.reward_v2);
 			break;
-		case RewardType.CAPTAIN:
+		case RewardType.CARD_CAPTAIN:
 			SetCaptain(_attendance.reward_v1,_attendance.reward_v2);
 			break;
-		case RewardType.SHIP:
+		case RewardType.CARD_SHIP:
 			SetShip(_attendance.reward_v1,_attendance.reward_v2);
 			break;
-		case RewardType.CREW:
+		case RewardType.CARD_CREW:
 			SetCrew(_attendance.reward_v1,_attendance.reward_v2);
 			break;
 		}

@@ -425,13 +425,13 @@ public class DeckController : MonoBehaviour
 
 		// Each deck button shows the captain from slot 0 of its deck, in both the selected and the
 		// normal sprite. The same block runs again in ChangeDeck.
-		Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_0" ), "Sprite_Character" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.captain, MonoSingleton<MyUserData>.instance.srvData.deckList[0].deckdata.captainSlots[0].card_sid );
-		Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_1" ), "Sprite_Character" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.captain, MonoSingleton<MyUserData>.instance.srvData.deckList[1].deckdata.captainSlots[0].card_sid );
-		Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_2" ), "Sprite_Character" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.captain, MonoSingleton<MyUserData>.instance.srvData.deckList[2].deckdata.captainSlots[0].card_sid );
+		Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_0" ), "Sprite_Character" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.CARD_CAPTAIN, MonoSingleton<MyUserData>.instance.srvData.deckList[0].deckdata.captainSlots[0].card_sid );
+		Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_1" ), "Sprite_Character" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.CARD_CAPTAIN, MonoSingleton<MyUserData>.instance.srvData.deckList[1].deckdata.captainSlots[0].card_sid );
+		Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_2" ), "Sprite_Character" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.CARD_CAPTAIN, MonoSingleton<MyUserData>.instance.srvData.deckList[2].deckdata.captainSlots[0].card_sid );
 
-		Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_0" ), "Sprite_Character_Nor" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.captain, MonoSingleton<MyUserData>.instance.srvData.deckList[0].deckdata.captainSlots[0].card_sid );
-		Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_1" ), "Sprite_Character_Nor" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.captain, MonoSingleton<MyUserData>.instance.srvData.deckList[1].deckdata.captainSlots[0].card_sid );
-		Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_2" ), "Sprite_Character_Nor" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.captain, MonoSingleton<MyUserData>.instance.srvData.deckList[2].deckdata.captainSlots[0].card_sid );
+		Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_0" ), "Sprite_Character_Nor" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.CARD_CAPTAIN, MonoSingleton<MyUserData>.instance.srvData.deckList[0].deckdata.captainSlots[0].card_sid );
+		Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_1" ), "Sprite_Character_Nor" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.CARD_CAPTAIN, MonoSingleton<MyUserData>.instance.srvData.deckList[1].deckdata.captainSlots[0].card_sid );
+		Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_2" ), "Sprite_Character_Nor" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.CARD_CAPTAIN, MonoSingleton<MyUserData>.instance.srvData.deckList[2].deckdata.captainSlots[0].card_sid );
 
 		SetMyDeck();
 
@@ -905,7 +905,7 @@ public class DeckController : MonoBehaviour
 
 		SoundManager.Instance.PlayEffect_ID( "EF_58" );
 
-		RewardType reward = RewardType.crew;
+		RewardType reward = RewardType.CARD_CREW;
 
 		int idx = MonoSingleton<MyUserData>.instance.deckid - 1;
 		
@@ -928,15 +928,15 @@ public class DeckController : MonoBehaviour
 			temp_deck.deckdata.captainSlots[ deckidx ].card_lv = list_card.level;
 
 
-			Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_0" ), "Sprite_Character" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.captain, MonoSingleton<MyUserData>.instance.srvData.deckList[0].deckdata.captainSlots[0].card_sid );
-			Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_1" ), "Sprite_Character" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.captain, MonoSingleton<MyUserData>.instance.srvData.deckList[1].deckdata.captainSlots[0].card_sid );
-			Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_2" ), "Sprite_Character" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.captain, MonoSingleton<MyUserData>.instance.srvData.deckList[2].deckdata.captainSlots[0].card_sid );
+			Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_0" ), "Sprite_Character" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.CARD_CAPTAIN, MonoSingleton<MyUserData>.instance.srvData.deckList[0].deckdata.captainSlots[0].card_sid );
+			Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_1" ), "Sprite_Character" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.CARD_CAPTAIN, MonoSingleton<MyUserData>.instance.srvData.deckList[1].deckdata.captainSlots[0].card_sid );
+			Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_2" ), "Sprite_Character" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.CARD_CAPTAIN, MonoSingleton<MyUserData>.instance.srvData.deckList[2].deckdata.captainSlots[0].card_sid );
 
-			Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_0" ), "Sprite_Character_Nor" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.captain, MonoSingleton<MyUserData>.instance.srvData.deckList[0].deckdata.captainSlots[0].card_sid );
-			Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_1" ), "Sprite_Character_Nor" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.captain, MonoSingleton<MyUserData>.instance.srvData.deckList[1].deckdata.captainSlots[0].card_sid );
-			Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_2" ), "Sprite_Character_Nor" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.captain, MonoSingleton<MyUserData>.instance.srvData.deckList[2].deckdata.captainSlots[0].card_sid );
+			Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_0" ), "Sprite_Character_Nor" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.CARD_CAPTAIN, MonoSingleton<MyUserData>.instance.srvData.deckList[0].deckdata.captainSlots[0].card_sid );
+			Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_1" ), "Sprite_Character_Nor" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.CARD_CAPTAIN, MonoSingleton<MyUserData>.instance.srvData.deckList[1].deckdata.captainSlots[0].card_sid );
+			Util.FindChildRecursive( Util.FindChildRecursive( this.gameObject, "Toggle_2" ), "Sprite_Character_Nor" ).GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID( RewardType.CARD_CAPTAIN, MonoSingleton<MyUserData>.instance.srvData.deckList[2].deckdata.captainSlots[0].card_sid );
 
-			reward = RewardType.captain;
+			reward = RewardType.CARD_CAPTAIN;
 
 			anim.Play( "lobby_deck_change_hp", 0, 0.0f );
 		}
@@ -947,7 +947,7 @@ public class DeckController : MonoBehaviour
 			temp_deck.deckdata.shipSlots[ deckidx ].card_idx = list_card.index;
 			temp_deck.deckdata.shipSlots[ deckidx ].card_lv = list_card.level;
 
-			reward = RewardType.ship;
+			reward = RewardType.CARD_SHIP;
 		}
 
 		if( deck_card.type == "dice" )
@@ -955,7 +955,7 @@ public class DeckController : MonoBehaviour
 			temp_deck.deckdata.mdiceSlots[ deckidx ].dice_sid = list_card.sid;
 			temp_deck.deckdata.mdiceSlots[ deckidx ].dice_idx = list_card.index;
 
-			reward = RewardType.dice;
+			reward = RewardType.DICE;
 		}
 
 		if( deck_card.type == "crew" )
@@ -964,7 +964,7 @@ public class DeckController : MonoBehaviour
 			temp_deck.deckdata.crewSlots[ deckidx ].card_idx = list_card.index;
 			temp_deck.deckdata.crewSlots[ deckidx ].card_lv = list_card.level;
 
-			reward = RewardType.crew;
+			reward = RewardType.CARD_CREW;
 
 			anim.Play( "lobby_deck_change_hp", 0, 0.0f );
 		}

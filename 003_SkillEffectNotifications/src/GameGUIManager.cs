@@ -2510,10 +2510,10 @@ public class GameGUIManager : MonoBehaviour
 		GameObject result = null;
 		switch (_type)
 		{
-		case DLL_Common.Enums.SkillEffect_TargetType.capItemEffect:
+		case DLL_Common.Enums.SkillEffect_TargetType.Captain:
 			result = AttachEffect_Captain(_caster, _t_idx, _efidx, _curturn, _efseqid, _icon);
 			break;
-		case DLL_Common.Enums.SkillEffect_TargetType.fortressEffect:
+		case DLL_Common.Enums.SkillEffect_TargetType.Tile:
 			result = AttachEffect_Fortress(_caster, _t_idx, _efidx, _curturn, _maxturn, _wise, _efseqid, _icon, _sType);
 			break;
 		}

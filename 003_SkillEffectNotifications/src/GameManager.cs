@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using DLL_Common;
+using Enums = DLL_Common.Enums;
 using DLL_Common.UserAssets;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -101,7 +101,7 @@ public class GameNotificationManager : MonoBehaviour
                 Handle_SNotice_SEN_Ninja_Move(ref _json);
                 break;
 
-            case GameRoomProtocolType.SNotice_CoolTrun:
+            case GameRoomProtocolType.SNotice_CoolTurn:
                 Handle_SNotice_CoolTurn(ref _json);
                 break;
             case GameRoomProtocolType.SNotice_SEN_Ship_CoolTurn_MAX:
@@ -261,10 +261,10 @@ public class GameNotificationManager : MonoBehaviour
                 Handle_Wait_Notice(ref _json, _wait);
                 CompleteNoti();
                 break;
-            case GameRoomProtocolType.SNotice_Fortress_Combo:
+            case GameRoomProtocolType.Fortress_Combo:
                 Handle_Fortress_Combo(ref _json);
                 break;
-            case GameRoomProtocolType.SNotice_Captain_Move:
+            case GameRoomProtocolType.Captain_Move:
                 Handle_Captain_Move(ref _json);
                 break;
             case GameRoomProtocolType.SNotice_SEN_WuKong_Direction:

@@ -33,7 +33,7 @@ public class GoldPlayer : MonoBehaviour
     }
 
     void PlayStolen () {
-        var rule = DLL_DataTables._Manager.ConfigData.theRules_SkillEffects_DataTable.effectlist.Find (p => p.efidx == notice_stolen.efidx);
+        var rule = ConfigData.theRules_SkillEffects_DataTable.effectlist.Find (p => p.efidx == notice_stolen.efidx);
         // The giver side is picked by comparing the giver uid with the local account uid. Anyone
         // else is treated as the opponent.
         if (notice_stolen.giver == MonoSingleton<MyUserData>.instance.srvData.accPrimeIf.uid) {
@@ -47,7 +47,7 @@ public class GoldPlayer : MonoBehaviour
     }
 
     void ArriveGold () {
-        var rule = DLL_DataTables._Manager.ConfigData.theRules_SkillEffects_DataTable.effectlist.Find (p => p.efidx == notice_stolen.efidx);
+        var rule = ConfigData.theRules_SkillEffects_DataTable.effectlist.Find (p => p.efidx == notice_stolen.efidx);
         if (notice_stolen.receiver == MonoSingleton<MyUserData>.instance.srvData.accPrimeIf.uid) {
             InGameManager.Instance.SetGoldMeUp(notice_stolen.receiver_post, notice_stolen.amount);
         }

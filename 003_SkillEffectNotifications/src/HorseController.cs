@@ -229,10 +229,10 @@ public class HorseController : MonoBehaviour
 		state.StateMove();
 	}
 
-	public void SetTurn(bool onOff)
+	public void SetTurn(bool _isMe)
 	{
 		var goArrow = Util.FindChildRecursive(gameObject, "Turn_arrow");
-		goArrow.SetActive(onOff);
+		goArrow.SetActive(_isMe);
 	}
 
 	public void SetIcon(bool _my, int _cap, bool _red)

@@ -306,7 +306,7 @@ public class InGameManager : UnityEngine.MonoBehaviour
 		DLL_DataTables.BattleBoards.BattleBoardTile battleBoardTile = ConfigData.theBattleBoardDataTable.tileList.Find((DLL_DataTables.BattleBoards.BattleBoardTile p) => p.kidx == _notice.bbidx && p.fortbuildtype == DLL_Common.Enums.BattleBoardTileFortBuildType.Fortress);
 		if (battleBoardTile != null)
 		{
-			DLL_DataTables.BattleBoards.BuildingCostRule buildingCostRule = ConfigData.theBattleBoardDataTable.bdcostList.Find((DLL_DataTables.BattleBoards.BuildingCostRule p) => p.gidx == battleBoardTile.bdcost_refid && p.lv == 1 && p.type == DLL_DataTables.BattleBoards.BuildingCostRule.ContextType.BASE_ENDTURN_2_TOLL);
+			DLL_DataTables.BattleBoards.BuildingCostRule buildingCostRule = ConfigData.theBattleBoardDataTable.bdcostList.Find((DLL_DataTables.BattleBoards.BuildingCostRule p) => p.gidx == battleBoardTile.bdcost_refid && p.lv == 1 && p.type == DLL_DataTables.BattleBoards.BuildingCostRule.ContextType.toll);
 			if (buildingCostRule != null)
 			{
 				this.iWarningHp = buildingCostRule.costvalue;
@@ -356,7 +356,7 @@ public class InGameManager : UnityEngine.MonoBehaviour
 		GameGUIManager.Instance.SetGoldYouUp(_value);
 	}
 
-	public void Set_Stolen(DLL_Common.Protocol.GameRoom.SkillEffectNotifications.SNotice_SEN_Gold_Stolen _notice, DeleGenericNoParam _dele)
+	public void Set_Stolen(DLL_Common.Protocol.GameRoom.SkillEffectNotifications.SNotice_SEN_Gold_Stolen _notice, DeleGenericNoParam _dele = null)
 	{
 		GameGUIManager.Instance.Set_Stolen(_notice, _dele);
 	}
@@ -869,7 +869,7 @@ public class InGameManager : UnityEngine.MonoBehaviour
 
 	public void DisplaySkillCrewMe(DLL_Common.Protocol.GameRoom.Notice_UsingSkill _notice, DelegateClose _dele)
 	{
-		if (_notice.category == DLL_Common.Enums.GameRoom.SkillCategory.BASIC_CREW)
+		if (_notice.category == DLL_Common.Enums.RewardType.CARD_CREW)
 		{
 			GameGUIManager.Instance.OnUseSkill_Crew(_notice.cidx, _dele);
 		}
@@ -877,7 +877,7 @@ public class InGameManager : UnityEngine.MonoBehaviour
 
 	public void DisplaySkillCrewYou(DLL_Common.Protocol.GameRoom.Notice_UsingSkill _notice, DelegateClose _dele)
 	{
-		if (_notice.category == DLL_Common.Enums.GameRoom.SkillCategory.BASIC_CREW)
+		if (_notice.category == DLL_Common.Enums.RewardType.CARD_CREW)
 		{
 			GameGUIManager.Instance.OnUseSkillYou_Crew(_notice.cidx, _notice.clv, _dele);
 		}
@@ -1070,7 +1070,7 @@ public class InGameManager : UnityEngine.MonoBehaviour
 		this.dicEffect.Clear();
 	}
 
-	public void SNotice_SEN_Remove(DLL_Common.Protocol.GameRoom.SkillEffectNotifications.SNotice_SEN_Remove _notice, CompleteSubNotification _dele)
+	public void SNotice_SEN_Remove(DLL_Common.Protocol.GameRoom.SkillEffectNotifications.SNotice_SEN_Remove _notice, CompleteSubNotification _dele = null)
 	{
 		SoundManager.Instance.PlayEffect_ID("EF_40", false, false);
 		// An unknown efseqid still invokes the callback, so the caller's sequence continues even

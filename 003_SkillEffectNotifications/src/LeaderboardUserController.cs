@@ -98,11 +98,11 @@ public class LeaderboardUserController : MonoBehaviour {
 		trIconsRoot.GetChild(4).gameObject.SetActive(false);
 		
 		switch(_tab) {
-		case LeaderBoardTabType.SERVER_POWER: trIconsRoot.GetChild(0).gameObject.SetActive(true); break;
-		case LeaderBoardTabType.SERVER_BOUNTY: trIconsRoot.GetChild(1).gameObject.SetActive(true); break;
-		case LeaderBoardTabType.SERVER_FAME: trIconsRoot.GetChild(2).gameObject.SetActive(true); break;
-		case LeaderBoardTabType.GLOBAL_FAME: trIconsRoot.GetChild(3).gameObject.SetActive(true); break;
-		case LeaderBoardTabType.GLOBAL_SUBJUGATE_MULTI: trIconsRoot.GetChild(4).gameObject.SetActive(true); break;
+		case LeaderBoardTabType.League: trIconsRoot.GetChild(0).gameObject.SetActive(true); break;
+		case LeaderBoardTabType.BTPT: trIconsRoot.GetChild(1).gameObject.SetActive(true); break;
+		case LeaderBoardTabType.KOWins: trIconsRoot.GetChild(2).gameObject.SetActive(true); break;
+		case LeaderBoardTabType.StraightWins: trIconsRoot.GetChild(3).gameObject.SetActive(true); break;
+		case LeaderBoardTabType.BossKill: trIconsRoot.GetChild(4).gameObject.SetActive(true); break;
 		}
 		
 		

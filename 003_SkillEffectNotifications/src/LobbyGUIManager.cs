@@ -1179,7 +1179,7 @@ public class LobbyGUIManager : MonoBehaviour
     {
         // deckid starts at 1, and the captain is read from slot 0 of that deck.
         long sid = MonoSingleton<MyUserData>.instance.srvData.deckList[MonoSingleton<MyUserData>.instance.deckid - 1].deckdata.captainSlots[0].card_sid;
-        int iid = Util.GetCardID_SID( RewardType.CAPTAIN, sid );
+        int iid = Util.GetCardID_SID( RewardType.CARD_CAPTAIN, sid );
 
         GameObject goCapt = ObjectLoader.Instance.MakeGO( "UI/Ingame/Unit/Captain/Spine/Captain_" + iid );
         
@@ -1524,14 +1524,14 @@ public class LobbyGUIManager : MonoBehaviour
     /// </summary>
     public void Update_AD()
     {
-        ViewAdInfo vg_gem = MonoSingleton<MyUserData>.instance.srvData.viewad_list.Find( p => p.type == ViewAdType.GEM );
+        ViewAdInfo vg_gem = MonoSingleton<MyUserData>.instance.srvData.viewad_list.Find( p => p.type == ViewAdType.FreeGem );
         if(null != vg_gem)
         {
             timer_slider.SetTimer( vg_gem.type, vg_gem.remaincnt, vg_gem.remainsec, vg_gem.maxsec, vg_gem.timesec );
         }
 
 
-        ViewAdInfo vg_treasure_x2 = MonoSingleton<MyUserData>.instance.srvData.viewad_list.Find( p => p.type == ViewAdType.TREASURE_X2 );
+        ViewAdInfo vg_treasure_x2 = MonoSingleton<MyUserData>.instance.srvData.viewad_list.Find( p => p.type == ViewAdType.OpenChestFree );
         if( null != vg_treasure_x2 )
         {
             timer_ad_chest.SetTimer( vg_treasure_x2.type, vg_treasure_x2.remaincnt, vg_treasure_x2.remainsec, vg_treasure_x2.maxsec, vg_treasure_x2.timesec );
@@ -1552,7 +1552,7 @@ public class LobbyGUIManager : MonoBehaviour
         timer_slider = Util.FindChildRecursive( goLobby, "Button_Free" ).AddComponent<Timer_Slider>();
         timer_slider.Init( string.Empty, "OnClick_FreeGemAD", string.Empty, "Label_Free" );
 
-        ViewAdInfo vg_gem = MonoSingleton<MyUserData>.instance.srvData.viewad_list.Find( p => p.type == ViewAdType.GEM );
+        ViewAdInfo vg_gem = MonoSingleton<MyUserData>.instance.srvData.viewad_list.Find( p => p.type == ViewAdType.FreeGem );
         if( null != vg_gem )
         {
             timer_slider.SetTimer( vg_gem.type, vg_gem.remaincnt, vg_gem.remainsec, vg_gem.maxsec, vg_gem.timesec );
@@ -1580,7 +1580,7 @@ public class LobbyGUIManager : MonoBehaviour
         timer_ad_chest = Util.FindChildRecursive( goLobby, "Button_Freechest" ).AddComponent<Timer_Slider>();
         timer_ad_chest.Init( string.Empty, "OnClick_FreeChest", "Progress Bar_AD", string.Empty );
 
-        ViewAdInfo vg_treasure_x2 = MonoSingleton<MyUserData>.instance.srvData.viewad_list.Find( p => p.type == ViewAdType.TREASURE_X2 );
+        ViewAdInfo vg_treasure_x2 = MonoSingleton<MyUserData>.instance.srvData.viewad_list.Find( p => p.type == ViewAdType.OpenChestFree );
         if( null != vg_treasure_x2 )
         {
             timer_ad_chest.SetTimer( vg_treasure_x2.type, vg_treasure_x2.remaincnt, vg_treasure_x2.remainsec, vg_treasure_x2.maxsec, vg_treasure_x2.timesec );

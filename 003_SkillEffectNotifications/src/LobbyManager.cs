@@ -126,7 +126,7 @@ public class LobbyManager : MonoBehaviour
     {
         foreach(var task in _res.poup_list)
         {
-            if(task.category == AdventureCategory.GUIDE)
+            if(task.category == AdventureCategory.RECORD)
             {
                 PageManager.Instance.OpenPageParam<PerformAdventureTaskCli>("Popup_Adventure_Guide", task);
             }
@@ -156,7 +156,7 @@ public class LobbyManager : MonoBehaviour
                     string.Format(Util.GetCaption(_daily.descSub), _daily.times));
             }
 
-            if (task.category == AdventureCategory.GUIDE)
+            if (task.category == AdventureCategory.RECORD)
             {
                 var _record = ConfigData.theAdventureDataTable.DT_AdventureRecord.Find(
                     delegate (AdventureRecord p)
@@ -215,7 +215,7 @@ public class LobbyManager : MonoBehaviour
         if (_value)
         {
             PageManager.Instance.OpenPage("Popup_Gacha", string.Empty);
-            WebSocketStateLobby.Instance.Request_ViewAd_Take(DLL_Common.UserAssets.ViewAdType.TCBOX_AD);
+            WebSocketStateLobby.Instance.Request_ViewAd_Take(DLL_Common.UserAssets.ViewAdType.OpenChestCombo);
         }
         else
         {
@@ -232,7 +232,7 @@ public class LobbyManager : MonoBehaviour
         if (_value)
         {
             PageManager.Instance.OpenPage("Popup_Gacha", string.Empty);
-            WebSocketStateLobby.Instance.Request_ViewAd_Take(DLL_Common.UserAssets.ViewAdType.TCBOX_HERO);
+            WebSocketStateLobby.Instance.Request_ViewAd_Take(DLL_Common.UserAssets.ViewAdType.OpenChestKo);
         }
         else
         {
@@ -247,7 +247,7 @@ public class LobbyManager : MonoBehaviour
         if (_value)
         {
             PageManager.Instance.OpenPage("Popup_Gacha", string.Empty);
-            WebSocketStateLobby.Instance.Request_ViewAd_Take(DLL_Common.UserAssets.ViewAdType.TCBOX_MONSTER);
+            WebSocketStateLobby.Instance.Request_ViewAd_Take(DLL_Common.UserAssets.ViewAdType.OpenChestBoss);
         }
         else
         {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using DLL_Common;
+using Enums = DLL_Common.Enums;
 using DLL_DataTables.DropContainers;
 using DLL_DataTables.UserAssets;
 using Newtonsoft.Json;
@@ -82,12 +83,12 @@ public class MailController : MonoBehaviour
         // A reward type outside these cases leaves every icon hidden and shows only the text.
         switch ((Enums.RewardType)_mail.itm.type)
         {
-            case Enums.RewardType.FC_GOLD: SetFCGold(_mail.itm); break;
-            case Enums.RewardType.FC_DIAMOND: SetFCGem(_mail.itm); break;
+            case Enums.RewardType.GOLD: SetFCGold(_mail.itm); break;
+            case Enums.RewardType.GEM: SetFCGem(_mail.itm); break;
             case Enums.RewardType.CARD_CAPTAIN: SetCardCaptain(_mail.itm); break;
             case Enums.RewardType.CARD_SHIP: SetCardShip(_mail.itm); break;
             case Enums.RewardType.CARD_CREW: SetCardCrew(_mail.itm); break;
-            case Enums.RewardType.CARD_DICE: SetCardDice(_mail.itm); break;
+            case Enums.RewardType.DICE: SetCardDice(_mail.itm); break;
             case Enums.RewardType.PACKAGE: SetPackage(_mail.itm); break;
         }
 

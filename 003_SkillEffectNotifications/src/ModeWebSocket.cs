@@ -84,11 +84,11 @@ public class ModeWebSocket : MonoBehaviour {
     }
 
     void Request_UsingSkill_Captain( long _sid ) {
-        WebSocketGameStateTurnMy.Instance.Request_UsingSkill( RewardType.BUY_CAPTAIN, _sid );
+        WebSocketGameStateTurnMy.Instance.Request_UsingSkill( RewardType.CARD_CAPTAIN, _sid );
     }
 
     void Request_UsingSkill_Ship( long _sid ) {
-        WebSocketGameStateTurnMy.Instance.Request_UsingSkill( RewardType.BUY_SHIP, _sid );
+        WebSocketGameStateTurnMy.Instance.Request_UsingSkill( RewardType.CARD_SHIP, _sid );
     }
 
     /// <summary>
@@ -99,7 +99,7 @@ public class ModeWebSocket : MonoBehaviour {
     }
 
     void Request_UsingSkill_Crew( long _sid ) {
-        WebSocketGameStateTurnMy.Instance.Request_UsingSkill( RewardType.BUY_CREW, _sid );
+        WebSocketGameStateTurnMy.Instance.Request_UsingSkill( RewardType.CARD_CREW, _sid );
     }
 
     void SetCheatDice1( int _value ) {

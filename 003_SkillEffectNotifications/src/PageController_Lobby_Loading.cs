@@ -76,7 +76,7 @@ public class PageController_Lobby_Loading : PageController
         // deckid is 1-based, hence the minus one; the captain shown is always the first captain
         // slot of the current deck.
         long sid = MonoSingleton<MyUserData>.instance.srvData.deckList[MonoSingleton<MyUserData>.instance.deckid - 1].deckdata.captainSlots[0].card_sid;
-        int cid = Util.GetCardID_SID(Enums.RewardType.card_horse, sid);
+        int cid = Util.GetCardID_SID(Enums.RewardType.CARD_CAPTAIN, sid);
 
         string name = string.Format("Horse{0}_blue", cid);
 
@@ -147,16 +147,16 @@ public class PageController_Lobby_Loading : PageController
 
         SetMarketingCard();
 
-        // In the season state the match search is delayed by StartGuideMode; otherwise a ranked
+        // In the guide state the match search is delayed by StartGuideMode; otherwise a ranked
         // search is requested at once. Stop-then-start keeps a refresh from queuing two requests.
-        if (LobbyGUIManager.Instance.lobby_state == LobbyGUIManager.LobbyState.SEASON)
+        if (LobbyGUIManager.Instance.lobby_state == LobbyGUIManager.LobbyState.guide)
         {
             StopCoroutine("StartGuideMode");
             StartCoroutine("StartGuideMode");
         }
         else
         {
-            WebSocketStateLobby.Instance.AskFindGame(DLL_Common.Enums.GameMode.matching_rank);
+            WebSocketStateLobby.Instance.AskFindGame(DLL_Common.Enums.GameMode.Normal);
         }
     }
 
@@ -371,6 +371,6 @@ public class PageController_Lobby_Loading : PageController
     IEnumerator StartGuideMode()
     {
         yield return Util.GetWaitForSeconds(2f);
-        WebSocketStateLobby.Instance.AskFindGame(DLL_Common.Enums.GameMode.matching_guide);
+        WebSocketStateLobby.Instance.AskFindGame(DLL_Common.Enums.GameMode.GUIDE);
     }
 }

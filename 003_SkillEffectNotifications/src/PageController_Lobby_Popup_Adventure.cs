@@ -143,7 +143,7 @@ public class PageController_Lobby_Popup_Adventure : PageController
     /// </summary>
     void SetSIgnal()
     {
-        List<PerformAdventureTaskCli> d1 = MonoSingleton<MyUserData>.instance.srvAdventure.adventure_list.FindAll(p => p.category == AdventureCategory.daily);
+        List<PerformAdventureTaskCli> d1 = MonoSingleton<MyUserData>.instance.srvAdventure.adventure_list.FindAll(p => p.category == AdventureCategory.DAILY);
 
         bool d2 = false;
 
@@ -165,7 +165,7 @@ public class PageController_Lobby_Popup_Adventure : PageController
         }
 
 
-        List<PerformAdventureTaskCli> r1 = MonoSingleton<MyUserData>.instance.srvAdventure.adventure_list.FindAll(p => p.category == AdventureCategory.event_achieve);
+        List<PerformAdventureTaskCli> r1 = MonoSingleton<MyUserData>.instance.srvAdventure.adventure_list.FindAll(p => p.category == AdventureCategory.RECORD);
 
         bool r2 = false;
 
@@ -254,7 +254,7 @@ public class PageController_Lobby_Popup_Adventure : PageController
             return;
         }
 
-        List<PerformAdventureTaskCli> d = MonoSingleton<MyUserData>.instance.srvAdventure.adventure_list.FindAll(p => p.category == AdventureCategory.daily);
+        List<PerformAdventureTaskCli> d = MonoSingleton<MyUserData>.instance.srvAdventure.adventure_list.FindAll(p => p.category == AdventureCategory.DAILY);
 
         if (d.Count > 0)
         {
@@ -293,7 +293,7 @@ public class PageController_Lobby_Popup_Adventure : PageController
             return;
         }
 
-        List<PerformAdventureTaskCli> d = MonoSingleton<MyUserData>.instance.srvAdventure.adventure_list.FindAll(p => p.category == AdventureCategory.event_achieve);
+        List<PerformAdventureTaskCli> d = MonoSingleton<MyUserData>.instance.srvAdventure.adventure_list.FindAll(p => p.category == AdventureCategory.RECORD);
 
         if (d.Count > 0)
         {
@@ -368,7 +368,7 @@ public class PageController_Lobby_Popup_Adventure : PageController
 
         WebSocketStateLobby.Instance.Request_Adventure_TakeReward(_slot.category, _slot.qidx, _slot.ridx);
 
-        if (_slot.category == AdventureCategory.event_achieve)
+        if (_slot.category == AdventureCategory.RECORD)
         {
             PerformAdventureTaskCli data = MonoSingleton<MyUserData>.instance.srvAdventure.adventure_list.Find(p=>p.ridx == _slot.ridx);
 
@@ -378,7 +378,7 @@ public class PageController_Lobby_Popup_Adventure : PageController
             }
         }
 
-        if (_slot.category == AdventureCategory.daily)
+        if (_slot.category == AdventureCategory.DAILY)
         {
             PerformAdventureTaskCli data = MonoSingleton<MyUserData>.instance.srvAdventure.adventure_list.Find(p => p.ridx == _slot.ridx);
 
@@ -397,12 +397,12 @@ public class PageController_Lobby_Popup_Adventure : PageController
         // daily missions, then the gacha popup shows the reward result.
         foreach(PerformAdventureTaskCli data in _res.poup_list)
         {
-            if (data.category == AdventureCategory.event_achieve)
+            if (data.category == AdventureCategory.RECORD)
             {
                 PageManager.Instance.OpenPageParam<DLL_Common.Adventure.PerformAdventureTaskCli>("Popup_Adventure_Guide", data);
             }
 
-            if (data.category == AdventureCategory.daily)
+            if (data.category == AdventureCategory.DAILY)
             {
                 PageManager.Instance.OpenPageParam<DLL_Common.Adventure.PerformAdventureTaskCli>("Popup_Adventure_Today", data);
             }

@@ -6,6 +6,7 @@ using UnityEngine;
 using DLL_Common;
 using DLL_Common.Adventure;
 using DLL_DataTables;
+using UserAssets = DLL_DataTables.UserAssets;
 using DLL_DataTables.Adventure;
 using DLL_DataTables.DropContainers;
 
@@ -51,9 +52,9 @@ public class PageController_Lobby_Popup_Adventure_Guide : PageController
 		// lines then throw.
 		AdventureCommon Info = null;
 
-		if (_next.category == AdventureCategory.ADV_CATE_DAILY)
+		if (_next.category == AdventureCategory.DAILY)
 			Info = ConfigData.theAdventureDataTable.DT_AdventureDaily.Find(p => p.idx == _next.curqidx);
-		if (_next.category == AdventureCategory.ADV_CATE_RECORD)
+		if (_next.category == AdventureCategory.RECORD)
 			Info = ConfigData.theAdventureDataTable.DT_AdventureRecord.Find(p => p.idx == _next.curqidx);
 		GameObject Container = Util.FindChildRecursive(gameObject, "Container_middle");
 		// Text Change
@@ -77,14 +78,14 @@ public class PageController_Lobby_Popup_Adventure_Guide : PageController
 		List<AdventureReward> RewardList = ConfigData.theAdventureDataTable.DT_AdventureReward.FindAll(p => p.idx == Info.reward_idx);
 		foreach (AdventureReward reward in RewardList)
 		{
-			if (reward.type == DLL_Common.Enums.RewardType.ITEM_GOLD)
+			if (reward.type == DLL_Common.Enums.RewardType.GOLD)
 			{
 				comp.GetGameObject("Reward_Gold").SetActive(true);
 				// "N0" gives thousands separators and no decimals, for example 12500 as "12,500"
 				// in an English culture.
 				comp.GetLabel("Label_Gold_Num").text = reward.v1.ToString("N0");
 			}
-			if (reward.type == DLL_Common.Enums.RewardType.ITEM_JEWELL)
+			if (reward.type == DLL_Common.Enums.RewardType.GEM)
 			{
 				comp.GetGameObject("Reward_Gem").SetActive(true);
 				comp.GetLabel("Label_Gem_Num").text = reward.v1.ToString("N0");

@@ -6,6 +6,7 @@ using UnityEngine;
 using DLL_Common;
 using DLL_Common.Adventure;
 using DLL_DataTables;
+using UserAssets = DLL_DataTables.UserAssets;
 using DLL_DataTables.Adventure;
 using DLL_DataTables.DropContainers;
 
@@ -58,9 +59,9 @@ public class PageController_Lobby_Popup_Adventure_Today : PageController
 		// throw.
 		AdventureCommon Info = null;
 
-		if (_task.category == AdventureCategory.ADV_CATE_DAILY)
+		if (_task.category == AdventureCategory.DAILY)
 			Info = ConfigData.theAdventureDataTable.DT_AdventureDaily.Find(p => p.idx == _task.curqidx);
-		if (_task.category == AdventureCategory.ADV_CATE_RECORD)
+		if (_task.category == AdventureCategory.RECORD)
 			Info = ConfigData.theAdventureDataTable.DT_AdventureRecord.Find(p => p.idx == _task.curqidx);
 
 		// Text Change
@@ -89,7 +90,7 @@ public class PageController_Lobby_Popup_Adventure_Today : PageController
 		List<AdventureReward> RewardList = ConfigData.theAdventureDataTable.DT_AdventureReward.FindAll(p => p.idx == Info.reward_idx);
 		foreach (AdventureReward reward in RewardList)
 		{
-			if (reward.type == DLL_Common.Enums.RewardType.ITEM_GOLD)
+			if (reward.type == DLL_Common.Enums.RewardType.GOLD)
 			{
 				comp.GetGameObject("Reward_Gold").SetActive(true);
 				// "N0" formats with group separators and no decimals, for example 3000 as "3,000"
@@ -97,7 +98,7 @@ public class PageController_Lobby_Popup_Adventure_Today : PageController
 				comp.GetLabel("Label_Gold_Num").text = reward.v1.ToString("N0");
 				comp.GetLabel("Label_Gold_Num01").text = reward.v1.ToString("N0");
 			}
-			if (reward.type == DLL_Common.Enums.RewardType.ITEM_JEWELL)
+			if (reward.type == DLL_Common.Enums.RewardType.GEM)
 			{
 				comp.GetGameObject("Reward_Gem").SetActive(true);
 				comp.GetLabel("Label_Gem_Num").text = reward.v1.ToString("N0");

@@ -196,8 +196,8 @@ public class PageController_Lobby_Popup_Battleboard : PageController
 		int num2 = 0;
 		int num3 = 0;
 		List<BattleBoardTile> list = ConfigData.theBattleBoardDataTable.tileList.FindAll((BattleBoardTile p) => p.kidx == battleBoard.idx);
-		List<BattleBoardTile> list2 = list.FindAll((BattleBoardTile p) => p.fortbuildtype == BattleBoardTileFortBuildType.Attack);
-		List<BattleBoardTile> list3 = list.FindAll((BattleBoardTile p) => p.fortbuildtype == BattleBoardTileFortBuildType.Heal);
+		List<BattleBoardTile> list2 = list.FindAll((BattleBoardTile p) => p.fortbuildtype == BattleBoardTileFortBuildType.attack);
+		List<BattleBoardTile> list3 = list.FindAll((BattleBoardTile p) => p.fortbuildtype == BattleBoardTileFortBuildType.heal);
 		// FindAll returns an empty list rather than null, so these counts are 0 when a board has
 		// no such tiles.
 		if (list2 != null)
@@ -216,7 +216,7 @@ public class PageController_Lobby_Popup_Battleboard : PageController
 		int num5 = 0;
 		foreach (BattleBoardTile tile in list2)
 		{
-			BuildingCostRule buildingCostRule = ConfigData.theBattleBoardDataTable.bdcostList.Find((BuildingCostRule p) => p.gidx == tile.bdcost_refid && p.lv == 2 && p.type == BuildingCostRule.ContextType.FortAttack);
+			BuildingCostRule buildingCostRule = ConfigData.theBattleBoardDataTable.bdcostList.Find((BuildingCostRule p) => p.gidx == tile.bdcost_refid && p.lv == 2 && p.type == BuildingCostRule.ContextType.prstat);
 			if (buildingCostRule == null)
 			{
 				continue;
@@ -228,7 +228,7 @@ public class PageController_Lobby_Popup_Battleboard : PageController
 		}
 		foreach (BattleBoardTile tile2 in list3)
 		{
-			BuildingCostRule buildingCostRule2 = ConfigData.theBattleBoardDataTable.bdcostList.Find((BuildingCostRule p) => p.gidx == tile2.bdcost_refid && p.lv == 2 && p.type == BuildingCostRule.ContextType.FortHeal);
+			BuildingCostRule buildingCostRule2 = ConfigData.theBattleBoardDataTable.bdcostList.Find((BuildingCostRule p) => p.gidx == tile2.bdcost_refid && p.lv == 2 && p.type == BuildingCostRule.ContextType.hlstat);
 			if (buildingCostRule2 == null)
 			{
 				continue;
@@ -337,7 +337,7 @@ public class PageController_Lobby_Popup_Battleboard : PageController
 			gameObject2.SetActive(false);
 			foreach (LeagueReward leagueReward in ConfigData.theLeagueTable.reward_list.FindAll((LeagueReward p) => p.idx == leagueGrade.reward))
 			{
-				if (leagueReward.reward_t == RewardType.ALIO)
+				if (leagueReward.reward_t == RewardType.GEM)
 				{
 					Util.FindChildRecursive(transform.GetChild(leagueGrade.grade - 1), "Label_RewardGemNum").GetComponent<UILabel>().text = leagueReward.reward_v1.ToString("N0");
 				}

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using DLL_Common.Constraints;
-using DLL_Common.UserAssets.GamePointBonusChests;
+using static DLL_Common.UserAssets.GamePointBonusChests;
 using DLL_DataTables.DropContainers;
 using DLL_DataTables.Rewards;
 using DLL_DataTables.Shops;
@@ -132,7 +132,7 @@ public class PageController_Lobby_Popup_Box : PageController
         Util.FindChildRecursive(base.gameObject, "Sprite_Gem").GetComponent<UISprite>().spriteName = "Icon_Cash";
         // The price icon defaults to gems and switches to the coin icon only for coin-priced
         // products.
-        if (box.price_t == RewardType.Currency_Coin)
+        if (box.price_t == RewardType.GOLD)
         { Util.FindChildRecursive(base.gameObject, "Sprite_Gem").GetComponent<UISprite>().spriteName = "Icon_LobbyGold"; }
 
         this.spBox.spriteName = tcbox.icon;
@@ -206,20 +206,20 @@ public class PageController_Lobby_Popup_Box : PageController
 
         foreach (TCBoxDropClassInfo drop in classInfoList)
         {
-            if (drop.type == TCBoxDropClassInfo.DCType.DCT_SIMPLE)
+            if (drop.type == TCBoxDropClassInfo.DCType.Fix)
             {
                 int min_value = int.MaxValue;
                 // The indexer throws if drop.ref_idx is not a key of dic_drop_item_list.
                 foreach (DropItemInfo item in ConfigData.theDropList_DataTable.dic_drop_item_list[drop.ref_idx])
                 {
-                    if (item.type == RewardType.Currency_Coin)
+                    if (item.type == RewardType.GOLD)
                     { if (min_value > item.v1) { min_value = item.v1; } }
                 }
                 // A simple class with no coin entries adds nothing instead of int.MaxValue.
                 if (min_value < int.MaxValue) { min_reward_gold += min_value; }
             }
 
-            if (drop.type == TCBoxDropClassInfo.DCType.DCT_CARD)
+            if (drop.type == TCBoxDropClassInfo.DCType.Booster)
             {
                 int min_value = int.MaxValue;
                 List<TCBoxBoost_SetInfo> setList = ConfigData.theTCBoxDataTable.boost_set_list.FindAll(p => p.idx == drop.ref_idx);
@@ -276,7 +276,7 @@ public class PageController_Lobby_Popup_Box : PageController
 
         foreach (TCBoxDropClassInfo drop in classInfoList)
         {
-            if (drop.type == TCBoxDropClassInfo.DCType.DCT_CARD)
+            if (drop.type == TCBoxDropClassInfo.DCType.Booster)
             {
                 List<TCBoxBoost_SetInfo> setList = ConfigData.theTCBoxDataTable.boost_set_list.FindAll(p => p.idx == drop.ref_idx);
                 foreach (TCBoxBoost_SetInfo boost in setList)
@@ -353,13 +353,13 @@ public class PageController_Lobby_Popup_Box : PageController
 
         switch (_chest)
         {
-            case GamePointBonusChestType.CHEST_GAMEPOINT_COMBO: 
+            case GamePointBonusChestType.COMBO: 
                 icon = "Icon_Medal_Combo";
                 desc = "caption_all_141"; break;
-            case GamePointBonusChestType.CHEST_GAMEPOINT_KO: 
+            case GamePointBonusChestType.KO: 
                 icon = "Icon_Medal_KO";
                 desc = "caption_all_279"; break;
-            case GamePointBonusChestType.CHEST_GAMEPOINT_BOSS: 
+            case GamePointBonusChestType.BOSS: 
                 icon = "Icon_Medal_Boss";
                 desc = "caption_all_280"; break;
             default:
@@ -457,19 +457,19 @@ public class PageController_Lobby_Popup_Box : PageController
                     PageManager.Instance.ClosePage(base.gameObject.name);
                     break;
 
-                case GamePointBonusChestType.CHEST_GAMEPOINT_COMBO:
+                case GamePointBonusChestType.COMBO:
                     this.OpenChestMedal();
                     // The lobby's chest of this type is hidden right after its opening popup is
                     // started.
                     LobbyGUIManager.Instance.HideBox_COMBO();
                     this.OnClickClose();
                     break;
-                case GamePointBonusChestType.CHEST_GAMEPOINT_KO:
+                case GamePointBonusChestType.KO:
                     this.OpenChestMedal();
                     LobbyGUIManager.Instance.HideBox_KO();
                     this.OnClickClose();
                     break;
-                case GamePointBonusChestType.CHEST_GAMEPOINT_BOSS:
+                case GamePointBonusChestType.BOSS:
                     this.OpenChestMedal();
                     LobbyGUIManager.Instance.HideBox_BOSS();
                     this.OnClickClose();

@@ -414,9 +414,9 @@ public class PageController_Lobby_Popup_Character_Detail : PageController
 		bt_5.SetActive(false);
 		
 		// Price icon follows the currency type; other types keep whatever sprite was there before.
-		if (dice_shop.price_type == RewardType.BronzePoint)
+		if (dice_shop.price_type == RewardType.GEM)
 			Util.FindChildRecursive(bt_2, "Sprite_LobbyGold").GetComponent<UISprite>().spriteName = "Icon_Cash";
-		if (dice_shop.price_type == RewardType.Gold)
+		if (dice_shop.price_type == RewardType.GOLD)
 			Util.FindChildRecursive(bt_2, "Sprite_LobbyGold").GetComponent<UISprite>().spriteName = "Icon_LobbyGold";
 		Util.FindChildRecursive(bt_2, "Label_LobbyGold_Num").GetComponent<UILabel>().text = dice_shop.price_v1.ToString("N0");
 
@@ -471,9 +471,9 @@ public class PageController_Lobby_Popup_Character_Detail : PageController
 		bt_3.SetActive(false);
 		bt_4.SetActive(false);
 
-		if (dice_shop.price_type == RewardType.BronzePoint)
+		if (dice_shop.price_type == RewardType.GEM)
 			Util.FindChildRecursive(bt_2, "Sprite_LobbyGold").GetComponent<UISprite>().spriteName = "Icon_Cash";
-		if (dice_shop.price_type == RewardType.Gold)
+		if (dice_shop.price_type == RewardType.GOLD)
 			Util.FindChildRecursive(bt_2, "Sprite_LobbyGold").GetComponent<UISprite>().spriteName = "Icon_LobbyGold";
 		Util.FindChildRecursive(bt_2, "Label_LobbyGold_Num").GetComponent<UILabel>().text = dice_shop.price_v1.ToString("N0");
 
@@ -1002,7 +1002,7 @@ public class PageController_Lobby_Popup_Character_Detail : PageController
 				lbSkillNum1_1.text = val;
 				lbSkillNum1_2.text = val;
 
-				if (my_dice.opts.base_list[0].dice_opt == DLL_Common.Enums.eDiceOpt.PlusDiceControl)
+				if (my_dice.opts.base_list[0].dice_opt == DLL_Common.Enums.eDiceOpt.SectionUpgrage)
 				{//기본 주사위 제어
 					diceControl = diceControl + my_dice.opts.base_list[0].value;
 				}
@@ -1043,7 +1043,7 @@ public class PageController_Lobby_Popup_Character_Detail : PageController
 				dice1.SetEffect_Option(baddopt.opt_effect);
 				dice2.SetEffect_Option(baddopt.opt_effect);
 
-				if (my_dice.opts.add_list[0].dice_opt == DLL_Common.Enums.eDiceOpt.PlusDiceControl)
+				if (my_dice.opts.add_list[0].dice_opt == DLL_Common.Enums.eDiceOpt.SectionUpgrage)
 				{//추가 주사위 제어
 					diceControl = diceControl + my_dice.opts.add_list[0].value;
 				}
@@ -1565,7 +1565,7 @@ public class PageController_Lobby_Popup_Character_Detail : PageController
 		{
 			if ( MyUserData.instance.srvData.captainCardList[ i ].ID == m_index )
 			{
-				card_type = RewardType.CaptainCard;
+				card_type = RewardType.CARD_CAPTAIN;
 				sid = MyUserData.instance.srvData.captainCardList[ i ].SID;
 				MyUserData.instance.srvData.captainCardList[ i ].Lv++;
 				// The level step uses up max_count cards; for example 25 cards with max 20 leaves
@@ -1580,7 +1580,7 @@ public class PageController_Lobby_Popup_Character_Detail : PageController
 		{
 			if ( MyUserData.instance.srvData.shipCardList[ i ].ID == m_index )
 			{
-				card_type = RewardType.ShipCard;
+				card_type = RewardType.CARD_SHIP;
 				sid = MyUserData.instance.srvData.shipCardList[ i ].SID;
 				MyUserData.instance.srvData.shipCardList[ i ].Lv++;
 				MyUserData.instance.srvData.shipCardList[ i ].Cnt -= max_count;
@@ -1593,7 +1593,7 @@ public class PageController_Lobby_Popup_Character_Detail : PageController
 		{
 			if ( MyUserData.instance.srvData.crewCardList[ i ].ID == m_index )
 			{
-				card_type = RewardType.CrewCard;
+				card_type = RewardType.CARD_CREW;
 				sid = MyUserData.instance.srvData.crewCardList[ i ].SID;
 				MyUserData.instance.srvData.crewCardList[ i ].Lv++;
 				MyUserData.instance.srvData.crewCardList[ i ].Cnt -= max_count;

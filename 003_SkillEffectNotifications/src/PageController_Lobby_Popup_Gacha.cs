@@ -161,17 +161,17 @@ public class PageController_Lobby_Popup_Gacha : PageController
         {
             DeleGenericOneParam<bool>     dele_ok = null;
 
-            if (ad_type == ViewAdType.COMBO_Chest)
+            if (ad_type == ViewAdType.OpenChestCombo)
             {
                 dele_ok = LobbyManager.Instance.OnClickADYesNo_OpenChestCombo;
             }
 
-            if (ad_type == ViewAdType.KO_MILESTONE_Chest)
+            if (ad_type == ViewAdType.OpenChestKo)
             {
                 dele_ok = LobbyManager.Instance.OnClickADYesNo_OpenChestKo;
             }
 
-            if (ad_type == ViewAdType.BOSS_KILLED_Chest)
+            if (ad_type == ViewAdType.OpenChestBoss)
             {
                 dele_ok = LobbyManager.Instance.OnClickADYesNo_OpenChestBoss;
             }
@@ -345,18 +345,18 @@ public class PageController_Lobby_Popup_Gacha : PageController
         // which ad callback Close uses.
         if (_res.chidx == 1)
         {
-            gp_type = GamePointBonusChestType.Ko;
-            ad_type = ViewAdType.KO_MILESTONE_Chest;
+            gp_type = GamePointBonusChestType.KO;
+            ad_type = ViewAdType.OpenChestKo;
         }
         if (_res.chidx == 2)
         {
-            gp_type = GamePointBonusChestType.BossKilled;
-            ad_type = ViewAdType.BOSS_KILLED_Chest;
+            gp_type = GamePointBonusChestType.BOSS;
+            ad_type = ViewAdType.OpenChestBoss;
         }
         if (_res.chidx == 3)
         {
-            gp_type = GamePointBonusChestType.Combo;
-            ad_type = ViewAdType.COMBO_Chest;
+            gp_type = GamePointBonusChestType.COMBO;
+            ad_type = ViewAdType.OpenChestCombo;
         }
 
         foreach (ItemCommonDesc item in _res.assetsUpdates.rcvinfos)
@@ -379,18 +379,18 @@ public class PageController_Lobby_Popup_Gacha : PageController
 
         if (_res.chidx == 1)
         {
-            gp_type = GamePointBonusChestType.Ko;
-            ad_type = ViewAdType.KO_MILESTONE_Chest;
+            gp_type = GamePointBonusChestType.KO;
+            ad_type = ViewAdType.OpenChestKo;
         }
         if (_res.chidx == 2)
         {
-            gp_type = GamePointBonusChestType.BossKilled;
-            ad_type = ViewAdType.BOSS_KILLED_Chest;
+            gp_type = GamePointBonusChestType.BOSS;
+            ad_type = ViewAdType.OpenChestBoss;
         }
         if (_res.chidx == 3)
         {
-            gp_type = GamePointBonusChestType.Combo;
-            ad_type = ViewAdType.COMBO_Chest;
+            gp_type = GamePointBonusChestType.COMBO;
+            ad_type = ViewAdType.OpenChestCombo;
         }
 
         foreach (ItemCommonDesc item in _res.assetsUpdates.rcvinfos)
@@ -587,22 +587,22 @@ public class PageController_Lobby_Popup_Gacha : PageController
 
             switch ((RewardType)item_desc.type)
             {
-                case RewardType.FC_GOLD :
+                case RewardType.GOLD :
                 {
                     SetFC(item_desc);
                     break;
                 }
-                case RewardType.FC_GEM :
+                case RewardType.GEM :
                 {
                     SetFC(item_desc);
                     break;
                 }
-                case RewardType.CARD_CAP :
+                case RewardType.CARD_CAPTAIN :
                 {
                     SetCard(item_desc);
                     break;
                 }
-                case RewardType.CARD_XA :
+                case RewardType.CARD_SHIP :
                 {
                     SetCard(item_desc);
                     break;
@@ -660,7 +660,7 @@ public class PageController_Lobby_Popup_Gacha : PageController
 
         switch ((RewardType)_item.type)
         {
-            case RewardType.FC_GOLD:
+            case RewardType.GOLD:
                 {
                     item.GetChild(1).gameObject.SetActive(true);
                     caption     = Util.GetCaption("commom_Gold");
@@ -669,7 +669,7 @@ public class PageController_Lobby_Popup_Gacha : PageController
                     to_count    = MonoSingleton<MyUserData>.instance.srvData.fcPack.GOLD.Currency;
                     break;
                 }
-            case RewardType.FC_GEM:
+            case RewardType.GEM:
                 {
                     item.GetChild(0).gameObject.SetActive(true);
                     caption     = Util.GetCaption("commom_Gem");
@@ -801,12 +801,12 @@ public class PageController_Lobby_Popup_Gacha : PageController
 
         switch ((RewardType)_item.type)
         {
-            case RewardType.CARD_CAP:
+            case RewardType.CARD_CAPTAIN:
             {
                 SetCardCaptain(_item.v1);
                 break;
             }
-            case RewardType.CARD_XA:
+            case RewardType.CARD_SHIP:
             {
                 SetCardShip(_item.v1);
                 break;

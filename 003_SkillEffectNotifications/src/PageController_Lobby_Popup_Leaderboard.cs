@@ -35,7 +35,7 @@ public class PageController_Lobby_Popup_Leaderboard : PageController
     /// Current tab; clicks on the tab already shown are ignored, so this must always match the
     /// panel and request in flight.
     /// </summary>
-    public DLL_Common.Protocol.Lobby.LeaderBoardTabType tab = DLL_Common.Protocol.Lobby.LeaderBoardTabType.Bounty;
+    public DLL_Common.Protocol.Lobby.LeaderBoardTabType tab = DLL_Common.Protocol.Lobby.LeaderBoardTabType.BTPT;
     LeaderBoardType boardType;
 
     #region PageFunction
@@ -106,7 +106,7 @@ public class PageController_Lobby_Popup_Leaderboard : PageController
 
         // bbid
         Util.FindChildRecursive(gameObject, "Label_BattleBoard_Num").GetComponent<UILabel>().text = string.Format(Util.GetCaption("caption_rank_bb_title"), MonoSingleton<MyUserData>.instance.srvData.rankGameSummary.bbid);
-        tab = DLL_Common.Protocol.Lobby.LeaderBoardTabType.Bounty;
+        tab = DLL_Common.Protocol.Lobby.LeaderBoardTabType.BTPT;
     }
 
     /// <summary>
@@ -122,7 +122,7 @@ public class PageController_Lobby_Popup_Leaderboard : PageController
         goOther.SetActive(false);
         goBounty.SetActive(true);
 
-        tab = DLL_Common.Protocol.Lobby.LeaderBoardTabType.Bounty;
+        tab = DLL_Common.Protocol.Lobby.LeaderBoardTabType.BTPT;
         toggle1.Set(true, true);
         goLoading.SetActive(true);
         WebSocketStateLobby.Instance.Request_LeaderBoards_TopList(tab);
@@ -133,7 +133,7 @@ public class PageController_Lobby_Popup_Leaderboard : PageController
         base.Close();
         // Resetting here lets the next open treat bounty as current, so its request is sent
         // without the same-tab check.
-        tab = DLL_Common.Protocol.Lobby.LeaderBoardTabType.Bounty;
+        tab = DLL_Common.Protocol.Lobby.LeaderBoardTabType.BTPT;
         toggle1.Set(true, true);
         toggle2.Set(false, true);
         toggle3.Set(false, true);
@@ -171,8 +171,8 @@ public class PageController_Lobby_Popup_Leaderboard : PageController
     {
         if (_name.Equals("Toggle_Bounty"))
         {
-            if (tab != DLL_Common.Protocol.Lobby.LeaderBoardTabType.Bounty)
-                ProcessClickWinType(LeaderBoardType.Bounty, DLL_Common.Protocol.Lobby.LeaderBoardTabType.Bounty);
+            if (tab != DLL_Common.Protocol.Lobby.LeaderBoardTabType.BTPT)
+                ProcessClickWinType(LeaderBoardType.Bounty, DLL_Common.Protocol.Lobby.LeaderBoardTabType.BTPT);
         }
         else if (_name.Equals("Toggle_TopLeaguer"))
         {
@@ -186,8 +186,8 @@ public class PageController_Lobby_Popup_Leaderboard : PageController
         }
         else if (_name.Equals("Toggle_K.O."))
         {
-            if (tab != DLL_Common.Protocol.Lobby.LeaderBoardTabType.KoWins)
-                ProcessClickWinType(LeaderBoardType.Other, DLL_Common.Protocol.Lobby.LeaderBoardTabType.KoWins);
+            if (tab != DLL_Common.Protocol.Lobby.LeaderBoardTabType.KOWins)
+                ProcessClickWinType(LeaderBoardType.Other, DLL_Common.Protocol.Lobby.LeaderBoardTabType.KOWins);
         }
         else if (_name.Equals("Toggle_WinningStreak"))
         {
@@ -233,7 +233,7 @@ public class PageController_Lobby_Popup_Leaderboard : PageController
     void GetLeaderboardList(DLL_Common.Protocol.Lobby.LeaderBoardTabType _tab)
     {
         goLoading.SetActive(false);
-        if (_tab == DLL_Common.Protocol.Lobby.LeaderBoardTabType.Bounty)
+        if (_tab == DLL_Common.Protocol.Lobby.LeaderBoardTabType.BTPT)
         {
             SetBounty(_tab);
         }
@@ -318,8 +318,8 @@ public class PageController_Lobby_Popup_Leaderboard : PageController
         toggle5.Set(false, true);
         toggle2.Set(true, true);
 
-        // NotStarted and Closed show the same description; only InProgress shows the countdown.
-        if (MonoSingleton<MyUserData>.instance.srvLeaderBoard_League.leaguestat == DLL_Common.Protocol.Lobby.LeagueState.NotStarted)
+        // None and Calculate show the same description; only Normal shows the countdown.
+        if (MonoSingleton<MyUserData>.instance.srvLeaderBoard_League.leaguestat == DLL_Common.Protocol.Lobby.LeagueState.None)
         {
             lbLeagueTime.gameObject.SetActive(false);
             lbLeagueTimeNum.gameObject.SetActive(false);
@@ -327,7 +327,7 @@ public class PageController_Lobby_Popup_Leaderboard : PageController
             lbLeagueDesc.text = Util.GetCaption("lobby_leaderboard_sub");
         }
 
-        if (MonoSingleton<MyUserData>.instance.srvLeaderBoard_League.leaguestat ==  DLL_Common.Protocol.Lobby.LeagueState.Closed)
+        if (MonoSingleton<MyUserData>.instance.srvLeaderBoard_League.leaguestat ==  DLL_Common.Protocol.Lobby.LeagueState.Calculate)
         {
             lbLeagueTime.gameObject.SetActive(false);
             lbLeagueTimeNum.gameObject.SetActive(false);
@@ -335,7 +335,7 @@ public class PageController_Lobby_Popup_Leaderboard : PageController
             lbLeagueDesc.text = Util.GetCaption("lobby_leaderboard_sub");
         }
 
-        if (MonoSingleton<MyUserData>.instance.srvLeaderBoard_League.leaguestat ==  DLL_Common.Protocol.Lobby.LeagueState.InProgress )
+        if (MonoSingleton<MyUserData>.instance.srvLeaderBoard_League.leaguestat ==  DLL_Common.Protocol.Lobby.LeagueState.Normal )
         {
             lbLeagueTime.gameObject.SetActive(true);
             lbLeagueTimeNum.gameObject.SetActive(true);
@@ -422,7 +422,7 @@ public class PageController_Lobby_Popup_Leaderboard : PageController
         LeaderBoard leader_board = null;
         switch (_tab)
         {
-            case DLL_Common.Protocol.Lobby.LeaderBoardTabType.KoWins:
+            case DLL_Common.Protocol.Lobby.LeaderBoardTabType.KOWins:
                 {
                     toggle3.Set(true, true);
                     leader_board = MonoSingleton<MyUserData>.instance.srvLeaderBoard_KOWins;

@@ -45,7 +45,7 @@ public class PageController_Lobby_Popup_Leaderboard_Reward : PageController
 
             foreach (LeagueReward grade_reward in ConfigData.theLeagueTable.reward_list.FindAll(p => p.idx == grade.reward))
             {
-                if (grade_reward.reward_t == RewardType.GEM_EQUIP)
+                if (grade_reward.reward_t == RewardType.GEM)
                 {
                     Util.FindChildRecursive(trGrid.GetChild(cnt - grade.grade), "Label_RewardGemNum").GetComponent<UILabel>().text = string.Format("{0:N0}", grade_reward.reward_v1);
                 }

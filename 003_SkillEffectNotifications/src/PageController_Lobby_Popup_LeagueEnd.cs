@@ -53,7 +53,7 @@ public class PageController_Lobby_Popup_LeagueEnd : PageController
 
         foreach (LeagueReward reward_info in ConfigData.theLeagueTable.reward_list.FindAll(p => p.idx == grade_info.reward))
         {
-            if (reward_info.reward_t == DLL_Common.Enums.RewardType.GEM_EQUIP)
+            if (reward_info.reward_t == DLL_Common.Enums.RewardType.GEM)
             {
 				Util.FindChildRecursive(grid.gameObject, "Reward_Gem").SetActive(true);
 				Util.FindChildRecursive(Util.FindChildRecursive(grid.gameObject, "Reward_Gem"), "Label_RewardNum").GetComponent<UILabel>().text = reward_info.reward_v1.ToString("N0");

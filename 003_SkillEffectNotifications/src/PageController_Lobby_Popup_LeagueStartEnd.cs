@@ -67,7 +67,7 @@ public class PageController_Lobby_Popup_LeagueStartEnd : PageController
         {
             // Only the free-gem and box rewards have a slot here; other reward types in the list
             // are not shown.
-            if (reward.reward_t == RewardType.FreeGem)
+            if (reward.reward_t == RewardType.GEM)
             {
                 comp.GetLabel("Label_Reward_1").text = reward.reward_v1.ToString("N0");
             }

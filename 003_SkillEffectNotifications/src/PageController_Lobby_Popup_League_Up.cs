@@ -69,14 +69,14 @@ public class PageController_Lobby_Popup_League_Up : PageController
             .FindAll(p => p.idx == grade_info.reward);
         foreach (LeagueReward reward_info in reward_info_list)
         {
-            if (reward_info.reward_t == RewardType.FreeGem)           
+            if (reward_info.reward_t == RewardType.GEM)           
             {
                 Util.FindChildRecursive(grid.gameObject, "Reward_Gem").SetActive(true);
                 Util.FindChildRecursive(Util.FindChildRecursive(grid.gameObject, "Reward_Gem"), "Label_RewardNum").GetComponent<UILabel>().text
                     = reward_info.reward_v1.ToString("N0");
             }
 
-            if (reward_info.reward_t == RewardType.Gold)
+            if (reward_info.reward_t == RewardType.GOLD)
             {
                 Util.FindChildRecursive(grid.gameObject, "Reward_Gold").SetActive(true);
                 Util.FindChildRecursive(Util.FindChildRecursive(grid.gameObject, "Reward_Gold"), "Label_RewardNum").GetComponent<UILabel>().text

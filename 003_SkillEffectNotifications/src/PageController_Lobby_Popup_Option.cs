@@ -152,10 +152,10 @@ public class PageController_Lobby_Popup_Option : PageController
 			if (Application.platform == RuntimePlatform.IPhonePlayer)
 			{
 				btGameCenter.gameObject.SetActive(true);
-				// Child 0 is shown only for a PLAYER_UID credential. Child 1 stays hidden here.
+				// Child 0 is shown only for a Guest credential. Child 1 stays hidden here.
 				btGameCenter.transform.GetChild(0).gameObject.SetActive(false);
 				btGameCenter.transform.GetChild(1).gameObject.SetActive(false);
-				if (MyUserData.instance.GetCDType() == CDType.PLAYER_UID)
+				if (MyUserData.instance.GetCDType() == CDType.Guest)
 				{
 					btGameCenter.transform.GetChild(0).gameObject.SetActive(true);
 				}
@@ -390,7 +390,7 @@ public class PageController_Lobby_Popup_Option : PageController
 
 	private void OnClickEULA()
 	{
-		if (MyUserData.instance.language == DLL_Common.Enums.SystemLanguage.KOREAN)
+		if (MyUserData.instance.language == DLL_Common.Enums.SystemLanguage.Korean)
 		{
 			Application.OpenURL("http://www.games.example/termskr/");
 		}
@@ -409,7 +409,7 @@ public class PageController_Lobby_Popup_Option : PageController
 			return;
 		}
 
-		if (MyUserData.instance.language == DLL_Common.Enums.SystemLanguage.KOREAN)
+		if (MyUserData.instance.language == DLL_Common.Enums.SystemLanguage.Korean)
 		{
 			Application.OpenURL("http://www.games.example/privacykr/");
 		}
@@ -591,8 +591,8 @@ public class PageController_Lobby_Popup_Option : PageController
 
 	private void SetButtonState_iOS()
 	{
-		// PLAYER_UID shows the disconnected look. Any other credential type shows connected.
-		if (MyUserData.instance.GetCDType() == CDType.PLAYER_UID)
+		// Guest shows the disconnected look. Any other credential type shows connected.
+		if (MyUserData.instance.GetCDType() == CDType.Guest)
 		{
 			Util.FindChildRecursive(btGameCenter.transform, "Dis").gameObject.SetActive(true);
 			Util.FindChildRecursive(btGameCenter.transform, "Connect").gameObject.SetActive(false);
@@ -644,9 +644,9 @@ public class PageController_Lobby_Popup_Option : PageController
 			{
 				new_guid = GooglePlayManager.Instance.player.playerId;
 
-				new_cdtype = CDType.PLAYER;
+				new_cdtype = CDType.GooglePlay;
 
-				WebSocketStateLobby.Instance.Request_Account_Check_CredentialLink(GooglePlayManager.Instance.player.playerId,CDType.PLAYER);
+				WebSocketStateLobby.Instance.Request_Account_Check_CredentialLink(GooglePlayManager.Instance.player.playerId,CDType.GooglePlay);
 			}
 		}
 		else
@@ -676,9 +676,9 @@ public class PageController_Lobby_Popup_Option : PageController
 
 				if (_res.isExists)
 				{
-					// A PLAYER_UID user whose Google id already belongs to another account is
+					// A Guest user whose Google id already belongs to another account is
 					// asked whether to switch to it. SubmintChangeLink receives the answer.
-					if (MyUserData.instance.GetCDType() == CDType.PLAYER_UID)
+					if (MyUserData.instance.GetCDType() == CDType.Guest)
 					{
 						PageManager.Instance.OpenPageParamDele("Popup_Common0",string.Format(Util.GetCaption("caption_all_281"),_res.nickname,_res.bbid), new DeleGenericOneParam<int>(SubmintChangeLink));
 						PageManager.Instance.GetPageGameObject("Popup_Common0").GetComponent<PageController_Lobby_Popup_Common0>().SetTitle(Util.GetCaption("caption_all_282"));
@@ -696,9 +696,9 @@ public class PageController_Lobby_Popup_Option : PageController
 				}
 				else
 				{
-					if (MyUserData.instance.GetCDType() == CDType.PLAYER_UID)
+					if (MyUserData.instance.GetCDType() == CDType.Guest)
 					{
-						// No account owns this Google id yet, so the current PLAYER_UID account is
+						// No account owns this Google id yet, so the current Guest account is
 						// rebound to it and progress is kept.
 						WebSocketStateLobby.Instance.Request_Account_Rebind_CredentialLink(new_guid, new_cdtype);
 					}
@@ -728,7 +728,7 @@ public class PageController_Lobby_Popup_Option : PageController
 
 				if (_res.isExists)
 				{
-					if (MyUserData.instance.GetCDType() == CDType.PLAYER_UID)
+					if (MyUserData.instance.GetCDType() == CDType.Guest)
 					{
 						PageManager.Instance.OpenPageParamDele("Popup_Common0",string.Format(Util.GetCaption("caption_all_281"),_res.nickname,_res.bbid), new DeleGenericOneParam<int>(SubmintChangeLink));
 						PageManager.Instance.GetPageGameObject("Popup_Common0").GetComponent<PageController_Lobby_Popup_Common0>().SetTitle(Util.GetCaption("caption_all_282"));
@@ -748,7 +748,7 @@ public class PageController_Lobby_Popup_Option : PageController
 				}
 				else
 				{
-					if (MyUserData.instance.GetCDType() == CDType.PLAYER_UID)
+					if (MyUserData.instance.GetCDType() == CDType.Guest)
 					{
 						WebSocketStateLobby.Instance.Request_Account_Rebind_CredentialLink(new_guid, new_cdtype);
 

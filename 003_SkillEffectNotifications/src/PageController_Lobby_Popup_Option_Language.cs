@@ -1,6 +1,7 @@
 using UnityEngine;
 using DLL_DataTables;
 using DLL_Common;
+using Enums = DLL_Common.Enums;
 
 /// <summary>
 /// Lists one entry per language in the data table. Picking an entry asks for confirmation and then
@@ -10,7 +11,7 @@ public class PageController_Lobby_Popup_Option_Language : PageController
 {
     private UIGrid grid;
 
-    private Enums.SystemLanguage changeLanguage = Enums.SystemLanguage.Kr;
+    private Enums.SystemLanguage changeLanguage = Enums.SystemLanguage.Korean;
     private DeleGenericOneParam<int> dele_change_language;
 
     protected override void Awake()

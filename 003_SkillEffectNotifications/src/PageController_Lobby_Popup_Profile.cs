@@ -58,7 +58,7 @@ public class PageController_Lobby_Popup_Profile : PageController
     {
         WebSocketStateLobby.Instance.Request_LeaderBoards_GetPlayerRankGameProfile(_sid);
     }
-    private void GetProfile(Response_LeaderBoards_GetPlayerRankGameProfile.Profile _res)
+    private void GetProfile(Response_LeaderBoards_GetPlayerRankGameProfile _res)
     {
         goLoading.SetActive(false);
 
@@ -153,23 +153,23 @@ public class PageController_Lobby_Popup_Profile : PageController
             {
                 foreach (DeckData.CardSlot captain in MonoSingleton<MyUserData>.instance.srvData.deckList[MonoSingleton<MyUserData>.instance.deckid - 1].deckdata.captainSlots)
                 {
-                    hp_sum += Util.GetCardHPGOLD_SID(RewardType.CaptainCard, captain.card_sid);
+                    hp_sum += Util.GetCardHPGOLD_SID(RewardType.CARD_CAPTAIN, captain.card_sid);
 
-                    Util.FindChildRecursive(deck_captain, "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.CaptainCard, captain.card_sid);
-                    Util.FindChildRecursive(deck_captain, "Label_Lv").GetComponent<UILabel>().text = string.Format(Util.GetCaption("caption_all_113"), Util.GetCardLevel_SID(RewardType.CaptainCard, captain.card_sid));
+                    Util.FindChildRecursive(deck_captain, "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.CARD_CAPTAIN, captain.card_sid);
+                    Util.FindChildRecursive(deck_captain, "Label_Lv").GetComponent<UILabel>().text = string.Format(Util.GetCaption("caption_all_113"), Util.GetCardLevel_SID(RewardType.CARD_CAPTAIN, captain.card_sid));
                 }
 
                 foreach (DeckData.CardSlot ship in MonoSingleton<MyUserData>.instance.srvData.deckList[MonoSingleton<MyUserData>.instance.deckid - 1].deckdata.shipSlots)
                 {
-                    sp_sum += Util.GetCardHPGOLD_SID(RewardType.ShipCard, ship.card_sid);
+                    sp_sum += Util.GetCardHPGOLD_SID(RewardType.CARD_SHIP, ship.card_sid);
 
-                    Util.FindChildRecursive(deck_ship, "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.ShipCard, ship.card_sid);
-                    Util.FindChildRecursive(deck_ship, "Label_Lv").GetComponent<UILabel>().text = string.Format(Util.GetCaption("caption_all_113"), Util.GetCardLevel_SID(RewardType.ShipCard, ship.card_sid));
+                    Util.FindChildRecursive(deck_ship, "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.CARD_SHIP, ship.card_sid);
+                    Util.FindChildRecursive(deck_ship, "Label_Lv").GetComponent<UILabel>().text = string.Format(Util.GetCaption("caption_all_113"), Util.GetCardLevel_SID(RewardType.CARD_SHIP, ship.card_sid));
                 }
 
                 foreach (DeckData.DiceSlot dice in MonoSingleton<MyUserData>.instance.srvData.deckList[MonoSingleton<MyUserData>.instance.deckid - 1].deckdata.mdiceSlots)
                 {
-                    Util.FindChildRecursive(deck_dice, "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.DiceCard, dice.dice_sid);
+                    Util.FindChildRecursive(deck_dice, "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.DICE, dice.dice_sid);
 
                     // pldice keeps only the last dice slot's table entry, and the gold total below
                     // uses it.
@@ -182,16 +182,16 @@ public class PageController_Lobby_Popup_Profile : PageController
                     // gold total and HP to the HP total. Any other option is ignored.
                     if (srvItem.opts.base_list.Count > 0)
                     {
-                        if (srvItem.opts.base_list[0].dice_opt == eDiceOpt.DEX)
+                        if (srvItem.opts.base_list[0].dice_opt == eDiceOpt.AdditionalGold)
                             dice_spsum += srvItem.opts.base_list[0].value;
-                        if (srvItem.opts.base_list[0].dice_opt == eDiceOpt.HP)
+                        if (srvItem.opts.base_list[0].dice_opt == eDiceOpt.AdditionalHeart)
                             hp_sum += srvItem.opts.base_list[0].value;
                     }
                     if (srvItem.opts.add_list.Count > 0)
                     {
-                        if (srvItem.opts.add_list[0].dice_opt == eDiceOpt.DEX)
+                        if (srvItem.opts.add_list[0].dice_opt == eDiceOpt.AdditionalGold)
                             dice_spsum += srvItem.opts.add_list[0].value;
-                        if (srvItem.opts.add_list[0].dice_opt == eDiceOpt.HP)
+                        if (srvItem.opts.add_list[0].dice_opt == eDiceOpt.AdditionalHeart)
                             hp_sum += srvItem.opts.add_list[0].value;
                     }
                 }
@@ -201,12 +201,12 @@ public class PageController_Lobby_Popup_Profile : PageController
                 int slot_calc = 3;
                 foreach (DeckData.CardSlot crew in MonoSingleton<MyUserData>.instance.srvData.deckList[MonoSingleton<MyUserData>.instance.deckid - 1].deckdata.crewSlots)
                 {
-                    hp_sum += Util.GetCardHPGOLD_SID(RewardType.CrewCard, crew.card_sid);
+                    hp_sum += Util.GetCardHPGOLD_SID(RewardType.CARD_CREW, crew.card_sid);
 
-                    Util.FindChildRecursive(tran_crew.GetChild(slot_calc), "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.CrewCard, crew.card_sid);
-                    Util.FindChildRecursive(tran_crew.GetChild(slot_calc), "Label_Lv").GetComponent<UILabel>().text = string.Format(Util.GetCaption("caption_all_113"), Util.GetCardLevel_SID(RewardType.CrewCard, crew.card_sid));
+                    Util.FindChildRecursive(tran_crew.GetChild(slot_calc), "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.CARD_CREW, crew.card_sid);
+                    Util.FindChildRecursive(tran_crew.GetChild(slot_calc), "Label_Lv").GetComponent<UILabel>().text = string.Format(Util.GetCaption("caption_all_113"), Util.GetCardLevel_SID(RewardType.CARD_CREW, crew.card_sid));
 
-                    int grade = Util.GetCardGrade_SID(RewardType.CrewCard, crew.card_sid);
+                    int grade = Util.GetCardGrade_SID(RewardType.CARD_CREW, crew.card_sid);
 
                     string res = "Frame_Character00";
 
@@ -259,16 +259,16 @@ public class PageController_Lobby_Popup_Profile : PageController
 
                     if (dice.ab.base_list.Count > 0)
                     {
-                        if (dice.ab.base_list[0].dice_opt == eDiceOpt.DEX)
+                        if (dice.ab.base_list[0].dice_opt == eDiceOpt.AdditionalGold)
                             dice_spsum += dice.ab.base_list[0].value;
-                        if (dice.ab.base_list[0].dice_opt == eDiceOpt.HP)
+                        if (dice.ab.base_list[0].dice_opt == eDiceOpt.AdditionalHeart)
                             hp_sum += dice.ab.base_list[0].value;
                     }
                     if (dice.ab.add_list.Count > 0)
                     {
-                        if (dice.ab.add_list[0].dice_opt == eDiceOpt.DEX)
+                        if (dice.ab.add_list[0].dice_opt == eDiceOpt.AdditionalGold)
                             dice_spsum += dice.ab.add_list[0].value;
-                        if (dice.ab.add_list[0].dice_opt == eDiceOpt.HP)
+                        if (dice.ab.add_list[0].dice_opt == eDiceOpt.AdditionalHeart)
                             hp_sum += dice.ab.add_list[0].value;
                     }
                 }
@@ -598,26 +598,26 @@ public class PageController_Lobby_Popup_Profile : PageController
         int calcDeckId = MonoSingleton<MyUserData>.instance.deckid - 1;
         foreach (DeckData.CardSlot captain in MonoSingleton<MyUserData>.instance.srvData.deckList[calcDeckId].deckdata.captainSlots)
         {
-            hp_sum += Util.GetCardHPGOLD_SID(RewardType.CaptainCard, captain.card_sid);
-            Util.FindChildRecursive(deck_captain, "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.CaptainCard, captain.card_sid);
-            Util.FindChildRecursive(deck_captain, "Label_Lv").GetComponent<UILabel>().text = "Lv " + Util.GetCardLevel_SID(RewardType.CaptainCard, captain.card_sid).ToString();
+            hp_sum += Util.GetCardHPGOLD_SID(RewardType.CARD_CAPTAIN, captain.card_sid);
+            Util.FindChildRecursive(deck_captain, "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.CARD_CAPTAIN, captain.card_sid);
+            Util.FindChildRecursive(deck_captain, "Label_Lv").GetComponent<UILabel>().text = "Lv " + Util.GetCardLevel_SID(RewardType.CARD_CAPTAIN, captain.card_sid).ToString();
         }
 
         foreach (DeckData.CardSlot ship in MonoSingleton<MyUserData>.instance.srvData.deckList[calcDeckId].deckdata.shipSlots)
         {
-            sp_sum += Util.GetCardHPGOLD_SID(RewardType.ShipCard, ship.card_sid);
-            Util.FindChildRecursive(deck_ship, "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.ShipCard, ship.card_sid);
-            Util.FindChildRecursive(deck_ship, "Label_Lv").GetComponent<UILabel>().text = "Lv " + Util.GetCardLevel_SID(RewardType.ShipCard, ship.card_sid).ToString();
+            sp_sum += Util.GetCardHPGOLD_SID(RewardType.CARD_SHIP, ship.card_sid);
+            Util.FindChildRecursive(deck_ship, "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.CARD_SHIP, ship.card_sid);
+            Util.FindChildRecursive(deck_ship, "Label_Lv").GetComponent<UILabel>().text = "Lv " + Util.GetCardLevel_SID(RewardType.CARD_SHIP, ship.card_sid).ToString();
         }
 
         int slot_calc = 2;
         foreach (DeckData.CardSlot crew in MonoSingleton<MyUserData>.instance.srvData.deckList[calcDeckId].deckdata.crewSlots)
         {
-            hp_sum += Util.GetCardHPGOLD_SID(RewardType.CrewCard, crew.card_sid);
-            Util.FindChildRecursive(tran_crew.GetChild(slot_calc), "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.CrewCard, crew.card_sid);
-            Util.FindChildRecursive(tran_crew.GetChild(slot_calc), "Label_Lv").GetComponent<UILabel>().text = "Lv " + Util.GetCardLevel_SID(RewardType.CrewCard, crew.card_sid).ToString();
+            hp_sum += Util.GetCardHPGOLD_SID(RewardType.CARD_CREW, crew.card_sid);
+            Util.FindChildRecursive(tran_crew.GetChild(slot_calc), "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_SID(RewardType.CARD_CREW, crew.card_sid);
+            Util.FindChildRecursive(tran_crew.GetChild(slot_calc), "Label_Lv").GetComponent<UILabel>().text = "Lv " + Util.GetCardLevel_SID(RewardType.CARD_CREW, crew.card_sid).ToString();
 
-            int grade = Util.GetCardGrade_SID(RewardType.CrewCard, crew.card_sid);
+            int grade = Util.GetCardGrade_SID(RewardType.CARD_CREW, crew.card_sid);
 
             if (grade == 4)
             {

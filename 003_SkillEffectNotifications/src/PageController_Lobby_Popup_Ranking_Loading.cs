@@ -59,7 +59,7 @@ public class PageController_Lobby_Popup_Ranking_Loading : PageController
                 .deckdata.captainSlots[0].card_sid;
         // The captain art depends on the card id taken from the first captain slot, so it always
         // follows slot 0 of the active deck.
-        var horse_id = Util.GetCardID_SID(RewardType.Horse, deck_sid);
+        var horse_id = Util.GetCardID_SID(RewardType.CARD_CAPTAIN, deck_sid);
         string sprite_name = string.Format("Horse{0}_blue", horse_id);
         string icon_name = string.Format("captain_{0}_blue_b", horse_id);
         var item = ObjectLoader.Instance.Load("horse", sprite_name) as GameObject;
@@ -114,7 +114,7 @@ public class PageController_Lobby_Popup_Ranking_Loading : PageController
                     .text = reward_info.reward_v1.ToString("N0");
             }
 
-            if (reward_info.reward_t == RewardType.BOX)
+            if (reward_info.reward_t == RewardType.TCBOX)
             {
                 Util.FindChildRecursive(goGrid.gameObject, "Reward_Box").SetActive(true);
                 var box_icon_name = string.Empty;
@@ -149,9 +149,9 @@ public class PageController_Lobby_Popup_Ranking_Loading : PageController
 
         // In the default lobby state a normal match search starts at once; in any other state a
         // private match is requested after a delay.
-        if (LobbyGUIManager.Instance.lobby_state == default(DLL_Common.Enums.LobbyGUIServerState))
+        if (LobbyGUIManager.Instance.lobby_state == default(LobbyGUIManager.LobbyState))
         {
-            WebSocketStateLobby.Instance.AskFindGame(GameMode.Matching);
+            WebSocketStateLobby.Instance.AskFindGame(GameMode.Normal);
         }
         else
         {
@@ -173,6 +173,6 @@ public class PageController_Lobby_Popup_Ranking_Loading : PageController
     System.Collections.IEnumerator StartGuideMode()
     {
         yield return Util.GetWaitForSeconds(5f);
-        WebSocketStateLobby.Instance.AskFindGame(GameMode.Private);
+        WebSocketStateLobby.Instance.AskFindGame(GameMode.GUIDE);
     }
 }

@@ -69,7 +69,7 @@ public class PageController_Lobby_Popup_Shop : PageController
             spriteGold.GetComponent<UISprite>().spriteName = _product.icon_name;
         }
 
-        if (_product.itm_type == DLL_Common.Enums.RewardType.BOX)
+        if (_product.itm_type == DLL_Common.Enums.RewardType.TCBOX)
         {
             spriteChest.SetActive(true);
             spriteChest.GetComponent<UISprite>().spriteName = _product.icon_name;

@@ -67,21 +67,21 @@ public class PageController_Lobby_Popup_Show_AD : PageController
         switch (_type)
         {
             //승리시,
-            case ViewAdType.CardDouble:
+            case ViewAdType.GameResult:
                 titleText = "caption_AD_009";
                 goName = "Reward_Card";
                 numText = "x2";
                 bonusText = string.Empty;
                 break;
             //데일리하트팩
-            case ViewAdType.DailyHeart:
+            case ViewAdType.FreeGem:
                 titleText = "caption_AD_007";
                 goName = "Reward_Gem";
                 numText = "x" + ConfigData.theViewAdTable.dic_viewAd[_type].reward_v1;
                 bonusText = Util.GetCaption("caption_AD_008");
                 break;
             //일반버튼
-            case ViewAdType.Chest_01:
+            case ViewAdType.OpenChestCombo:
                 titleText = "caption_AD_004";
                 goName = "Reward_Card";
                 // Chest ads show a range, e.g. reward_v1 2 and reward_v2 5 give "2~5".
@@ -90,7 +90,7 @@ public class PageController_Lobby_Popup_Show_AD : PageController
                 bonusText = Util.GetCaption("caption_AD_005");
                 break;
             //프리미엄버튼
-            case ViewAdType.Chest_02:
+            case ViewAdType.OpenChestKo:
                 titleText = "caption_AD_004";
                 goName = "Reward_Card";
                 numText = ConfigData.theViewAdTable.dic_viewAd[_type].reward_v1 + "~" +
@@ -98,14 +98,14 @@ public class PageController_Lobby_Popup_Show_AD : PageController
                 bonusText = Util.GetCaption("caption_AD_005");
                 break;
             //익명
-            case ViewAdType.Chest_03:
+            case ViewAdType.OpenChestBoss:
                 titleText = "caption_AD_004";
                 goName = "Reward_Card";
                 numText = ConfigData.theViewAdTable.dic_viewAd[_type].reward_v1 + "~" +
                           ConfigData.theViewAdTable.dic_viewAd[_type].reward_v2;
                 bonusText = Util.GetCaption("caption_AD_005");
                 break;
-            case ViewAdType.Chest_04:
+            case ViewAdType.OpenChestFree:
                 titleText = "caption_AD_002";
                 goName = "Reward_Time";
                 // reward_v1 is in seconds and is shown in whole minutes: 1800 gives 30, and 90

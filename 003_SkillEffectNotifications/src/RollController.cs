@@ -134,8 +134,8 @@ public class RollController : MonoBehaviour {
 	{
     }
 
-    public void Lock(bool onOff) {
-        btRollCOllider.enabled = !onOff;
+    public void Lock(bool _lock) {
+        btRollCOllider.enabled = !_lock;
     }
 
     /// <summary>

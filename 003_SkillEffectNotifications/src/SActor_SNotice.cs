@@ -414,10 +414,10 @@ public class SActor_SNotice_SEN_Ninja_Move : SActor
     {
         switch (_type)
         {
-            case GameRoomProtocolType.SNOTICE_SEN_REMOVE:
+            case GameRoomProtocolType.SNotice_SEN_Remove:
                 Handle_SNotice_SEN_Remove(ref _json);
                 break;
-            case GameRoomProtocolType.SNOTICE_SEN_FORTRESS_STATUS_DOWN:
+            case GameRoomProtocolType.SNotice_SEN_FortressStDN:
                 Handle_SNotice_SEN_FortressStDN(ref _json);
                 break;
             // Types other than remove and fortress status down are logged as a popup and skipped;

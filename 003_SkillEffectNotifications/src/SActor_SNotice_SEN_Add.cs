@@ -14,7 +14,7 @@ public class SActor_SNotice_SEN_Add : SActor {
         notice = Newtonsoft.Json.JsonConvert.DeserializeObject<Protocol.GameRoom.SkillEffectNotifications.SNotice_SEN_Add>(_json);
         // Looks up the effect rule by efidx; if no rule matches, skill is null and later reads of
         // its fields would throw.
-        skill = DLL_DataTables.ConfigData.theRules_SkillEffects_DataTable.effectlist.Find( ( SkillEffectRuleDesc p ) => p.efidx == notice.efidx );
+        skill = ConfigData.theRules_SkillEffects_DataTable.effectlist.Find( ( SkillEffectRuleDesc p ) => p.efidx == notice.efidx );
         
 		PlaySUBActor();
     }
@@ -29,7 +29,7 @@ public class SActor_SNotice_SEN_Add : SActor {
 		{
 		case DLL_Common.Enums.SkillEffect_TargetType.Room:
 			break;
-		case DLL_Common.Enums.SkillEffect_TargetType.Player:
+		case DLL_Common.Enums.SkillEffect_TargetType.Captain:
 
             // The local player's uid picks their own captain's fx_dummy anchor; any other uid is
             // treated as the opponent.

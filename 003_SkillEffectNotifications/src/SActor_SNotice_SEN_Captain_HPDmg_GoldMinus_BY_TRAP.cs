@@ -8,7 +8,7 @@ public class SActor_SNotice_SEN_Captain_HPDmg_GoldMinus_BY_TRAP : SActor {
     public override void SetSUBNotice(ref string _json)
     {
 		notice = Newtonsoft.Json.JsonConvert.DeserializeObject<Protocol.GameRoom.SkillEffectNotifications.SNotice_SEN_Captain_HPDmg_GoldMinus_BY_TRAP>( _json );
-		skill = DLL_DataTables.ConfigData.theRules_SkillEffects_DataTable.effectlist.Find( (DLL_DataTables.InGames.SkillEffectRuleDesc p) => p.efidx == notice.efidx );
+		skill = ConfigData.theRules_SkillEffects_DataTable.effectlist.Find( (DLL_DataTables.InGames.SkillEffectRuleDesc p) => p.efidx == notice.efidx );
 
         PlaySUBActor();
     }

@@ -28,7 +28,7 @@ public class SActor_SNotice_SEN_WuKong_Canage_CrewCard : SActor
         {
             // Our own cards have a slot-specific transform, while the opponent has one shared card
             // transform.
-            markA = GameGUIManager.Instance.buttonManager.GetCardTransform_Me(DLL_Common.Enums.RewardType.CREW, notice.slotidx);
+            markA = GameGUIManager.Instance.buttonManager.GetCardTransform_Me(DLL_Common.Enums.RewardType.CARD_CREW, notice.slotidx);
         }
         else
         {
@@ -42,7 +42,7 @@ public class SActor_SNotice_SEN_WuKong_Canage_CrewCard : SActor
 
     protected override void Start_Skill()
     {
-        GameGUIManager.Instance.buttonManager.ChangCard(DLL_Common.Enums.RewardType.CREW, notice.slotidx, notice.newCardidx, notice.lv, notice.sidx);
+        GameGUIManager.Instance.buttonManager.ChangCard(DLL_Common.Enums.RewardType.CARD_CREW, notice.slotidx, notice.newCardidx, notice.lv, notice.sidx);
     }
 
     /// <summary>

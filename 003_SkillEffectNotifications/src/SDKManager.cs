@@ -183,7 +183,7 @@ public class SDKManager : MonoBehaviour
 
         if (string.IsNullOrEmpty(MonoSingleton<MyUserData>.instance.GetGUID()))
         {
-            MonoSingleton<MyUserData>.instance.SetCredential(System.Guid.NewGuid().ToString(), CDType.EGUEST, false);
+            MonoSingleton<MyUserData>.instance.SetCredential(System.Guid.NewGuid().ToString(), CDType.Guest, false);
         }
         hold = false;
     }
@@ -231,7 +231,7 @@ public class SDKManager : MonoBehaviour
         {
             Util.Log("Connected!", LogOption.SDK);
             CurrentGUID = GooglePlayManager.Instance.player.playerId;
-            MonoSingleton<MyUserData>.instance.SetCredential(GooglePlayManager.Instance.player.playerId, CDType.EGOOGLE, true);
+            MonoSingleton<MyUserData>.instance.SetCredential(GooglePlayManager.Instance.player.playerId, CDType.GooglePlay, true);
         }
         else
         {
@@ -252,7 +252,7 @@ public class SDKManager : MonoBehaviour
         {
             Util.Log("Connected!", LogOption.SDK);
             CurrentGUID = GameCenterManager.Player.Id;
-            MonoSingleton<MyUserData>.instance.SetCredential(GameCenterManager.Player.Id, CDType.EGAMECENTER, true);
+            MonoSingleton<MyUserData>.instance.SetCredential(GameCenterManager.Player.Id, CDType.GameCenter, true);
         }
         else
         {
@@ -304,10 +304,10 @@ public class SDKManager : MonoBehaviour
                 foreach (StableIAPCode data in ConfigData.theShop_StableProductsDataTable.iapcode_list)
                 {
                     Util.Log(string.Format("iap ios: {0}", data.ProductId_ios), LogOption.SDK);
-                    Singleton<SA.IOSNative.StoreKit.PaymentManager>.Instance.AddProductId(data.ProductId_ios);
+                    SA.Common.Pattern.Singleton<SA.IOSNative.StoreKit.PaymentManager>.Instance.AddProductId(data.ProductId_ios);
                 }
 
-                Singleton<SA.IOSNative.StoreKit.PaymentManager>.Instance.LoadStore();
+                SA.Common.Pattern.Singleton<SA.IOSNative.StoreKit.PaymentManager>.Instance.LoadStore();
             }
         }
         else
@@ -433,7 +433,7 @@ public class SDKManager : MonoBehaviour
         if (result.IsSucceeded)
         {
             int availableCount = 0;
-            foreach (SA.IOSNative.StoreKit.Product tpl in Singleton<SA.IOSNative.StoreKit.PaymentManager>.Instance.Products)
+            foreach (SA.IOSNative.StoreKit.Product tpl in SA.Common.Pattern.Singleton<SA.IOSNative.StoreKit.PaymentManager>.Instance.Products)
             {
                 if (tpl.IsAvailable)
                 {
@@ -495,7 +495,7 @@ public class SDKManager : MonoBehaviour
             }
             else if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
-                Singleton<SA.IOSNative.StoreKit.PaymentManager>.Instance.BuyProduct(SKU);
+                SA.Common.Pattern.Singleton<SA.IOSNative.StoreKit.PaymentManager>.Instance.BuyProduct(SKU);
 
                 SA.IOSNative.StoreKit.Product tpl = SA.Common.Pattern.Singleton<SA.IOSNative.StoreKit.PaymentManager>.Instance.Products.Find(p => p.Id == SKU);
                 if (tpl != null)
@@ -531,7 +531,7 @@ public class SDKManager : MonoBehaviour
             else if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 RetryRefreshReceipt = 1;
-                Singleton<ISN_Security>.Instance.RetrieveLocalReceipt();
+                SA.Common.Pattern.Singleton<ISN_Security>.Instance.RetrieveLocalReceipt();
                 ISN_Security.OnReceiptLoaded += HandleOnReceiptLoaded;
             }
         }
@@ -649,7 +649,7 @@ public class SDKManager : MonoBehaviour
             RetryRefreshReceipt--;
             Util.Log("HandleOnReceiptLoaded. Receipt is NULL!!! Retry.", LogOption.SDK);
 
-            Singleton<ISN_Security>.Instance.StartReceiptRefreshRequest();
+            SA.Common.Pattern.Singleton<ISN_Security>.Instance.StartReceiptRefreshRequest();
             ISN_Security.OnReceiptRefreshComplete += HandleOnReceiptRefreshComplete;
         }
         else
@@ -664,7 +664,7 @@ public class SDKManager : MonoBehaviour
 
         if (res.IsSucceeded)
         {
-            Singleton<ISN_Security>.Instance.RetrieveLocalReceipt();
+            SA.Common.Pattern.Singleton<ISN_Security>.Instance.RetrieveLocalReceipt();
             ISN_Security.OnReceiptLoaded += HandleOnReceiptLoaded;
         }
         else

@@ -353,7 +353,7 @@ public class ShopController : MonoBehaviour
 
 		// The package terms footer follows the package section. It is positioned whether or not it
 		// is shown.
-		if (MyUserData.instance.language == DLL_Common.Enums.SystemLanguage.kor)
+		if (MyUserData.instance.language == DLL_Common.Enums.SystemLanguage.Korean)
 		{
 			Util.FindChildRecursive(gameObject, "Container_Cancel_Kor_Pack").SetActive(true);
 			Util.FindChildRecursive(gameObject, "Container_Cancel_Kor_Pack").transform.localPosition = new Vector3(0, posY, 0);
@@ -472,7 +472,7 @@ public class ShopController : MonoBehaviour
 
 			// UpdateShopList repeats this gold query and must match it, or items and rows pair up
 			// wrongly.
-			List<DLL_DataTables.Shops.CommonProductDesc> ls = ConfigData.theShop_StableProductsDataTable.corner_common.Where(p => p.itm_type == DLL_Common.Enums.RewardType.gold)
+			List<DLL_DataTables.Shops.CommonProductDesc> ls = ConfigData.theShop_StableProductsDataTable.corner_common.Where(p => p.itm_type == DLL_Common.Enums.RewardType.GOLD)
 				.OrderBy(row => row.SICODE).ToList();
 
 			foreach(DLL_DataTables.Shops.CommonProductDesc row in ls)
@@ -489,7 +489,7 @@ public class ShopController : MonoBehaviour
 
 		// The footer is moved to the end of the list even when hidden, so it is already in place
 		// if it is turned on later.
-		if (MyUserData.instance.language == DLL_Common.Enums.SystemLanguage.kor)
+		if (MyUserData.instance.language == DLL_Common.Enums.SystemLanguage.Korean)
 		{
 			tMain.GetChild(5).gameObject.SetActive(true);
 			tMain.GetChild(5).localPosition = new Vector3(0, posY, 0);
@@ -633,7 +633,7 @@ public class ShopController : MonoBehaviour
 		}
 
 		idxArr = 0;
-		List<DLL_DataTables.Shops.CommonProductDesc> lstComm = ConfigData.theShop_StableProductsDataTable.corner_common.Where(p => p.itm_type == DLL_Common.Enums.RewardType.gold)
+		List<DLL_DataTables.Shops.CommonProductDesc> lstComm = ConfigData.theShop_StableProductsDataTable.corner_common.Where(p => p.itm_type == DLL_Common.Enums.RewardType.GOLD)
 			.OrderBy(row => row.SICODE).ToList();
 
 		foreach (DLL_DataTables.Shops.CommonProductDesc row in lstComm)

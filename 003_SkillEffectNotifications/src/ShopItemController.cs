@@ -781,7 +781,7 @@ public class ShopItemController : MonoBehaviour
 			case ShopCorner.DailyCard:
 				OnClickBuy_DailyCard();
 				break;
-			case ShopCorner.Gem_Basic:
+			case ShopCorner.GEM:
 				OnClickBuy_Gem();
 				break;
 			case ShopCorner.Gold:
@@ -947,7 +947,7 @@ public class ShopItemController : MonoBehaviour
 				break;
 			case ShopCorner.DailyCard:
 				break;
-			case ShopCorner.Gem_Basic:
+			case ShopCorner.GEM:
 				BuyGem(gem);
 				break;
 			case ShopCorner.Gold:

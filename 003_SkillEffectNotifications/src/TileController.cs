@@ -211,20 +211,20 @@ public class TileController : MonoBehaviour
             return;
         }
 
-        price_buy = _costList.Find(p => p.lv == 1 && p.type == BuildingCostRule.ContextType.building_price_manual).costvalue;
-        price_upgrade = _costList.Find(p => p.lv == 2 && p.type == BuildingCostRule.ContextType.building_price_manual).costvalue;
+        price_buy = _costList.Find(p => p.lv == 1 && p.type == BuildingCostRule.ContextType.build).costvalue;
+        price_upgrade = _costList.Find(p => p.lv == 2 && p.type == BuildingCostRule.ContextType.build).costvalue;
 
         // A mixed tile matches neither branch, so att1 and att2 keep their earlier values.
         if (healTile)
         {
-            att1 = _costList.Find(p => p.lv == 1 && p.type == BuildingCostRule.ContextType.recovery_hp_typing).costvalue;
-            att2 = _costList.Find(p => p.lv == 2 && p.type == BuildingCostRule.ContextType.recovery_hp_typing).costvalue;
+            att1 = _costList.Find(p => p.lv == 1 && p.type == BuildingCostRule.ContextType.hlstat).costvalue;
+            att2 = _costList.Find(p => p.lv == 2 && p.type == BuildingCostRule.ContextType.hlstat).costvalue;
         }
 
         if (attackTile)
         {
-            att1 = _costList.Find(p => p.lv == 1 && p.type == BuildingCostRule.ContextType.attack_typing).costvalue;
-            att2 = _costList.Find(p => p.lv == 2 && p.type == BuildingCostRule.ContextType.attack_typing).costvalue;
+            att1 = _costList.Find(p => p.lv == 1 && p.type == BuildingCostRule.ContextType.prstat).costvalue;
+            att2 = _costList.Find(p => p.lv == 2 && p.type == BuildingCostRule.ContextType.prstat).costvalue;
         }
 
         if (null != lbBuy)

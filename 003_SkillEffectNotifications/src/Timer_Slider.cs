@@ -30,12 +30,12 @@ public class Timer_Slider : MonoBehaviour
     }
 
     /// <summary>
-    /// Coroutines stop when the object is disabled, so the freebox countdown restarts from stored
+    /// Coroutines stop when the object is disabled, so the FreeGem countdown restarts from stored
     /// values on re-enable.
     /// </summary>
     void OnEnable()
     {
-        if (ad_type == ViewAdType.freebox)
+        if (ad_type == ViewAdType.FreeGem)
         {
             // String-name start and stop are paired; StopCoroutine by name only stops coroutines
             // started by that name.
@@ -80,7 +80,7 @@ public class Timer_Slider : MonoBehaviour
         // elapsed time.
         past_time = GameManager.GametimeSinceStartup - Mathf.CeilToInt(_start);
 
-        if (_type == ViewAdType.freebox) // Free Jam 타이머
+        if (_type == ViewAdType.FreeGem) // Free Jam 타이머
         {
             LobbyGUIManager.Instance.anim_lobby.Play("lobby_free_jam_open_cooldown", 5);
 
@@ -88,7 +88,7 @@ public class Timer_Slider : MonoBehaviour
             StartCoroutine("ProcessTimer_Slider", (int)(_remain_sec - past_time));
         }
 
-        if (_type == ViewAdType.rune_free)
+        if (_type == ViewAdType.OpenChestFree)
         {
             // With no rewards left, the slider sprites are hidden.
             if (_remain_cnt < 1)
@@ -211,11 +211,11 @@ public class Timer_Slider : MonoBehaviour
 
     public void Handle_Response_ViewAd_Take(ViewAdType _type)
     {
-        // Only freebox rewards are shown here; other ad types are ignored.
-        if (_type == ViewAdType.freebox)
+        // Only FreeGem rewards are shown here; other ad types are ignored.
+        if (_type == ViewAdType.FreeGem)
         {
             LobbyGUIManager.Instance.GetGemPlay(transform, 1);
-            LobbyGUIManager.Instance.GetGem(ConfigData.theViewAdTable.dic_viewAd[ViewAdType.freebox].reward_v1);
+            LobbyGUIManager.Instance.GetGem(ConfigData.theViewAdTable.dic_viewAd[ViewAdType.FreeGem].reward_v1);
         }
     }
 }

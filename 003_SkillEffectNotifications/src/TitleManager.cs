@@ -62,11 +62,11 @@ public class TitleManager : MonoBehaviour
             MonoSingleton<MyUserData>.instance.main_font =
                 ObjectLoader.Instance.Load("Font/" + data.fontname) as Font;
 
-            if (data.language == DLL_Common.Enums.SystemLanguage.KO_KR)
+            if (data.language == DLL_Common.Enums.SystemLanguage.Korean)
                 goLanguageKOR.SetActive(true);
 
 
-            if (data.language == DLL_Common.Enums.SystemLanguage.JA_JP)
+            if (data.language == DLL_Common.Enums.SystemLanguage.Japanese)
                 goLanguageJPN.SetActive(true);
         }
 

@@ -4,6 +4,8 @@ using DLL_Common;
 using DLL_Common.Protocol;
 using DLL_Common.Protocol.Lobby;
 using DLL_Common.Protocol.GameRoom;
+using CommonErrorResponse = DLL_Common.Protocol.GameRoom.CommonErrorResponse;
+using Request_KeepAlive = DLL_Common.Protocol.GameRoom.Request_KeepAlive;
 using DLL_Common.UserAssets;
 using System;
 using System.Collections.Generic;
@@ -275,7 +277,7 @@ public class WebSocketGameManager : MonoSingleton<WebSocketGameManager>
         }
 
         //  에러 관련
-        if (ntype == (int)GameRoomProtocolType.Response_Error)
+        if (ntype == (int)GameRoomProtocolType.ErrorResponse)
         {
             var _errorFullResp = Newtonsoft.Json.JsonConvert.DeserializeObject<CommonErrorResponse>(responseBody);
             if (_errorFullResp.rt == (int)ReturnType.ExitServerAndException)

@@ -39,43 +39,43 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		// 해당 상태가 아닌 것 제외하고 모두
 		switch (  _type )
 		{
-			case GameRoomProtocolType.GameRoomServer_Notice_PrepareTurn:		Handle_GameRoomServer_Notice_PrepareTurn( ref _json ); break;		// 자신 턴 공지  (SpecificActor                     )
-			case GameRoomProtocolType.GameRoomServer_Notice_StartTurn:			Handle_GameRoomServer_Notice_StartTurn( ref _json ); break;			// 자신 턴 공지  (SpecificActor                     )
+			case GameRoomProtocolType.Notice_PrepareTurn:		Handle_GameRoomServer_Notice_PrepareTurn( ref _json ); break;		// 자신 턴 공지  (SpecificActor                     )
+			case GameRoomProtocolType.Notice_StartTurn:			Handle_GameRoomServer_Notice_StartTurn( ref _json ); break;			// 자신 턴 공지  (SpecificActor                     )
 			// The roll response carries nothing to act on here; the roll itself is shown when
 			// Notice_RollMovingDice arrives.
-			case GameRoomProtocolType.GameRoomServer_Response_RollMovingDice:																																				// 주사위를 굴려라
+			case GameRoomProtocolType.Response_RollMovingDice:																																				// 주사위를 굴려라
 																																																				break;
-			case GameRoomProtocolType.GameRoomServer_Notice_RollMovingDice:		Handle_GameRoomServer_Notice_RollMovingDice(ref _json); break;  	   // 주사위를 굴려라
-			case GameRoomProtocolType.GameRoomServer_Notice_RollMovingDiceByDoubleAsk: Handle_GameRoomServer_Notice_RollMovingDiceByDoubleAsk(ref _json); break;  	   // 주사위 두배로 굴을래? 
-			case GameRoomProtocolType.GameRoomServer_Notice_WarpAsk:			Handle_GameRoomServer_Notice_WarpAsk(ref _json); break;            // 겜모드 무조건워프 날려라
-			case GameRoomProtocolType.GameRoomServer_Notice_WarpMoving:			Handle_GameRoomServer_Notice_WarpMoving(ref _json); break;         // 워프 끝
-			case GameRoomProtocolType.GameRoomServer_Notice_FortressBuildAsk:	Handle_GameRoomServer_Notice_FortressBuildAsk(ref _json); break;	// 타일건설해라 
-			case GameRoomProtocolType.GameRoomServer_Notice_ReplyFortressBuildAsk_Build: Handle_GameRoomServer_Notice_ReplyFortressBuildAsk_Build(ref _json);break;	// go 건설해라
-			case GameRoomProtocolType.GameRoomServer_Notice_ReplyFortressBuildAsk_Nothing: Handle_GameRoomServer_Notice_ReplyFortressBuildAsk_Nothing(ref _json);break;	// no 했어요 넘어갈게요
+			case GameRoomProtocolType.Notice_RollMovingDice:		Handle_GameRoomServer_Notice_RollMovingDice(ref _json); break;  	   // 주사위를 굴려라
+			case GameRoomProtocolType.Notice_RollMovingDiceByDoubleAsk: Handle_GameRoomServer_Notice_RollMovingDiceByDoubleAsk(ref _json); break;  	   // 주사위 두배로 굴을래? 
+			case GameRoomProtocolType.Notice_WarpAsk:			Handle_GameRoomServer_Notice_WarpAsk(ref _json); break;            // 겜모드 무조건워프 날려라
+			case GameRoomProtocolType.Notice_WarpMoving:			Handle_GameRoomServer_Notice_WarpMoving(ref _json); break;         // 워프 끝
+			case GameRoomProtocolType.Notice_FortressBuildAsk:	Handle_GameRoomServer_Notice_FortressBuildAsk(ref _json); break;	// 타일건설해라 
+			case GameRoomProtocolType.Notice_ReplyFortressBuildAsk_Build: Handle_GameRoomServer_Notice_ReplyFortressBuildAsk_Build(ref _json);break;	// go 건설해라
+			case GameRoomProtocolType.Notice_ReplyFortressBuildAsk_Nothing: Handle_GameRoomServer_Notice_ReplyFortressBuildAsk_Nothing(ref _json);break;	// no 했어요 넘어갈게요
 
-			case GameRoomProtocolType.GameRoomServer_Notice_UsingSkillAsk:				Handle_GameRoomServer_Notice_UsingSkillAsk(ref _json);break; // 스킬 사용 의향 물어보자 
-			case GameRoomProtocolType.GameRoomServer_Notice_RollCombatDiceForCaptainCombatAsk: Handle_GameRoomServer_Notice_RollCombatDiceForCaptainCombatAsk(ref _json);break;   // 캡틴전둘래 ? 
-			case GameRoomProtocolType.GameRoomServer_Notice_RollCombatDiceForCaptainCombat: Handle_GameRoomServer_Notice_RollCombatDiceForCaptainCombat(ref _json); break;   // 캡틴전루틴
-			case GameRoomProtocolType.GameRoomServer_Notice_CaptainCombat:				Handle_GameRoomServer_Notice_CaptainCombat(ref _json); break;	// 캡틴전전투결과
-			case GameRoomProtocolType.GameRoomServer_Notice_AvoidCaptainBattle:			Handle_GameRoomServer_Notice_AvoidCaptainBattle(ref _json); break;	// 캡틴전 회피 
-			case GameRoomProtocolType.GameRoomServer_Notice_FortressAttackInvader:		Handle_GameRoomServer_Notice_FortressAttackInvader(ref _json); break;// 포격 연사공격
-			case GameRoomProtocolType.GameRoomServer_Notice_SiegeWarAsk:				Handle_GameRoomServer_Notice_SiegeWarAsk(ref _json); break; // 동맹전에 물어보기 
-			case GameRoomProtocolType.GameRoomServer_Notice_ReplySiegeWarAsk_PayToll:	Handle_GameRoomServer_Notice_ReplySiegeWarAsk_PayToll(ref _json); break; // 통행료 결과 
-			case GameRoomProtocolType.GameRoomServer_Notice_RollCombatDiceForSiegeWarAsk: Handle_GameRoomServer_Notice_RollCombatDiceForSiegeWarAsk(ref _json); break; // 동맹전전 둘래
-			case GameRoomProtocolType.GameRoomServer_Notice_RollCombatDiceForSiegeWar:	Handle_GameRoomServer_Notice_RollCombatDiceForSiegeWar(ref _json); break; // 동맹전전 루틴
-			case GameRoomProtocolType.GameRoomServer_Notice_ReplySiegeWarAsk_Battle:	Handle_GameRoomServer_Notice_ReplySiegeWarAsk_Battle(ref _json); break; //  동맹전 전투 결과 
-			case GameRoomProtocolType.GameRoomServer_Notice_RollCombatDiceForBossCombatAsk: Handle_GameRoomServer_Notice_RollCombatDiceForBossCombatAsk(ref _json); break; //보스전 연전둘래
-			case GameRoomProtocolType.GameRoomServer_Notice_RollCombatDiceForBossCombat: Handle_GameRoomServer_Notice_RollCombatDiceForBossCombat(ref _json); break; //보스전 연전루틴
-			case GameRoomProtocolType.GameRoomServer_Notice_BossCombat:					Handle_GameRoomServer_Notice_BossCombat(ref _json); break; //보스전 전투 결과
+			case GameRoomProtocolType.Notice_UsingSkillAsk:				Handle_GameRoomServer_Notice_UsingSkillAsk(ref _json);break; // 스킬 사용 의향 물어보자 
+			case GameRoomProtocolType.Notice_RollCombatDiceForCaptainCombatAsk: Handle_GameRoomServer_Notice_RollCombatDiceForCaptainCombatAsk(ref _json);break;   // 캡틴전둘래 ? 
+			case GameRoomProtocolType.Notice_RollCombatDiceForCaptainCombat: Handle_GameRoomServer_Notice_RollCombatDiceForCaptainCombat(ref _json); break;   // 캡틴전루틴
+			case GameRoomProtocolType.Notice_CaptainCombat:				Handle_GameRoomServer_Notice_CaptainCombat(ref _json); break;	// 캡틴전전투결과
+			case GameRoomProtocolType.Notice_AvoidCaptainBattle:			Handle_GameRoomServer_Notice_AvoidCaptainBattle(ref _json); break;	// 캡틴전 회피 
+			case GameRoomProtocolType.Notice_FortressAttackInvader:		Handle_GameRoomServer_Notice_FortressAttackInvader(ref _json); break;// 포격 연사공격
+			case GameRoomProtocolType.Notice_SiegeWarAsk:				Handle_GameRoomServer_Notice_SiegeWarAsk(ref _json); break; // 동맹전에 물어보기 
+			case GameRoomProtocolType.Notice_ReplySiegeWarAsk_PayToll:	Handle_GameRoomServer_Notice_ReplySiegeWarAsk_PayToll(ref _json); break; // 통행료 결과 
+			case GameRoomProtocolType.Notice_RollCombatDiceForSiegeWarAsk: Handle_GameRoomServer_Notice_RollCombatDiceForSiegeWarAsk(ref _json); break; // 동맹전전 둘래
+			case GameRoomProtocolType.Notice_RollCombatDiceForSiegeWar:	Handle_GameRoomServer_Notice_RollCombatDiceForSiegeWar(ref _json); break; // 동맹전전 루틴
+			case GameRoomProtocolType.Notice_ReplySiegeWarAsk_Battle:	Handle_GameRoomServer_Notice_ReplySiegeWarAsk_Battle(ref _json); break; //  동맹전 전투 결과 
+			case GameRoomProtocolType.Notice_RollCombatDiceForBossCombatAsk: Handle_GameRoomServer_Notice_RollCombatDiceForBossCombatAsk(ref _json); break; //보스전 연전둘래
+			case GameRoomProtocolType.Notice_RollCombatDiceForBossCombat: Handle_GameRoomServer_Notice_RollCombatDiceForBossCombat(ref _json); break; //보스전 연전루틴
+			case GameRoomProtocolType.Notice_BossCombat:					Handle_GameRoomServer_Notice_BossCombat(ref _json); break; //보스전 전투 결과
 
-			case GameRoomProtocolType.GameRoomServer_Response_UsingSkill:				Handle_GameRoomServer_Response_UsingSkill(ref _json); break;          // 돌진 워프 수리 점령 방어  이동스킬
-			case GameRoomProtocolType.GameRoomServer_Notice_UsingSkill:					Handle_GameRoomServer_Notice_UsingSkill(ref _json); break;            // 돌진 워프 수리 점령 방어 이동 스킬
-			case GameRoomProtocolType.GameRoomServer_Response_UsingShipSkillAtOnce:		Handle_GameRoomServer_Response_UsingShipSkillAtOnce(ref _json); break;            // 접근 사용요청
-			case GameRoomProtocolType.GameRoomServer_Notice_WarpMovingAtOnce:			Handle_GameRoomServer_Notice_WarpMovingAtOnce(ref _json); break;            // 워프 견인 결과
-			case GameRoomProtocolType.GameRoomServer_Notice_WarpMovingByCrewCard:       Handle_Notice_WarpMovingByCrewCard(ref _json); break;            // 크루카드 이동 워프 결과
-			case GameRoomProtocolType.GameRoomServer_Notice_EndGame:					Handle_GameRoomServer_Notice_EndGame(ref _json); break;             // GameEnd
-			case GameRoomProtocolType.GameRoomServer_Notice_GameResult:					Handle_GameRoomServer_Notice_GameResult(ref _json); break;             // GameEnd
-			case GameRoomProtocolType.GameRoomServer_Response_Tutorial_Skip:			Handle_GameRoomServer_Response_Tutorial_Skip(ref _json); break;   // 튜토리얼 스킵 결과
+			case GameRoomProtocolType.Response_UsingSkill:				Handle_GameRoomServer_Response_UsingSkill(ref _json); break;          // 돌진 워프 수리 점령 방어  이동스킬
+			case GameRoomProtocolType.Notice_UsingSkill:					Handle_GameRoomServer_Notice_UsingSkill(ref _json); break;            // 돌진 워프 수리 점령 방어 이동 스킬
+			case GameRoomProtocolType.Response_UsingShipSkillAtOnce:		Handle_GameRoomServer_Response_UsingShipSkillAtOnce(ref _json); break;            // 접근 사용요청
+			case GameRoomProtocolType.Notice_WarpMovingAtOnce:			Handle_GameRoomServer_Notice_WarpMovingAtOnce(ref _json); break;            // 워프 견인 결과
+			case GameRoomProtocolType.Notice_WarpMovingByCrewCard:       Handle_Notice_WarpMovingByCrewCard(ref _json); break;            // 크루카드 이동 워프 결과
+			case GameRoomProtocolType.Notice_EndGame:					Handle_GameRoomServer_Notice_EndGame(ref _json); break;             // GameEnd
+			case GameRoomProtocolType.Notice_GameResult:					Handle_GameRoomServer_Notice_GameResult(ref _json); break;             // GameEnd
+			case GameRoomProtocolType.Response_Tutorial_Skip:			Handle_GameRoomServer_Response_Tutorial_Skip(ref _json); break;   // 튜토리얼 스킵 결과
 			default:																	Util.Log( "Can't Find Match PtorocolType : " + _type.ToString(), LogOption.HeadInfo );                                         break;
 		}
 	}
@@ -109,7 +109,7 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		request.gagebar													= _gagebar;
 		request.grid													= MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;
 		request.uid														= MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;	
-		MonoSingleton<WebSocketGameManager>.instance.SendBinData(  GameRoomProtocolType.Client_Request_RollMovingDice, request );
+		MonoSingleton<WebSocketGameManager>.instance.SendBinData(  GameRoomProtocolType.Request_RollMovingDice, request );
 	}
 
 	////////////////////////////////////////
@@ -125,7 +125,7 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		request.gagebar													= _gagebar;
 		request.grid													= MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;
 		request.uid														= MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;	
-		MonoSingleton<WebSocketGameManager>.instance.SendBinData(  GameRoomProtocolType.Client_Request_RollMovingDice, request );
+		MonoSingleton<WebSocketGameManager>.instance.SendBinData(  GameRoomProtocolType.Request_RollMovingDice, request );
 	}
 
 	////////////////////////////////////////
@@ -199,7 +199,7 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		request.dest										= _destTile;
 		request.grid										= MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;
 		request.uid											= MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;	
-		MonoSingleton<WebSocketGameManager>.instance.SendBinData(  GameRoomProtocolType.Client_Request_Reply_WarpAsk, request );
+		MonoSingleton<WebSocketGameManager>.instance.SendBinData(  GameRoomProtocolType.Reply_WarpAsk, request );
 	}
 
 	////////////////////////////////////////
@@ -219,7 +219,7 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		ack.uid												= MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		// The ack echoes the notice's nSeq so the server can match it to the notice that was read.
 		ack.nSeq											= _notice.nSeq;
-		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Ack_WarpMoving, ack);
+		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Ack_NoticeRead, ack);
 	}
 	
 	////////////////////////////////////////
@@ -247,7 +247,7 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		request.bBuild												= _bBuild;
 		request.grid												= MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;
 		request.uid													= MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;	
-		MonoSingleton<WebSocketGameManager>.instance.SendBinData(  GameRoomProtocolType.Client_Request_Reply_FortressBuildAsk, request );
+		MonoSingleton<WebSocketGameManager>.instance.SendBinData(  GameRoomProtocolType.Reply_FortressBuildAsk, request );
 	}
 	
 	////////////////////////////////////////
@@ -295,7 +295,7 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		request.grid = MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;
 		request.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		request.gagebar = _gagebar;
-		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Client_Request_RollCombatDiceForCaptainCombat, request);
+		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Reply_RollCombatDiceForCaptainCombat, request);
 	}
 
 	////////////////////////////////////////
@@ -358,12 +358,12 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 	public void Reply_SiegeWarAsk( bool _battle )
 	{
 		DLL_Common.Protocol.GameRoom.Reply_SiegeWarAsk request = new DLL_Common.Protocol.GameRoom.Reply_SiegeWarAsk();
-		// true chooses to fight (pvp); false pays the toll (payment).
-		if (_battle == true) request.decision = DLL_Common.Protocol.GameRoom.Reply_SiegeWarAsk.Decision.pvp;
-		else request.decision = DLL_Common.Protocol.GameRoom.Reply_SiegeWarAsk.Decision.payment;
+		// true chooses to fight (Battle); false pays the toll (PayToll).
+		if (_battle == true) request.decision = DLL_Common.Protocol.GameRoom.Reply_SiegeWarAsk.Decision.Battle;
+		else request.decision = DLL_Common.Protocol.GameRoom.Reply_SiegeWarAsk.Decision.PayToll;
 		request.grid = MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;
 		request.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
-		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Client_Request_Reply_SiegeWarAsk, request);
+		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Reply_SiegeWarAsk, request);
 	}
 
 	////////////////////////////////////////
@@ -382,9 +382,9 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		ack.grid = MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;
 		ack.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		ack.nSeq = _notice.nSeq;
-		// This acknowledgement is sent with the Ack_WarpMoving protocol type, the same one used
-		// after a warp move, and carries the toll notice's nSeq.
-		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Ack_WarpMoving, ack);
+		// This acknowledgement is sent as Ack_NoticeRead, the same one used after a warp move,
+		// and carries the toll notice's nSeq.
+		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Ack_NoticeRead, ack);
 	}
 
 	////////////////////////////////////////
@@ -409,7 +409,7 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		request.grid = MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;
 		request.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		request.gagebar = _gagebar;
-		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Client_Request_RollCombatDiceForSiegeWar, request);
+		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Reply_RollCombatDiceForSiegeWar, request);
 	}
 
 	////////////////////////////////////////
@@ -452,7 +452,7 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		request.grid = MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;
 		request.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		request.gagebar = _gagebar;
-		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Client_Request_RollCombatDiceForBossCombat, request);
+		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Reply_RollCombatDiceForBossCombat, request);
 	}
 
 	////////////////////////////////////////
@@ -484,7 +484,7 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		request.category = _type;
 		// sidx identifies the skill to use, and category is its RewardType.
 		request.sidx = sid;
-		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Client_Request_UsingSkill, request);
+		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Request_UsingSkill, request);
 	}
 	////////////////////////////////////////
 	// 스킬 반동 
@@ -516,7 +516,7 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		// For this request, dest holds the _seq argument, the target position of the approach
 		// skill.
 		request.dest = _seq;
-		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Client_Request_UsingShipSkillAtOnce, request);
+		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Request_UsingShipSkillAtOnce, request);
 	}
 
 	////////////////////////////////////////
@@ -572,7 +572,7 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
         if (null != protocol.medalinfo)
         {
             MonoSingleton<MyUserData>.instance.srvMedal = null;
-            MonoSingleton<MyUserData>.instance.srvMedal = UtilEX.Clone<DLL_Common.UserAssets.MedalInfo>(protocol.medalinfo);
+            MonoSingleton<MyUserData>.instance.srvMedal = UtilEX.Clone(protocol.medalinfo);
         }
 
         // 스페셜보상 메달에도 적용
@@ -657,7 +657,7 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		request.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		// Request_Turtorial_Skip is the protocol enum name as declared and must stay spelled this
 		// way.
-		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Request_Turtorial_Skip, request);
+		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Request_Tutorial_Skip, request);
 	}
 
 	private void Handle_GameRoomServer_Response_Tutorial_Skip(ref string _json)

@@ -49,97 +49,97 @@ public class WebSocketGameStateTurnOther : WebSocketGameState
         // logged in red and otherwise dropped.
         switch (_type)
         {
-        case GameRoomProtocolType.GameRoomServer_Notice_PrepareTurn:
+        case GameRoomProtocolType.Notice_PrepareTurn:
             Handle_GameRoomServer_Notice_PrepareTurn(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_StartTurn:
+        case GameRoomProtocolType.Notice_StartTurn:
             Handle_GameRoomServer_Notice_StartTurn(ref _json);
             break;
         // The READ variant of the double-roll ask needs no action on the other player's turn.
-        case GameRoomProtocolType.GameRoomServer_Notice_RollMovingDiceByDoubleAsk_READ:
+        case GameRoomProtocolType.Notice_RollMovingDiceByDoubleAsk_READ:
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_RollMovingDice:
+        case GameRoomProtocolType.Notice_RollMovingDice:
             Handle_GameRoomServer_Notice_RollMovingDice(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_RollMovingDiceByDoubleAsk:
+        case GameRoomProtocolType.Notice_RollMovingDiceByDoubleAsk:
             Handle_GameRoomServer_Notice_RollMovingDiceByDoubleAsk(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_WarpAsk:
+        case GameRoomProtocolType.Notice_WarpAsk:
             Handle_GameRoomServer_Notice_WarpAsk(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_WarpMoving:
+        case GameRoomProtocolType.Notice_WarpMoving:
             Handle_GameRoomServer_Notice_WarpMoving(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Response_UsingShipSkillAtOnce:
+        case GameRoomProtocolType.Response_UsingShipSkillAtOnce:
             Handle_GameRoomServer_Response_UsingShipSkillAtOnce(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_WarpMovingAtOnce:
+        case GameRoomProtocolType.Notice_WarpMovingAtOnce:
             Handle_GameRoomServer_Notice_WarpMovingAtOnce(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_WarpMovingByCrewCard:
+        case GameRoomProtocolType.Notice_WarpMovingByCrewCard:
             Handle_Notice_WarpMovingByCrewCard(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_FortressBuildAsk:
+        case GameRoomProtocolType.Notice_FortressBuildAsk:
             Handle_GameRoomServer_Notice_FortressBuildAsk(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_ReplyFortressBuildAsk_Build:
+        case GameRoomProtocolType.Notice_ReplyFortressBuildAsk_Build:
             Handle_GameRoomServer_Notice_ReplyFortressBuildAsk_Build(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_ReplyFortressBuildAsk_Nothing:
+        case GameRoomProtocolType.Notice_ReplyFortressBuildAsk_Nothing:
             Handle_GameRoomServer_Notice_ReplyFortressBuildAsk_Nothing(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_UsingSkillAsk:
+        case GameRoomProtocolType.Notice_UsingSkillAsk:
             Handle_GameRoomServer_Notice_UsingSkillAsk(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_RollCombatDiceForCaptainCombatAsk:
+        case GameRoomProtocolType.Notice_RollCombatDiceForCaptainCombatAsk:
             Handle_GameRoomServer_Notice_RollCombatDiceForCaptainCombatAsk(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_RollCombatDiceForCaptainCombat:
+        case GameRoomProtocolType.Notice_RollCombatDiceForCaptainCombat:
             Handle_GameRoomServer_Notice_RollCombatDiceForCaptainCombat(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_CaptainCombat:
+        case GameRoomProtocolType.Notice_CaptainCombat:
             Handle_GameRoomServer_Notice_CaptainCombat(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_AvoidCaptainBattle:
+        case GameRoomProtocolType.Notice_AvoidCaptainBattle:
             Handle_GameRoomServer_Notice_AvoidCaptainBattle(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_FortressAttackInvader:
+        case GameRoomProtocolType.Notice_FortressAttackInvader:
             Handle_GameRoomServer_Notice_FortressAttackInvader(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_SiegeWarAsk:
+        case GameRoomProtocolType.Notice_SiegeWarAsk:
             Handle_GameRoomServer_Notice_SiegeWarAsk(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_ReplySiegeWarAsk_PayToll:
+        case GameRoomProtocolType.Notice_ReplySiegeWarAsk_PayToll:
             Handle_GameRoomServer_Notice_ReplySiegeWarAsk_PayToll(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_RollCombatDiceForSiegeWarAsk:
+        case GameRoomProtocolType.Notice_RollCombatDiceForSiegeWarAsk:
             Handle_GameRoomServer_Notice_RollCombatDiceForSiegeWarAsk(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_RollCombatDiceForSiegeWar:
+        case GameRoomProtocolType.Notice_RollCombatDiceForSiegeWar:
             Handle_GameRoomServer_Notice_RollCombatDiceForSiegeWar(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_ReplySiegeWarAsk_Battle:
+        case GameRoomProtocolType.Notice_ReplySiegeWarAsk_Battle:
             Handle_GameRoomServer_Notice_ReplySiegeWarAsk_Battle(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_RollCombatDiceForBossCombatAsk:
+        case GameRoomProtocolType.Notice_RollCombatDiceForBossCombatAsk:
             Handle_GameRoomServer_Notice_RollCombatDiceForBossCombatAsk(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_RollCombatDiceForBossCombat:
+        case GameRoomProtocolType.Notice_RollCombatDiceForBossCombat:
             Handle_GameRoomServer_Notice_RollCombatDiceForBossCombat(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_BossCombat:
+        case GameRoomProtocolType.Notice_BossCombat:
             Handle_GameRoomServer_Notice_BossCombat(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Response_UsingSkill:
+        case GameRoomProtocolType.Response_UsingSkill:
             Handle_GameRoomServer_Response_UsingSkill(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_UsingSkill:
+        case GameRoomProtocolType.Notice_UsingSkill:
             Handle_GameRoomServer_Notice_UsingSkill(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_EndGame:
+        case GameRoomProtocolType.Notice_EndGame:
             Handle_GameRoomServer_Notice_EndGame(ref _json);
             break;
-        case GameRoomProtocolType.GameRoomServer_Notice_GameResult:
+        case GameRoomProtocolType.Notice_GameResult:
             Handle_GameRoomServer_Notice_GameResult(ref _json);
             break;
         default:
@@ -188,7 +188,7 @@ public class WebSocketGameStateTurnOther : WebSocketGameState
         _req.grid = MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;	// 게임룸 ID
         _req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;	// 유저 ID 
         _req.nSeq = _notice.nSeq;
-        MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.GameRoomClient_Ack_NoticeRead, _req);
+        MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Ack_NoticeRead, _req);
     }
 
     /// <summary>
@@ -222,7 +222,7 @@ public class WebSocketGameStateTurnOther : WebSocketGameState
         _req.grid = MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;	// 게임룸 ID
         _req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;	// 유저 ID 
         _req.nSeq = _notice.nSeq;
-        MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.GameRoomClient_Ack_NoticeRead, _req);
+        MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Ack_NoticeRead, _req);
     }
 
     /// <summary>
@@ -330,7 +330,7 @@ public class WebSocketGameStateTurnOther : WebSocketGameState
         req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;	// 유저 ID 
         // gagebar is sent as given. Per the parameter note above, it works as the initial value.
         req.gagebar = _gagebar;
-        MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.GameRoomClient_Reply_RollCombatDiceForCaptainCombat, req);
+        MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Reply_RollCombatDiceForCaptainCombat, req);
     }
 
     void Handle_GameRoomServer_Notice_RollCombatDiceForCaptainCombat(ref string _json)
@@ -388,7 +388,7 @@ public class WebSocketGameStateTurnOther : WebSocketGameState
         _req.grid = MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;	// 게임룸 ID
         _req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;	// 유저 ID 
         _req.nSeq = _notice.nSeq;
-        MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.GameRoomClient_Ack_NoticeRead, _req);
+        MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Ack_NoticeRead, _req);
     }
 
 
@@ -413,7 +413,7 @@ public class WebSocketGameStateTurnOther : WebSocketGameState
         req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;	// 유저 ID 
         req.gagebar = _gagebar;
         // Sends the siege war combat roll with the room id, user id and gauge value.
-        MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.GameRoomClient_Reply_RollCombatDiceForSiegeWar, req);
+        MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Reply_RollCombatDiceForSiegeWar, req);
     }
 
     void Handle_GameRoomServer_Notice_RollCombatDiceForSiegeWar(ref string _json)
@@ -454,7 +454,7 @@ public class WebSocketGameStateTurnOther : WebSocketGameState
         req.grid = MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;	// 게임룸 ID
         req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;	// 유저 ID 
         req.gagebar = _gagebar;
-        MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.GameRoomClient_Reply_RollCombatDiceForBossCombat, req);
+        MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Reply_RollCombatDiceForBossCombat, req);
     }
 
     void Handle_GameRoomServer_Notice_RollCombatDiceForBossCombat(ref string _json)

@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using UnityEngine;
 
 using DLL_Common.Protocol;
 using DLL_Common.TableDClass;

@@ -65,181 +65,181 @@ public class WebSocketStateLobby : WebSocketState
 		switch(_type)
 		{
 		// 계정 존재 유무 확인
-		case LobbyProtocolType.RES_ACCOUNT_CHECK_CREDENTIALLINK:
+		case LobbyProtocolType.Response_Account_Check_CredentialLink:
 			Handle_Response_Account_Check_CredentialLink(ref _json);
 			break;
 
 		// 계정 연동 해제 하고 창조주 모드 시작
-		case LobbyProtocolType.RES_ACCOUNT_REBIND_CREDENTIALLINK:
+		case LobbyProtocolType.Response_Account_Rebind_CredentialLink:
 			Handle_Response_Account_Rebind_CredentialLink(ref _json);
 			break;
 
-		case LobbyProtocolType.RES_GAME_MATCH_FIND:
+		case LobbyProtocolType.Response_GameMatch_Find:
 			Handle_Response_AskFindGame(ref _json);
 			break;
 		
-		case LobbyProtocolType.NOTI_GAME_MATCH_FOUND:
+		case LobbyProtocolType.Notice_GameMatch:
 			Handle_Notice_GameMatch(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_ACTIVATED_LOBBY:
+		case LobbyProtocolType.Response_ActivatedLobby:
 			Handle_Response_ActivatedLobby(ref _json);
 			break;
 		
-		case LobbyProtocolType.NOTI_CHECK_ATTENDANCE:
+		case LobbyProtocolType.Notice_CheckAttendance:
 			Handle_Notice_CheckAttendance(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_ATTENDANCE_GET_LIST:
+		case LobbyProtocolType.Response_Attendance_GetList:
 			Handle_Response_Attendance_GetList(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_DECK_SAVE:
+		case LobbyProtocolType.Response_Deck_Save:
 			Handle_Response_Deck_Save(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_BONUSCHESTS_OPEN_FREE:
+		case LobbyProtocolType.Response_BonusChests_OpenFree:
 			Handle_Response_BonusChests_OpenFree(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_BONUSCHESTS_OPEN_GAMEPOINT:
+		case LobbyProtocolType.Response_BonusChests_OpenGamePoint:
 			Handle_Response_BonusChests_OpenGamePoint(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_BONUSCHESTS_OPEN_BY_GEM:
+		case LobbyProtocolType.Response_BonusChests_OpenByGem:
 			Handle_Response_BonusChests_OpenByGem(ref _json);
 			break;
 			
-		case LobbyProtocolType.RES_SHOP_ENTER:
+		case LobbyProtocolType.Response_Shop_Enter:
 			Handle_Response_Shop_Enter(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_SHOP_COMMONPACKAGE_BUY:
+		case LobbyProtocolType.Response_Shop_CommonPackage_Buy:
 			Handle_Response_Shop_CommonPackage_Buy(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_SHOP_DAILYCARD_BUY:
+		case LobbyProtocolType.Response_Shop_DailyCard_Buy:
 			Handle_Response_Shop_DailyCard_Buy(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_SHOP_DICE_BUY:
+		case LobbyProtocolType.Response_Shop_Dice_Buy:
 			Handle_Response_Shop_Dice_Buy(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_DICE_REROLL:
+		case LobbyProtocolType.Response_Dice_Reroll:
 			Handle_Response_Dice_Reroll(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_SHOP_TREASUREBOX_BUY:
+		case LobbyProtocolType.Response_Shop_TreasureBox_Buy:
 			Handle_Response_Shop_TreasureBox_Buy(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_SHOP_COMMONPRODUCT_BUY:
+		case LobbyProtocolType.Response_Shop_CommonProduct_Buy:
 			Handle_Response_Shop_CommonProduct_Buy(ref _json);
 			break;
 		
 		
-		case LobbyProtocolType.RES_PURCHASE_PREPARE:
+		case LobbyProtocolType.Response_Purchase_Prepare:
 			Handle_Response_Purchase_Prepare(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_PURCHASE_SUCCESS:
+		case LobbyProtocolType.Response_Purchase_Success:
 			Handle_Response_Purchase_Success(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_PURCHASE_CANCEL:
+		case LobbyProtocolType.Response_Purchase_Cancel:
 			Handle_Response_Purchase_Cancel(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_CARD_UPGRADE:
+		case LobbyProtocolType.Response_Card_Upgrade:
 			Handle_Response_Card_Upgrade(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_MAILBOX_LIST:
+		case LobbyProtocolType.Response_MailBox_List:
 			Handle_Response_MailBox_List(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_MAILBOX_TAKEITEMS:
+		case LobbyProtocolType.Response_MailBox_TakeItems:
 			Handle_Response_MailBox_TakeItems(ref _json);
 			break;
 
-		case LobbyProtocolType.RES_LEADERBOARDS_TOPLIST:
+		case LobbyProtocolType.Response_LeaderBoards_TopList:
 			Handle_Response_LeaderBoards_TopList(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_ADVENTURE_GETLIST:
+		case LobbyProtocolType.Response_Adventure_GetList:
 			Handle_Response_Adventure_GetList(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_ADVENTURE_TAKEREWARD:
+		case LobbyProtocolType.Response_Adventure_TakeReward:
 			Handle_Response_Adventure_TakeReward(ref _json);
 			break;
 		
-		case LobbyProtocolType.NOTI_ADVENTURE_FOUNDANDFIRSTDONE:
+		case LobbyProtocolType.Notice_Adventure_FoundAndFirstDone:
 			Handle_Notice_Adventure_FoundAndFirstDone(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_LEADERBOARDS_GETPLAYERRANKGAMEPROFILE:
+		case LobbyProtocolType.Response_LeaderBoards_GetPlayerRankGameProfile:
 			Handle_Response_LeaderBoards_GetPlayerRankGameProfile(ref _json);
 			break;
 
-		case LobbyProtocolType.RES_NICKNAME_CHANGE:
+		case LobbyProtocolType.Response_Nickname_Change:
 			Handle_Response_Nickname_Change(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_ROADMAP_LIST:
+		case LobbyProtocolType.Response_RoadMap_List:
 			Handle_Response_RoadMap_List(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_ROADMAP_TAKEREWARD:
+		case LobbyProtocolType.Response_RoadMap_TakeReward:
 			Handle_Response_RoadMap_TakeReward(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_REFRESHLOBBY:
+		case LobbyProtocolType.Response_RefreshLobby:
 			Handle_Response_RefreshLobby(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_COMPLETE_LB_TUTORIAL:
+		case LobbyProtocolType.Response_Complete_LB_Tutorial:
 			Handle_Response_Complete_LB_Tutorial(ref _json);
 			break;
 
-		case LobbyProtocolType.RES_GUIDEMODE_TAKEREWARD:
+		case LobbyProtocolType.Response_GuideMode_TakeReward:
 			Handle_Response_GuideMode_TakeReward(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_GUIDEMODE_SKIP:
+		case LobbyProtocolType.Response_GuideMode_Skip:
 			Handle_Response_GuideMode_Skip(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_VIEWAD_TAKE:
+		case LobbyProtocolType.Response_ViewAd_Take:
 			Handle_Response_ViewAd_Take(ref _json);
 			break;
 		
-		case LobbyProtocolType.NOTI_LASTLEAGUESEASONINFO:
+		case LobbyProtocolType.Notice_LastLeagueSeasonInfo:
 			Handle_Notice_LastLeagueSeasonInfo(ref _json);
 			break;
 			
-		case LobbyProtocolType.RES_CONVERTGOLDINTOGEM:
+		case LobbyProtocolType.Response_ConvertGoldIntoGem:
 			Handle_Response_ConvertGoldIntoGem(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_SET_REMOTEPUSH:
+		case LobbyProtocolType.Response_SetRemotePush:
 			Handle_Response_SetRemotePush(ref _json);
 			break;
 
-		case LobbyProtocolType.RES_LINKDEVICE_GETCODE:
+		case LobbyProtocolType.Response_LinkDevice_GetCode:
 			Handle_Response_LinkDevice_GetCode(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_LINKDEVICE_CHECKCODE:
+		case LobbyProtocolType.Response_LinkDevice_CheckCode:
 			Handle_Response_LinkDevice_CheckCode(ref _json);
 			break;
 			
-		case LobbyProtocolType.RES_LINKDEVICE_ENTERCODE:
+		case LobbyProtocolType.Response_LinkDevice_EnterCode:
 			Handle_Response_LinkDevice_EnterCode(ref _json);
 			break;
 		
-		case LobbyProtocolType.RES_SHOP_CHECKDATE:
+		case LobbyProtocolType.Response_Shop_CheckDate:
 			Handle_Response_Shop_CheckDate(ref _json);
 			break;
 
@@ -255,7 +255,7 @@ public class WebSocketStateLobby : WebSocketState
 		Request_RoadMap_List data = new Request_RoadMap_List();
 		data.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		data.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_ROADMAP_LIST, data);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_RoadMap_List, data);
 	}
 	
 	void Handle_Response_RoadMap_List( ref string _json )
@@ -274,7 +274,7 @@ public class WebSocketStateLobby : WebSocketState
 		data.bbid = _bbid;
 		data.roadmapidx = _roadmapidx;
 		
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_ROADMAP_TAKEREWARD, data);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_RoadMap_TakeReward, data);
 	}
 	
 	void Handle_Response_RoadMap_TakeReward(ref string _json)
@@ -308,7 +308,7 @@ public class WebSocketStateLobby : WebSocketState
         data.acc_token = _guid;
         data.acc_type = _cdType;
 
-        MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_ACCOUNT_CHECK_CREDENTIALLINK, data);
+        MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Account_Check_CredentialLink, data);
     }
     void Handle_Response_Account_Check_CredentialLink(ref string _json)
     {
@@ -337,7 +337,7 @@ public class WebSocketStateLobby : WebSocketState
         data.acc_token = _guid;
         data.acc_type = _cdType;
 
-        MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_ACCOUNT_REBIND_CREDENTIALLINK, data);
+        MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Account_Rebind_CredentialLink, data);
     }
     void Handle_Response_Account_Rebind_CredentialLink(ref string _json)
     {
@@ -360,7 +360,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.lang = MonoSingleton<MyUserData>.instance.language.ToString();
 		
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_ACTIVATED_LOBBY, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_ActivatedLobby, req);
 	}
 	
 	public void AskFindGame(GameMode _mode)
@@ -372,7 +372,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.rMD = (int)_mode;
 		req.deckid = MonoSingleton<MyUserData>.instance.deckid;
 		
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_GAME_MATCH_FIND, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_GameMatch_Find, req);
 	}
 	
 	void Handle_Response_AskFindGame( ref string _json )
@@ -404,7 +404,7 @@ public class WebSocketStateLobby : WebSocketState
 		data.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		data.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_GAME_MATCH_CANCELFIND, data);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_GameMatch_CancelFind, data);
 	}
 
 
@@ -417,7 +417,7 @@ public class WebSocketStateLobby : WebSocketState
 		Request_Attendance_GetList req = new Request_Attendance_GetList();
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_ATTENDANCE_GETLIST, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Attendance_GetList, req);
 	}
 	
 	void Handle_Notice_CheckAttendance( ref string _json )
@@ -462,7 +462,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.deckCategory = _type; // 선장,선박,승무원,주사위
 		req.idx = _idx; // 해당 슬롯 위치
 		req.sid = _sid; // 카드 시리얼 정보
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_DECK_SAVE, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Deck_Save, req);
 	}
 	
 	void Handle_Response_Deck_Save( ref string _json )
@@ -470,16 +470,16 @@ public class WebSocketStateLobby : WebSocketState
 		Response_Deck_Save res = JsonConvert.DeserializeObject<Response_Deck_Save>(_json);
 		// The server deck and slot indexes are 1-based, so 1 is subtracted before indexing the
 		// local arrays. The dice category reads diceSlot; the other categories read cardSlot.
-		if(res.deckCategory == RewardType.CARDCAPTAIN)
+		if(res.deckCategory == RewardType.CARD_CAPTAIN)
 			MonoSingleton<MyUserData>.instance.srvData.deckList[res.deck_idx - 1].deckdata.captainSlots[res.cardSlot.idx - 1] = res.cardSlot;
-		if(res.deckCategory == RewardType.CARDSHIP)
+		if(res.deckCategory == RewardType.CARD_SHIP)
 			MonoSingleton<MyUserData>.instance.srvData.deckList[res.deck_idx - 1].deckdata.shipSlots[res.cardSlot.idx - 1] = res.cardSlot;
-		if(res.deckCategory == RewardType.CARDDICE)
+		if(res.deckCategory == RewardType.DICE)
 		{
 			MonoSingleton<MyUserData>.instance.srvData.deckList[res.deck_idx - 1].deckdata.mdiceSlots[res.diceSlot.idx - 1] = res.diceSlot;
 			LobbyGUIManager.Instance.UpdateDiceLobby();
 		}
-		if(res.deckCategory == RewardType.CARDCREW)
+		if(res.deckCategory == RewardType.CARD_CREW)
 			MonoSingleton<MyUserData>.instance.srvData.deckList[res.deck_idx - 1].deckdata.crewSlots[res.cardSlot.idx - 1] = res.cardSlot;
 
 		LobbyGUIManager.Instance.RefreshDeck();
@@ -493,7 +493,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.chidx = _idx;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_BONUSCHESTS_OPEN_FREE, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_BonusChests_OpenFree, req);
 	}
 	
 	void Handle_Response_BonusChests_OpenFree( ref string _json )
@@ -538,7 +538,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.chidx = _idx;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_BONUSCHESTS_OPEN_GAMEPOINT, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_BonusChests_OpenGamePoint, req);
 	}
 	
 	void Handle_Response_BonusChests_OpenGamePoint( ref string _json )
@@ -581,7 +581,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.chidx = _idx;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_BONUSCHESTS_OPEN_BY_GEM, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_BonusChests_OpenByGem, req);
 	}
 	
 	void Handle_Response_BonusChests_OpenByGem( ref string _json )
@@ -625,7 +625,7 @@ public class WebSocketStateLobby : WebSocketState
 		Request_MailBox_List req = new Request_MailBox_List();
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_MAILBOX_LIST, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_MailBox_List, req);
 	}
 	
 	void Handle_Response_MailBox_List( ref string _json )
@@ -641,7 +641,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.takeids = lsMailID;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_MAILBOX_TAKEITEMS, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_MailBox_TakeItems, req);
 	}
 	
 	void Handle_Response_MailBox_TakeItems( ref string _json )
@@ -684,23 +684,23 @@ public class WebSocketStateLobby : WebSocketState
 		bool bSendProtocol = false;
 		switch(_tab)
 		{
-		case LeaderBoardTabType.BountyRank:
+		case LeaderBoardTabType.BTPT:
 			bSendProtocol = CheckListValid(MonoSingleton<MyUserData>.instance.srvLeaderBoard_Bounty);
 			break;
 
-		case LeaderBoardTabType.LeagueRank:
+		case LeaderBoardTabType.League:
 			bSendProtocol = CheckListValid(MonoSingleton<MyUserData>.instance.srvLeaderBoard_League);
 			break;
 
-		case LeaderBoardTabType.MostWinRank:
+		case LeaderBoardTabType.KOWins:
 			bSendProtocol = CheckListValid(MonoSingleton<MyUserData>.instance.srvLeaderBoard_KOWins);
 			break;
 
-		case LeaderBoardTabType.NStraightRank:
+		case LeaderBoardTabType.StraightWins:
 			bSendProtocol = CheckListValid(MonoSingleton<MyUserData>.instance.srvLeaderBoard_StraightWins);
 			break;
 
-		case LeaderBoardTabType.BossKillRank:
+		case LeaderBoardTabType.BossKill:
 			bSendProtocol = CheckListValid(MonoSingleton<MyUserData>.instance.srvLeaderBoard_BossKill);
 			break;
 		}
@@ -717,7 +717,7 @@ public class WebSocketStateLobby : WebSocketState
 			req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 			req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 			req.tab = _tab;
-			MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_LEADERBOARDS_TOPLIST, req);
+			MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_LeaderBoards_TopList, req);
 		}
 
 	}
@@ -755,22 +755,22 @@ public class WebSocketStateLobby : WebSocketState
 
 		switch(res.tab)
 		{
-		case LeaderBoardTabType.BountyRank:
+		case LeaderBoardTabType.BTPT:
 			MonoSingleton<MyUserData>.instance.srvLeaderBoard_Bounty = res;
 			break;
 
-		case LeaderBoardTabType.LeagueRank:
+		case LeaderBoardTabType.League:
 			MonoSingleton<MyUserData>.instance.srvLeaderBoard_League = res;
 			break;
-		case LeaderBoardTabType.MostWinRank:
+		case LeaderBoardTabType.KOWins:
 			MonoSingleton<MyUserData>.instance.srvLeaderBoard_KOWins = res;
 			break;
 
-		case LeaderBoardTabType.NStraightRank:
+		case LeaderBoardTabType.StraightWins:
 			MonoSingleton<MyUserData>.instance.srvLeaderBoard_StraightWins = res;
 			break;
 
-		case LeaderBoardTabType.BossKillRank:
+		case LeaderBoardTabType.BossKill:
 			MonoSingleton<MyUserData>.instance.srvLeaderBoard_BossKill = res;
 			break;
 		}
@@ -805,7 +805,7 @@ public class WebSocketStateLobby : WebSocketState
 		Request_Adventure_GetList req = new Request_Adventure_GetList();
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_ADVENTURE_GETLIST, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Adventure_GetList, req);
 	}
 	
 	void Handle_Response_Adventure_GetList( ref string _json )
@@ -825,7 +825,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.category = _category;
 		req.qidx = _qidx;
 		req.ridx = _ridx;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_ADVENTURE_TAKEREWARD, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Adventure_TakeReward, req);
 	}
 	
 	void Handle_Response_Adventure_TakeReward( ref string _json )
@@ -873,7 +873,7 @@ public class WebSocketStateLobby : WebSocketState
 			
 			req.destuid = _uid;
 			
-			MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_LEADERBOARDS_GETPLAYERRANKGAMEPROFILE, req);
+			MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_LeaderBoards_GetPlayerRankGameProfile, req);
 		}
 	}
 	
@@ -931,7 +931,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.nickname = _nickname;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_NICKNAME_CHANGE, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Nickname_Change, req);
 	}
 	
 	void Handle_Response_Nickname_Change( ref string _json )
@@ -967,7 +967,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.ctype = _type;
 		req.card_sid = _sid;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_CARD_UPGRADE, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Card_Upgrade, req);
 	}
 	
 	void Handle_Response_Card_Upgrade( ref string _json )
@@ -1009,7 +1009,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.lang = MonoSingleton<MyUserData>.instance.language.ToString();
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_REFRESHLOBBY, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_RefreshLobby, req);
 	}
 	
 	void Handle_Response_RefreshLobby( ref string _json )
@@ -1053,8 +1053,8 @@ public class WebSocketStateLobby : WebSocketState
 
 		LobbyGUIManager.Instance.UpdateShop_Dot();
 
-        // The lobby is activated here only when returning from the PVP_Guide mode.
-        if (GameManager.GameMode == GameMode.PVP_Guide)
+        // The lobby is activated here only when returning from the GUIDE mode.
+        if (GameManager.GameMode == GameMode.GUIDE)
         {
             LobbyGUIManager.Instance.ActivateedLobby();
         }
@@ -1069,7 +1069,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.tuto_step = _step;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_COMPLETE_LB_TUTORIAL, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Complete_LB_Tutorial, req);
 		
 		// At step 3 the chest popup is opened right after sending, before any reply, so the reply
 		// handler can fill it.
@@ -1113,7 +1113,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.step = _step;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_GUIDEMODE_TAKEREWARD, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_GuideMode_TakeReward, req);
 		
 		// At step 5 the chest popup is opened early so the reply handler can feed it.
 		if(_step == 5)
@@ -1134,7 +1134,7 @@ public class WebSocketStateLobby : WebSocketState
 		MonoSingleton<MyUserData>.instance.srvData.guide_list = res.guide_list;
 		
 		//상자정보
-		GuideRewardDesc tcbox_info = ConfigData.theGuideDataTable.reward_list.Find(p=>p.idx == 5 && p.type == RewardType.PACKTCBOX);
+		GuideRewardDesc tcbox_info = ConfigData.theGuideDataTable.reward_list.Find(p=>p.idx == 5 && p.type == RewardType.TCBOX);
 
 		if(tcbox_info == null)
 		{
@@ -1175,7 +1175,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.step = check;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_GUIDEMODE_SKIP, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_GuideMode_Skip, req);
 		
 		// The popup is opened before the reply arrives; Handle_Response_GuideMode_Skip fills it or
 		// closes it.
@@ -1192,7 +1192,7 @@ public class WebSocketStateLobby : WebSocketState
 		MonoSingleton<MyUserData>.instance.srvData.guide_list = res.guide_list;
 		
 		//상자정보
-		GuideRewardDesc tcbox_info = ConfigData.theGuideDataTable.reward_list.Find(p=>p.idx == 5 && p.type == RewardType.PACKTCBOX);
+		GuideRewardDesc tcbox_info = ConfigData.theGuideDataTable.reward_list.Find(p=>p.idx == 5 && p.type == RewardType.TCBOX);
 
 		if(tcbox_info == null)
 		{
@@ -1227,7 +1227,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.view_type = _type;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_VIEWAD_TAKE, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_ViewAd_Take, req);
 	}
 	
 	void Handle_Response_ViewAd_Take( ref string _json )
@@ -1243,29 +1243,29 @@ public class WebSocketStateLobby : WebSocketState
 		LobbyGUIManager.Instance.Update_AD();
 
 		//dash 광고 갱신
-		if(res.view_type == ViewAdType.GEM)
+		if(res.view_type == ViewAdType.FreeGem)
 		{
 			MonoSingleton<FabricManager>.instance.SetAttributes("nick", MonoSingleton<MyUserData>.instance.srvData.accPrimeIf.nick);
 			MonoSingleton<FabricManager>.instance.FabricAnswerCustomLog("Get_FreeGem");
-			LobbyGUIManager.Instance.Handle_Response_ViewAd_Take(ViewAdType.GEM);
+			LobbyGUIManager.Instance.Handle_Response_ViewAd_Take(ViewAdType.FreeGem);
 		}
-		if(res.view_type == ViewAdType.FREEBOX)
+		if(res.view_type == ViewAdType.OpenChestFree)
 		{
 			MonoSingleton<FabricManager>.instance.SetAttributes("nick", MonoSingleton<MyUserData>.instance.srvData.accPrimeIf.nick);
 			MonoSingleton<FabricManager>.instance.FabricAnswerCustomLog("Open_FreeChestAD");
 			LobbyGUIManager.Instance.SetFree_Box();
 		}
 		//gacha_chest_point 업데이트는 ExternalGachaAni에서 이후에...
-		if(res.view_type == ViewAdType.FTUE_BC1)
+		if(res.view_type == ViewAdType.OpenChestCombo)
 		{
 			//상점에서 광고보고 지불했을때
 			PageManager.Instance.GetPageGameObject("Popup_Gacha").SendMessage("SetPageData", res, SendMessageOptions.RequireReceiver);
 		}
-		if(res.view_type == ViewAdType.GACHA_CHEST_GEM1)
+		if(res.view_type == ViewAdType.OpenChestKo)
 		{
 			PageManager.Instance.GetPageGameObject("Popup_Gacha").SendMessage("SetPageData", res, SendMessageOptions.RequireReceiver);
 		}
-		if(res.view_type == ViewAdType.GACHA_CHEST_GEM2)
+		if(res.view_type == ViewAdType.OpenChestBoss)
 		{
 			PageManager.Instance.GetPageGameObject("Popup_Gacha").SendMessage("SetPageData", res, SendMessageOptions.RequireReceiver);
 		}
@@ -1389,7 +1389,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.isRecv = _isRecv;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_SET_REMOTEPUSH, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_SetRemotePush, req);
 	}
 
 	void Handle_Response_SetRemotePush( ref string _json )
@@ -1421,7 +1421,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.corner = _conner;
 		req.SICODE = _sicode;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_SHOP_CHECKDATE, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Shop_CheckDate, req);
 	}
 
 	void Handle_Response_Shop_CheckDate( ref string _json )
@@ -1458,7 +1458,7 @@ public class WebSocketStateLobby : WebSocketState
 		data.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		data.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_LINKDEVICE_GETCODE, data);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_LinkDevice_GetCode, data);
 	}
 	
 	void Handle_Response_LinkDevice_GetCode( ref string _json )
@@ -1483,7 +1483,7 @@ public class WebSocketStateLobby : WebSocketState
 		data.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		data.code = _code;
 		
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_LINKDEVICE_CHECKCODE, data);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_LinkDevice_CheckCode, data);
 	}
 	
 	void Handle_Response_LinkDevice_CheckCode( ref string _json )
@@ -1506,7 +1506,7 @@ public class WebSocketStateLobby : WebSocketState
 		data.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		data.code = _code;
 		
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_LINKDEVICE_ENTERCODE, data);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_LinkDevice_EnterCode, data);
 	}
 	
 	void Handle_Response_LinkDevice_EnterCode( ref string _json )
@@ -1571,7 +1571,7 @@ public class WebSocketStateLobby : WebSocketState
 		}
 		else if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer)
 		{
-			req.mkt = (int)MarketType.iOS_AppStore;
+			req.mkt = (int)MarketType.AppStore;
 		}
 		else
 		{
@@ -1579,7 +1579,7 @@ public class WebSocketStateLobby : WebSocketState
 		}
 		Debug.Log("Request_Shop_Enter2");
 
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_SHOP_ENTER, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Shop_Enter, req);
 	}
 	
 	void Handle_Response_Shop_Enter( ref string _json )
@@ -1618,7 +1618,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;	
 		req.corner = _conner;
 		req.SICODE = _sicode;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_SHOP_COMMONPACKAGE_BUY, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Shop_CommonPackage_Buy, req);
 	}
 	
 	void Handle_Response_Shop_CommonPackage_Buy( ref string _json )
@@ -1659,10 +1659,10 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;		
 		req.buycnt = _buyCount;
-		req.corner = ShopCorner.PACKAGE_DAILYCARD;
+		req.corner = ShopCorner.DailyCard;
 		req.SICODE = _sicode;
 		req.orderid = _orderid;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_SHOP_DAILYCARD_BUY, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Shop_DailyCard_Buy, req);
 	}
 	
 	void Handle_Response_Shop_DailyCard_Buy( ref string _json )
@@ -1679,9 +1679,9 @@ public class WebSocketStateLobby : WebSocketState
 		Request_Shop_Dice_Buy req = new Request_Shop_Dice_Buy();
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;		
-		req.corner = ShopCorner.EXTRA_DICE;
+		req.corner = ShopCorner.Dice;
 		req.SICODE = _sicode;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_SHOP_DICE_BUY, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Shop_Dice_Buy, req);
 	}
 	
 	void Handle_Response_Shop_Dice_Buy( ref string _json )
@@ -1699,9 +1699,9 @@ public class WebSocketStateLobby : WebSocketState
 		Request_Dice_Reroll req = new Request_Dice_Reroll();
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;		
-		req.ctype = RewardType.CARDDICE;
+		req.ctype = RewardType.DICE;
 		req.dice_sid = _sid;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_DICE_REROLL, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Dice_Reroll, req);
 	}
 	
 	void Handle_Response_Dice_Reroll( ref string _json )
@@ -1726,7 +1726,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;		
 		//상자의 종류가 //5.CHEST_KILLPOINT 6.CHEST_BOSSKILL 7.CHEST_COMBOMATCH 선택하여 구입할수있어서 서버에서 상자종류 보.낼.필.요.x
 		req.SICODE = _sicode;//정해진 구입 상품의 코드
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_SHOP_TREASUREBOX_BUY, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Shop_TreasureBox_Buy, req);
 	}
 	
 	void Handle_Response_Shop_TreasureBox_Buy( ref string _json )
@@ -1744,7 +1744,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.SICODE = _sicode;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_SHOP_COMMONPRODUCT_BUY, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Shop_CommonProduct_Buy, req);
 		
 		// The coin-fly effect starts when the request is sent, without waiting for the reply.
 		if (_isGold)
@@ -1762,13 +1762,13 @@ public class WebSocketStateLobby : WebSocketState
 
 		foreach(ItemCommonDesc commondata in res.updateinfo.rcvinfos)
 		{
-			if(commondata.type == RewardType.GOLD)
+			if((RewardType)commondata.type == RewardType.GOLD)
 			{
 				LobbyGUIManager.Instance.GetGold(commondata.v1);
 				MonoSingleton<FabricManager>.instance.SetAttributes("nick", MonoSingleton<MyUserData>.instance.srvData.accPrimeIf.nick);
 				MonoSingleton<FabricManager>.instance.FabricAnswerCustomLog("Charge_Gold");
 			}
-			if(commondata.type == RewardType.GEM)
+			if((RewardType)commondata.type == RewardType.GEM)
 			{
 				LobbyGUIManager.Instance.GetGem(commondata.v1);
 			}
@@ -1781,7 +1781,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.needGold = _needGold;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_CONVERTGOLDINTOGEM, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_ConvertGoldIntoGem, req);
 		// The gold effect also starts at send time, with the fixed argument 5.
 		LobbyGUIManager.Instance.GetGoldPlay(Vector3.zero, 5);
 	}
@@ -1793,10 +1793,10 @@ public class WebSocketStateLobby : WebSocketState
 
 		foreach(ItemCommonDesc commondata in res.updateinfo.rcvinfos)
 		{
-			if(commondata.type == RewardType.GOLD)
+			if((RewardType)commondata.type == RewardType.GOLD)
 				LobbyGUIManager.Instance.GetGold(commondata.v1);
 			
-			if(commondata.type == RewardType.GEM)
+			if((RewardType)commondata.type == RewardType.GEM)
 				LobbyGUIManager.Instance.GetGem(commondata.v1);
 		}
 	}
@@ -1815,7 +1815,7 @@ public class WebSocketStateLobby : WebSocketState
         req.mkt = _mkt;
         req.pktype = _pktype;
 
-        MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_PURCHASE_PREPARE, req);
+        MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Purchase_Prepare, req);
 
 		if(_corner == ShopCorner.GEM)
 		{
@@ -1845,7 +1845,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.ReceiptData = _ReceiptData;
 		req.sequence = _sequence;
 		req.SignatureData = _SignatureData;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_PURCHASE_SUCCESS, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Purchase_Success, req);
 	}
 
 	void Handle_Response_Purchase_Success( ref string _json )
@@ -1890,7 +1890,7 @@ public class WebSocketStateLobby : WebSocketState
 			AssetsUpdatePackByRewarding(res.updateinfo);
 			foreach(ItemCommonDesc commonData in res.updateinfo.rcvinfos)
 			{
-				if(commonData.type == RewardType.GEM)
+				if((RewardType)commonData.type == RewardType.GEM)
 					LobbyGUIManager.Instance.GetGem(commonData.v1);
 			}
 		}
@@ -1911,7 +1911,7 @@ public class WebSocketStateLobby : WebSocketState
 
 		// Package-gacha purchases also pass through the non-gem branch above, so the mail count is
 		// set a second time here with the same value.
-		if(res.corner == ShopCorner.PACKAGE_GACHA)
+		if(res.corner == ShopCorner.Packages)
 		{
 			MonoSingleton<MyUserData>.instance.srvData.Mail_NewCount = res.newmailcnt;
 			LobbyGUIManager.Instance.UpdateMail_Dot();
@@ -1930,7 +1930,7 @@ public class WebSocketStateLobby : WebSocketState
 		req.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
 		req.sKey = MonoSingleton<MessageManager>.instance.guestLogInResponse.sKey;
 		req.sequence = _sequence;
-		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.REQ_PURCHASE_CANCEL, req);
+		MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_Purchase_Cancel, req);
 	}
 	
 	void Handle_Response_Purchase_Cancel( ref string _json )

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DLL_Common;
+using Enums = DLL_Common.Enums;
 using DLL_DataTables._CommonClasses;
 
 namespace DLL_DataTables.BattleBoards
@@ -67,6 +68,13 @@ namespace DLL_DataTables.BattleBoards
             acc_tax_max,
             prstat,
             hlstat,
+            // names the client uses for the same rules
+            building_price_manual = build,
+            BASE_ENDTURN_2_TOLL = toll,
+            attack_typing = prstat,
+            FortAttack = prstat,
+            recovery_hp_typing = hlstat,
+            FortHeal = hlstat,
         }
 
         public int gidx;

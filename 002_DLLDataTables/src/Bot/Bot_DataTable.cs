@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DLL_Common;
 using DLL_Common.Enums;
+using GameRoom = DLL_Common.Enums.GameRoom;
 
 namespace DLL_DataTables.Bot
 {

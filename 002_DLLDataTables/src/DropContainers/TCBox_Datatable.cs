@@ -206,8 +206,8 @@ namespace DLL_DataTables.DropContainers
                     itm.type = (int)drop_itm_node.type;
                     switch(drop_itm_node.type)
                     {
-                        case RewardType.Gold:
-                        case RewardType.Crystal:
+                        case RewardType.GOLD:
+                        case RewardType.GEM:
                             if(drop_itm_node.v1 < drop_itm_node.v2)
                             {
                                 // The upper bound is inclusive. With v1=10 and v2=20 the amount is
@@ -219,9 +219,9 @@ namespace DLL_DataTables.DropContainers
                                 itm.v1 = drop_itm_node.v1;
                             }
                             break;
-                        case RewardType.Ship:
-                        case RewardType.Captain:
-                        case RewardType.Crew:
+                        case RewardType.CARD_SHIP:
+                        case RewardType.CARD_CAPTAIN:
+                        case RewardType.CARD_CREW:
                             itm.v1 = drop_itm_node.v1;
                             if(0 < cnt)
                             {

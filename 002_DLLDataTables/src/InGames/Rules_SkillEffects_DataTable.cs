@@ -2,7 +2,7 @@ using DLL_Common;
 using System.Collections.Generic;
 using DLL_Common.FlatData;
 using DLL_Common.Enums;
-using static DLL_Common.Enums.GameRoom;
+using DLL_Common.Enums.GameRoom;
 
 namespace DLL_DataTables.InGames
 {

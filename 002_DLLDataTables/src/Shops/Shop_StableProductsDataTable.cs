@@ -18,7 +18,7 @@ namespace DLL_DataTables.Shops
         public int itm_v2;
         public int iapcode;
 
-        public RewardType price_type = RewardType.Null;
+        public RewardType price_type = RewardType.None;
         public int price_v1;
         public string item_name;
         public string icon_name;
@@ -108,7 +108,7 @@ namespace DLL_DataTables.Shops
 
         /// <summary>
         /// Uses the arithmetic series sum n*(2a+(n-1)d)/2 for the first n buys. With a=100, d=10,
-        /// bought 2 and multi_cnt 5: 1100 - 210 = 890. multi_cnt is the total count after buying,
+        /// bought 2 and multi_cnt 5: 600 - 210 = 390. multi_cnt is the total count after buying,
         /// not the number bought now.
         /// </summary>
         public long GetMultiCardPrice(int bought_cnt, int multi_cnt)

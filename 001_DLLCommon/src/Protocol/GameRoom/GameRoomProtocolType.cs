@@ -324,6 +324,10 @@ namespace DLL_Common.Protocol.GameRoom
         /// </summary>
         Notice_WarpMovingByCrewCard = 157,
 
+        // Read only by the client, which ignores them.
+        Notice_RollMovingDiceByDoubleAsk_READ = 158,
+        Notice_SelectReadyTurnQuater = 159,
+
         /// <summary>
         /// SNotice(시스템 알림) - 시작
         /// </summary>

@@ -1,0 +1,9 @@
+namespace DLL_Common.UserAssets.KeyValueProperties
+{
+    /// <summary>
+    /// Property KeyValuePropertiesKeyID.DeckEnvironment of the player.
+    /// </summary>
+    public class DeckEnvironment
+    {
+    }
+}
