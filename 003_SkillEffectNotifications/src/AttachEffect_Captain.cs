@@ -37,7 +37,7 @@ public class AttachEffect_Captain : AttachEffect
 		dele_attach = _dele;
 		
 		//타겟에 적절하게 붙입니다.
-		if(target == DLL_Common.MonoSingleton<MyUserData>.instance.srvData.accPrimeIf.uid)
+		if(target == MonoSingleton<MyUserData>.instance.srvData.accPrimeIf.uid)
 		{
 			trCaptain = GameGUIManager.Instance.GetTransformCaptainMe();
 		}
@@ -85,7 +85,7 @@ public class AttachEffect_Captain : AttachEffect
         turn = _turn;
         
         //타겟에 적절하게 붙입니다.
-        if(target == DLL_Common.MonoSingleton<MyUserData>.instance.srvData.accPrimeIf.uid)
+        if(target == MonoSingleton<MyUserData>.instance.srvData.accPrimeIf.uid)
         {
             trCaptain = GameGUIManager.Instance.GetTransformCaptainMe();
         }
@@ -126,7 +126,7 @@ public class AttachEffect_Captain : AttachEffect
         turn = _turn;
         
         //타겟에 적절하게 붙입니다.
-        if(target == DLL_Common.MonoSingleton<MyUserData>.instance.srvData.accPrimeIf.uid)
+        if(target == MonoSingleton<MyUserData>.instance.srvData.accPrimeIf.uid)
         {
             trCaptain = GameGUIManager.Instance.GetTransformCaptainMe();
         }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using DLL_Common;
 using DLL_Common.Protocol;
+using GameRoom = DLL_Common.Protocol.GameRoom;
 
 /// <summary>
 /// Drives one building tile: level 0 is empty, 1 is built, 2 is upgraded; owner 0 means no owner.

@@ -1,5 +1,6 @@
 using DLL_Common.Protocol.GameRoom;
 using UnityEngine;
+using SkillEffectNotifications = DLL_Common.Protocol.GameRoom.SkillEffectNotifications;
 
 /// <summary>
 /// Popup that plays the fortress battle animation and shows the fortress tile on the attacker's or

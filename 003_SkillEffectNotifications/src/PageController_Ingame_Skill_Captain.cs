@@ -94,7 +94,7 @@ public class PageController_Ingame_Skill_Captain : PageController
         string _anim = "skill_captain_me_01";
 		// The caster's own skill uses the "me" animation; any other caster gets the "other" one,
 		// and both close the page when done.
-		if(_notice.caster_uid != DLL_Common.MonoSingleton<MyUserData>.instance.srvData.accPrimeIf.uid)
+		if(_notice.caster_uid != MonoSingleton<MyUserData>.instance.srvData.accPrimeIf.uid)
 			_anim = "skill_captain_other_01";
 		
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using DLL_Common;
 using DLL_Common.UserAssets;
+using Protocol = DLL_Common.Protocol;
 
 /// <summary>
 /// Reroll result popup: shows a die's skill values before and after a reroll, animates the new

@@ -319,6 +319,11 @@ public class WebSocketGameManager : MonoSingleton<WebSocketGameManager>
     /// <summary>
     ///게임 서버로 요청
     /// </summary>    
+    public int SendBinData(GameRoomProtocolType reqtype, object param)
+    {
+        return SendBinData((int)reqtype, param);
+    }
+
     public int SendBinData(int reqtype, object param)
     {
         if (MonoSingleton<GameManager>.instance.logger == true)

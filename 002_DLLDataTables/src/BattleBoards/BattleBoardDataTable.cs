@@ -68,13 +68,6 @@ namespace DLL_DataTables.BattleBoards
             acc_tax_max,
             prstat,
             hlstat,
-            // names the client uses for the same rules
-            building_price_manual = build,
-            BASE_ENDTURN_2_TOLL = toll,
-            attack_typing = prstat,
-            FortAttack = prstat,
-            recovery_hp_typing = hlstat,
-            FortHeal = hlstat,
         }
 
         public int gidx;

@@ -27,8 +27,6 @@ namespace DLL_DataTables.DropContainers
 		{
 			Fix,		// 고정드랍
 			Booster,	// 부스터
-			DCT_SIMPLE = Fix,	// the client's names
-			DCT_CARD = Booster,
 		}
 
 		public int idx;

@@ -1,0 +1,12 @@
+// Stand-in for Unity Analytics (UnityEngine.Analytics): accepts the events and sends nothing.
+using System.Collections.Generic;
+
+namespace UnityEngine.Analytics
+{
+    public static class Analytics
+    {
+        public static void CustomEvent(string customEventName) { }
+        public static void CustomEvent(string customEventName, IDictionary<string, object> eventData) { }
+        public static void Transaction(string productId, decimal amount, string currency) { }
+    }
+}
