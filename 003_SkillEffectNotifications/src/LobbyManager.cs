@@ -2,6 +2,7 @@ using UnityEngine;
 using DLL_Common;
 using DLL_DataTables.Adventure;
 using DLL_Common.Adventure;
+using utility;
 
 public class LobbyManager : MonoBehaviour
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using DLL_Common;
 using DLL_Common.Protocol.Lobby;
+using utility;
 
 /// <summary>
 /// A test page that tweens its "Test" child in on open and back out on close. The page itself only

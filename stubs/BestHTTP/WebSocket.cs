@@ -58,10 +58,11 @@ namespace BestHTTP.WebSocket
         public void Open()
         {
             if (client != null) client.Abort();
-            client = new ClientWebSocket();
+            var c = new ClientWebSocket();
+            client = c;
             closing = false;
             sending = Task.FromResult(0);
-            Task.Run(() => Run(client));
+            Task.Run(() => Run(c));
         }
 
         // Sends a close frame; OnClosed comes when the server answers it. A socket not yet open is dropped quietly.
