@@ -81,6 +81,7 @@ namespace Tests
         [Fact]
         public void TurnNoticePlaysItsActorInOrderAndAcksOnlyWhenAsked()
         {
+            bool realTime = PlayerLoop.RealTime;
             var sink = ConnectGameRoom();
             var played = new List<string>();
             Application.LogCallback log = (text, trace, type) => { foreach (var t in new[] { "900001", "900002", "900003" }) if (text.Contains(t)) played.Add(t); };
@@ -112,6 +113,7 @@ namespace Tests
             finally
             {
                 Application.logMessageReceived -= log;
+                PlayerLoop.RealTime = realTime;
             }
         }
 
@@ -119,7 +121,6 @@ namespace Tests
         [Fact]
         public void BoardRollShowsServerNumbersThenCallsBack()
         {
-            PlayerLoop.RealTime = false;
             var dice = DiceManager.Instance;
             bool done = false;
             dice.RollDice_Me(3, 5, false, () => done = true);
