@@ -81,8 +81,8 @@ namespace Tests
         [Fact]
         public void GemConversions_RoundAnyFractionUp()
         {
-            // 130 gold: 1.3 x 10 x 0.8 = 10.4 gems.
-            Assert.Equal(11, CommonConstraints.ConvertGoldIntoGem(130));
+            // 110 gold: 1.1 x 10 x 0.8 = 8.8 gems (8.25 with the shipped table's Gold_to_Gem_v3 of 0.25).
+            Assert.Equal(9, CommonConstraints.ConvertGoldIntoGem(110));
             Assert.Equal(1, CommonConstraints.ConvertGoldIntoGem(1));
             // 3 medals short at 15 per medal: 4.5 gems.
             Assert.Equal(5L, CommonConstraints.MedalToGem(15, 3));

@@ -38,6 +38,7 @@ public class Actor_Notice_WarpAsk : Actor
     void ClickFreeMoveDestTile(int _destTile)
     {
         InGameManager.Instance.ClickFreeMoveDestTile(_destTile);
+        CompleteMainNotice();
     }
 
     void CompleteMainNotice()

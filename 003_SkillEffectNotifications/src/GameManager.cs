@@ -59,6 +59,7 @@ public class GameManager : MonoSingleton<GameManager>
 
 	public override void Awake()
 	{
+		base.Awake();
 		GameManager.start_time = DateTime.Now;
 		// -1 keeps the screen from sleeping.
 		Screen.sleepTimeout = -1;

@@ -308,8 +308,8 @@ public class GameNotificationManager : MonoBehaviour
             foreach (var info in comboinfo_of_player.Value)
             {
                 ClientSubNotificationDesc eg = new ClientSubNotificationDesc();
-                // The -1 value is a client-side marker, not a server protocol value. It is not
-                // listed in ProcessSubNotification, so the switch falls into its default branch.
+                // -1 (Fortress_Combo) is a client-side marker, not a server protocol value;
+                // ProcessSubNotification plays it through Handle_Fortress_Combo.
                 eg.t_idx = (GameRoomProtocolType)(-1);
                 eg.jsondata = JsonConvert.SerializeObject(info);
                 eg.completeDele = null;

@@ -36,7 +36,7 @@ public class PageController_Lobby_Popup_Option : PageController
 	private bool			DeletePlayer = false;
 
 	/// <summary>
-	/// Credential type that goes with new_guid. It is set to PLAYER together with new_guid and sent
+	/// Credential type that goes with new_guid. It is set to GooglePlay together with new_guid and sent
 	/// to the server as a pair.
 	/// </summary>
 	CDType					new_cdtype = CDType.NONE;

@@ -655,8 +655,6 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 		DLL_Common.Protocol.GameRoom.Request_Tutorial_Skip request = new DLL_Common.Protocol.GameRoom.Request_Tutorial_Skip();
 		request.grid = MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;
 		request.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
-		// Request_Turtorial_Skip is the protocol enum name as declared and must stay spelled this
-		// way.
 		MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Request_Tutorial_Skip, request);
 	}
 

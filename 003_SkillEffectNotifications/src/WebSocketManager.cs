@@ -49,6 +49,7 @@ public class WebSocketManager : MonoSingleton<WebSocketManager>
 
     public override void Awake()
     {
+        base.Awake();
         // Starts closed so that the first OnOpen moves to the open state and starts the
         // keep-alive.
         state = WebSocketStateClose.Instance;

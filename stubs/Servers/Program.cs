@@ -69,6 +69,10 @@ namespace Servers
                 else context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();
             }
+            catch (WebSocketException)
+            {
+                // The client went away without closing its socket.
+            }
             catch (Exception e)
             {
                 Console.WriteLine(e);

@@ -60,8 +60,9 @@ namespace UnityEngine
             if (h != null) h(condition, trace, type);
         }
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isMobilePlatform { get { return false; } }
+        // This machine's player; a test may set a phone to follow the client's store and sign-in paths.
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;

@@ -118,6 +118,12 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
+            // As a scene object that Unity deserializes: its inspector lists and arrays are empty, not null.
+            for (var t = type; t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && f.GetValue(c) == null
+                        && (f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
+                        f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
             m_Components.Add(c);
             var mb = c as MonoBehaviour;
             if (mb != null && activeInHierarchy)

@@ -1,14 +1,14 @@
 namespace DLL_Common.Enums
 {
     /// <summary>
-    /// Chests filled by game points: boss kills, combos and KOs.
+    /// Chests filled by game points: KOs, boss kills and combos. The value is the chest's chidx.
     /// </summary>
     public enum GamePointBonusChestType
     {
         NONE = 0,
-        BOSS = 1,
-        COMBO = 2,
-        KO = 3,
+        KO = 1,
+        BOSS = 2,
+        COMBO = 3,
     }
 
     public enum FreeBonusChestType

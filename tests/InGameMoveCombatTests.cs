@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using DLL_Common.Protocol.Auth;
+using DLL_Common.Protocol.GameRoom;
+using DLL_Common.Protocol.Lobby;
+using Newtonsoft.Json;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    // Jobs 40-42: the player's answers in a game (move roll, build, siege, combat dice) leave through the
+    // main scene's InGameManager and its rule set (Mode/WebSocket: ModeWebSocket) to the turn states and the
+    // room socket. The scene's HUD, pages and horses are not written, so the notices' visual side stops there.
+    [Collection("Client")]
+    public class InGameMoveCombatTests : IDisposable
+    {
+        static readonly FieldInfo RoomSocket = typeof(WebSocketGameManager).GetField("webSocket", BindingFlags.Instance | BindingFlags.NonPublic);
+        readonly List<KeyValuePair<int, string>> frames = new List<KeyValuePair<int, string>>();
+        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        readonly BestHTTP.WebSocket.WebSocket socket;
+        readonly GameObject board;
+        readonly GameObject rules;
+
+        public InGameMoveCombatTests()
+        {
+            // The room socket, to a one-connection endpoint on 127.0.0.1 that records what the client sends.
+            listener.Start();
+            Task.Run(() => Record());
+            socket = new BestHTTP.WebSocket.WebSocket(new Uri("ws://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/"));
+            socket.Open();
+            Assert.True(SpinWait.SpinUntil(() => socket.IsOpen, 5000));
+            RoomSocket.SetValue(Room, socket);
+            Room.gamematch = new Notice_GameMatch { rID = 99 };
+            MonoSingleton<MessageManager>.instance.guestLogInResponse = new LogInResponse { uId = 7 };
+            var me = new Response_CheckIn();
+            me.accPrimeIf.uid = 7;
+            MonoSingleton<MyUserData>.instance.srvData = me;
+
+            // The main scene's InGameManager with its rule set.
+            foreach (var old in UnityEngine.Object.FindObjectsOfType<InGameManager>()) UnityEngine.Object.DestroyImmediate(old.gameObject);
+            board = new GameObject("InGameManager");
+            board.SetActive(false);
+            var mode = new GameObject("Mode");
+            mode.transform.parent = board.transform;
+            rules = new GameObject("WebSocket");
+            rules.transform.parent = mode.transform;
+            rules.AddComponent<ModeWebSocket>();
+            board.AddComponent<InGameManager>();
+            board.SetActive(true);
+        }
+
+        public void Dispose()
+        {
+            Room.state = WebSocketGameStateClose.Instance;
+            RoomSocket.SetValue(Room, null);
+            socket.Close();
+            listener.Stop();
+            UnityEngine.Object.DestroyImmediate(board);
+        }
+
+        static WebSocketGameManager Room { get { return MonoSingleton<WebSocketGameManager>.instance; } }
+
+        void Record()
+        {
+            var s = listener.AcceptTcpClient().GetStream();
+            var head = new StringBuilder();
+            while (!head.ToString().EndsWith("\r\n\r\n")) head.Append((char)s.ReadByte());
+            var key = head.ToString().Split('\n').First(l => l.StartsWith("Sec-WebSocket-Key:")).Substring(18).Trim();
+            var accept = Convert.ToBase64String(SHA1.Create().ComputeHash(Encoding.ASCII.GetBytes(key + "258EAFA5-E914-47DA-95CA-C5AB0DC85B11")));
+            var reply = Encoding.ASCII.GetBytes("HTTP/1.1 101 Switching Protocols\r\nUpgrade: websocket\r\nConnection: Upgrade\r\nSec-WebSocket-Accept: " + accept + "\r\n\r\n");
+            s.Write(reply, 0, reply.Length);
+            var r = new BinaryReader(s);
+            while ((r.ReadByte() & 15) == 2)
+            {
+                int len = r.ReadByte() & 127;
+                if (len == 126) len = r.ReadByte() << 8 | r.ReadByte();
+                var mask = r.ReadBytes(4);
+                var data = r.ReadBytes(len);
+                for (int i = 0; i < len; i++) data[i] ^= mask[i % 4];
+                var json = Encoding.UTF8.GetString(Convert.FromBase64String(Encoding.ASCII.GetString(data, 8, len - 8)));
+                lock (frames) frames.Add(new KeyValuePair<int, string>(BitConverter.ToInt32(data, 4), json));
+            }
+        }
+
+        // The game-room frames sent so far (keep-alives left out), once there are at least count of them.
+        List<KeyValuePair<int, string>> Sent(int count)
+        {
+            Func<List<KeyValuePair<int, string>>> sent = () => { lock (frames) return frames.Where(f => f.Key != (int)GameRoomProtocolType.Request_KeepAlive).ToList(); };
+            SpinWait.SpinUntil(() => sent().Count >= count, 3000);
+            return sent();
+        }
+
+        T Read<T>(KeyValuePair<int, string> frame, GameRoomProtocolType type) where T : DLL_Common.Protocol.GameRoom.ClientRequestHeader
+        {
+            Assert.Equal((int)type, frame.Key);
+            var request = JsonConvert.DeserializeObject<T>(frame.Value);
+            Assert.Equal(99, request.grid);
+            Assert.Equal(7, request.uid);
+            return request;
+        }
+
+        // Job 40: InGameManager.RollDice hands the released gauge to the rule set, which asks the room for a
+        // plain move roll (no fixed faces).
+        [Fact]
+        public void MoveRollIsAskedOfTheRoom()
+        {
+            rules.SendMessage("OnClickRollDiceMy", 87);
+
+            var roll = Read<Request_RollMovingDice>(Sent(1).Single(), GameRoomProtocolType.Request_RollMovingDice);
+            Assert.Equal(87, roll.gagebar);
+            Assert.False(roll.bUseC);
+        }
+
+        // Job 41: the build page's and the siege page's answers (the delegates InGameManager hands them) go out
+        // as the build reply and as the siege decision: fight or pay the toll.
+        [Fact]
+        public void BuildAndSiegeAnswersGoToTheRoom()
+        {
+            rules.SendMessage("Reply_FortressBuildAsk", true);
+            rules.SendMessage("Reply_SiegeWarAsk", true);
+            rules.SendMessage("Reply_SiegeWarAsk", false);
+
+            var sent = Sent(3);
+            Assert.True(Read<Reply_FortressBuildAsk>(sent[0], GameRoomProtocolType.Reply_FortressBuildAsk).bBuild);
+            Assert.Equal(Reply_SiegeWarAsk.Decision.Battle, Read<Reply_SiegeWarAsk>(sent[1], GameRoomProtocolType.Reply_SiegeWarAsk).decision);
+            Assert.Equal(Reply_SiegeWarAsk.Decision.PayToll, Read<Reply_SiegeWarAsk>(sent[2], GameRoomProtocolType.Reply_SiegeWarAsk).decision);
+        }
+
+        // Job 41: once the toll has played, the giver and the receiver each acknowledge it with its nSeq,
+        // whoever's turn it is.
+        [Fact]
+        public void PaidTollIsAcknowledgedByGiverAndReceiver()
+        {
+            Room.state = WebSocketGameStateTurnOther.Instance;
+            var paid = new Notice_ReplySiegeWarAsk_PayToll { nSeq = 31 };
+            paid.giver.uid = 7;
+            var received = new Notice_ReplySiegeWarAsk_PayToll { nSeq = 32 };
+            received.giver.uid = 8;
+            received.receiver.uid = 7;
+
+            rules.SendMessage("OnCompletePayToll", paid);
+            rules.SendMessage("OnCompletePayToll", received);
+
+            var sent = Sent(2);
+            Assert.Equal(new long[] { 31, 32 }, sent.Select(f => Read<Ack_NoticeRead>(f, GameRoomProtocolType.Ack_NoticeRead).nSeq));
+        }
+
+        // Job 42: both captains roll in a captain combat, so the gauge (0..1, sent as a truncated percent)
+        // goes out on either player's turn.
+        [Fact]
+        public void CaptainCombatDiceAreRolledOnEitherTurn()
+        {
+            Room.state = WebSocketGameStateTurnOther.Instance;
+            InGameManager.Instance.FightCaptainRollDice(0.876f);
+            Room.state = WebSocketGameStateTurnMy.Instance;
+            InGameManager.Instance.FightCaptainRollDice(0.5f);
+
+            var sent = Sent(2);
+            Assert.Equal(87, Read<Reply_RollCombatDiceForCaptainCombat>(sent[0], GameRoomProtocolType.Reply_RollCombatDiceForCaptainCombat).gagebar);
+            Assert.Equal(50, Read<Reply_RollCombatDiceForCaptainCombat>(sent[1], GameRoomProtocolType.Reply_RollCombatDiceForCaptainCombat).gagebar);
+        }
+
+        // Job 42: only the player whose turn it is fights the boss; a boss roll on the other's turn is
+        // dropped, while a siege-battle roll (job 41) goes out on either turn.
+        [Fact]
+        public void BossCombatDiceAreRolledOnlyOnMyTurn()
+        {
+            Room.state = WebSocketGameStateTurnOther.Instance;
+            InGameManager.Instance.FightBossRollDice(0.3f);
+            InGameManager.Instance.FightFortressRollDice(0.2f);
+            Room.state = WebSocketGameStateTurnMy.Instance;
+            InGameManager.Instance.FightBossRollDice(0.4f);
+
+            var sent = Sent(2);
+            Assert.Equal(2, sent.Count);
+            Assert.Equal(20, Read<Reply_RollCombatDiceForSiegeWar>(sent[0], GameRoomProtocolType.Reply_RollCombatDiceForSiegeWar).gagebar);
+            Assert.Equal(40, Read<Reply_RollCombatDiceForBossCombat>(sent[1], GameRoomProtocolType.Reply_RollCombatDiceForBossCombat).gagebar);
+        }
+    }
+}
