@@ -86,10 +86,15 @@ namespace UnityEngine
             }
         }
         // Whether this machine had a network interface up (other than loopback) when first asked.
-        static readonly Lazy<NetworkReachability> s_Reachability = new Lazy<NetworkReachability>(() =>
+        // A test may set it, as when the phone loses its network.
+        static Lazy<NetworkReachability> s_Reachability = new Lazy<NetworkReachability>(() =>
             System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable()
                 ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable);
-        public static NetworkReachability internetReachability { get { return s_Reachability.Value; } }
+        public static NetworkReachability internetReachability
+        {
+            get { return s_Reachability.Value; }
+            set { s_Reachability = new Lazy<NetworkReachability>(() => value); }
+        }
         // Where PlayerPrefs and caches live: ~/.local/share/unity3d (as Unity's Linux player).
         public static string persistentDataPath
         {

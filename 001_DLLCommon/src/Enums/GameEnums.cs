@@ -11,11 +11,12 @@ namespace DLL_Common.Enums
     }
 
     /// <summary>
-    /// Guide-mode steps; each step recruits a crew.
+    /// Guide-mode steps; each step recruits a crew. The lobby claims the guide's reward box with the last of
+    /// the five steps (Request_GuideMode_TakeReward opens the box pop-up for step 5).
     /// </summary>
     public enum GuideModeType
     {
-        guide_mode_recruit_crew_2 = 2,
+        guide_mode_recruit_crew_2 = 5,
     }
 
     public enum MMRStats_Key
