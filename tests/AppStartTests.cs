@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using DLL_Common.Constraints;
@@ -31,10 +30,7 @@ namespace Tests
 
         public AuthReplies()
         {
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            Url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-            free.Stop();
+            Url = "http://127.0.0.1:" + Harness.FreePort() + "/";
             listener.Prefixes.Add(Url);
             listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
@@ -72,7 +68,6 @@ namespace Tests
 
         public void Dispose()
         {
-            Application.platform = RuntimePlatform.LinuxPlayer;
             MonoSingleton<GameManager>.instance.RootRedirectURL = string.Empty;
         }
 
@@ -166,7 +161,6 @@ namespace Tests
         [Fact]
         public void FirstStartFallsBackToAGuestCredential()
         {
-            Application.platform = RuntimePlatform.Android;
             var guid = SDKManager.Instance.CreateGUID();
             Assert.True(PlayerLoop.RunUntil(() => !guid.MoveNext(), 30));
 
@@ -214,17 +208,11 @@ namespace Tests
             PlayerLoop.RealTime = true;   // the files come on WWW's own thread
             try
             {
-                var cdn = Path.Combine(Path.GetDirectoryName(Resources.Root), "CDN");
-                var list = new WWW(Path.Combine(cdn, "AssetFileList.json"));
+                var list = new WWW(Path.Combine(Harness.Cdn, "AssetFileList.json"));
                 Assert.True(PlayerLoop.RunUntil(() => list.isDone, 150));
                 var info = JsonConvert.DeserializeObject<AssetFileListContext>(list.text).assetbundles[0];
-                AssetBundleManager_PD.Instance.dicAssetBundle.Remove(info.assetname);
-                var download = AssetBundleManager_PD.Instance.AssetBundleDownload_WWW(Path.Combine(cdn, info.uri), info.version,
-                    info.assetname, new GameObject().AddComponent<UILabel>(), 1, 1);
-                Assert.True(PlayerLoop.RunUntil(() => download.MoveNext() && download.Current, 150));
 
-                ConfigData.InitCaptionSystem();
-                ConfigData.InitConfigData();
+                Harness.LoadTables(Path.Combine(Harness.Cdn, info.uri), info.version, info.assetname);
 
                 foreach (var table in typeof(ConfigData).GetFields().Where(f => f.Name.StartsWith("the")))
                     Assert.True(table.GetValue(null) != null, table.Name);
@@ -245,7 +233,6 @@ namespace Tests
         {
             ConfigData.theShop_StableProductsDataTable = new Shop_StableProductsDataTable();
             ConfigData.theShop_StableProductsDataTable.iapcode_list.Add(new StableIAPCode { ProductId_google = "gem_pack_1" });
-            Application.platform = RuntimePlatform.Android;
             var sdk = SDKManager.Instance;
             sdk.localizedPrice.Clear();
 

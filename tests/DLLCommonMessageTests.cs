@@ -86,6 +86,8 @@ namespace Tests
             Assert.Equal(1, CommonConstraints.ConvertGoldIntoGem(1));
             // 3 medals short at 15 per medal: 4.5 gems.
             Assert.Equal(5L, CommonConstraints.MedalToGem(15, 3));
+            // 3 medals short at 10 per medal: exactly 3 gems (30 x 0.1 in double was 3.0000000000000004, so 4).
+            Assert.Equal(3L, CommonConstraints.MedalToGem(10, 3));
             Assert.Equal(0L, CommonConstraints.MedalToGem(15, 0));
         }
     }

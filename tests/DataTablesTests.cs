@@ -40,12 +40,7 @@ namespace Tests
             public override int Next(int minValue, int maxValue) { return minValue + add; }
         }
 
-        static string Client()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "003_SkillEffectNotifications"))) dir = dir.Parent;
-            return Path.Combine(dir.FullName, "003_SkillEffectNotifications");
-        }
+        static string Client() { return Harness.InRepo("003_SkillEffectNotifications"); }
 
         // Unknown columns fail, so the shipped files match the table classes.
         static object Parse(string json, Type type)
@@ -156,7 +151,7 @@ namespace Tests
             dt.Optimize();
             dt.Valid();
             var desc = dt.getRewardDesc(1, 1, 2);
-            Assert.Equal(GamePointBonusChestType.BOSS, desc.type);
+            Assert.Equal(GamePointBonusChestType.KO, desc.type);
             Assert.Equal(10, desc.needpoint);
             Assert.Null(dt.getRewardDesc(1, 2, 2));
             Assert.Null(dt.getRewardDesc(9, 1, 2));

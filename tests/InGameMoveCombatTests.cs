@@ -1,17 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
-using DLL_Common.Protocol.Auth;
 using DLL_Common.Protocol.GameRoom;
-using DLL_Common.Protocol.Lobby;
 using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
@@ -24,78 +15,32 @@ namespace Tests
     [Collection("Client")]
     public class InGameMoveCombatTests : IDisposable
     {
-        static readonly FieldInfo RoomSocket = typeof(WebSocketGameManager).GetField("webSocket", BindingFlags.Instance | BindingFlags.NonPublic);
-        readonly List<KeyValuePair<int, string>> frames = new List<KeyValuePair<int, string>>();
-        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        readonly WireEnd room = new WireEnd();
         readonly BestHTTP.WebSocket.WebSocket socket;
-        readonly GameObject board;
         readonly GameObject rules;
 
         public InGameMoveCombatTests()
         {
-            // The room socket, to a one-connection endpoint on 127.0.0.1 that records what the client sends.
-            listener.Start();
-            Task.Run(() => Record());
-            socket = new BestHTTP.WebSocket.WebSocket(new Uri("ws://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/"));
-            socket.Open();
-            Assert.True(SpinWait.SpinUntil(() => socket.IsOpen, 5000));
-            RoomSocket.SetValue(Room, socket);
-            Room.gamematch = new Notice_GameMatch { rID = 99 };
-            MonoSingleton<MessageManager>.instance.guestLogInResponse = new LogInResponse { uId = 7 };
-            var me = new Response_CheckIn();
-            me.accPrimeIf.uid = 7;
-            MonoSingleton<MyUserData>.instance.srvData = me;
-
-            // The main scene's InGameManager with its rule set.
-            foreach (var old in UnityEngine.Object.FindObjectsOfType<InGameManager>()) UnityEngine.Object.DestroyImmediate(old.gameObject);
-            board = new GameObject("InGameManager");
-            board.SetActive(false);
-            var mode = new GameObject("Mode");
-            mode.transform.parent = board.transform;
-            rules = new GameObject("WebSocket");
-            rules.transform.parent = mode.transform;
-            rules.AddComponent<ModeWebSocket>();
-            board.AddComponent<InGameManager>();
-            board.SetActive(true);
+            // The room socket, to an endpoint on 127.0.0.1 that records what the client sends.
+            socket = Harness.OpenRoom(room);
+            rules = Harness.Board().rootMode.GetChild(0).gameObject;
         }
 
         public void Dispose()
         {
             Room.state = WebSocketGameStateClose.Instance;
-            RoomSocket.SetValue(Room, null);
+            Harness.Set(Room, "webSocket", null);
             socket.Close();
-            listener.Stop();
-            UnityEngine.Object.DestroyImmediate(board);
+            room.Stop();
+            UnityEngine.Object.DestroyImmediate(rules.transform.root.gameObject);
         }
 
         static WebSocketGameManager Room { get { return MonoSingleton<WebSocketGameManager>.instance; } }
 
-        void Record()
-        {
-            var s = listener.AcceptTcpClient().GetStream();
-            var head = new StringBuilder();
-            while (!head.ToString().EndsWith("\r\n\r\n")) head.Append((char)s.ReadByte());
-            var key = head.ToString().Split('\n').First(l => l.StartsWith("Sec-WebSocket-Key:")).Substring(18).Trim();
-            var accept = Convert.ToBase64String(SHA1.Create().ComputeHash(Encoding.ASCII.GetBytes(key + "258EAFA5-E914-47DA-95CA-C5AB0DC85B11")));
-            var reply = Encoding.ASCII.GetBytes("HTTP/1.1 101 Switching Protocols\r\nUpgrade: websocket\r\nConnection: Upgrade\r\nSec-WebSocket-Accept: " + accept + "\r\n\r\n");
-            s.Write(reply, 0, reply.Length);
-            var r = new BinaryReader(s);
-            while ((r.ReadByte() & 15) == 2)
-            {
-                int len = r.ReadByte() & 127;
-                if (len == 126) len = r.ReadByte() << 8 | r.ReadByte();
-                var mask = r.ReadBytes(4);
-                var data = r.ReadBytes(len);
-                for (int i = 0; i < len; i++) data[i] ^= mask[i % 4];
-                var json = Encoding.UTF8.GetString(Convert.FromBase64String(Encoding.ASCII.GetString(data, 8, len - 8)));
-                lock (frames) frames.Add(new KeyValuePair<int, string>(BitConverter.ToInt32(data, 4), json));
-            }
-        }
-
         // The game-room frames sent so far (keep-alives left out), once there are at least count of them.
         List<KeyValuePair<int, string>> Sent(int count)
         {
-            Func<List<KeyValuePair<int, string>>> sent = () => { lock (frames) return frames.Where(f => f.Key != (int)GameRoomProtocolType.Request_KeepAlive).ToList(); };
+            Func<List<KeyValuePair<int, string>>> sent = () => { lock (room.Frames) return room.Frames.Where(f => f.Key != (int)GameRoomProtocolType.Request_KeepAlive).ToList(); };
             SpinWait.SpinUntil(() => sent().Count >= count, 3000);
             return sent();
         }

@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using DLL_Common.Enums;
 using DLL_Common.Protocol.Lobby;
@@ -22,16 +19,10 @@ namespace Tests
 
         public ServersFixture()
         {
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            Port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            Port = Harness.FreePort();
             Url = "http://127.0.0.1:" + Port + "/";
-
-            var dll = Path.Combine("stubs", "Servers", "bin", "Debug", "net10.0", "Servers.dll");
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, dll))) dir = dir.Parent;
-            var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(dir.FullName, dll) + "\" " + Port)
+            var dll = Harness.InRepo("stubs", "Servers", "bin", "Debug", "net10.0", "Servers.dll");
+            var start = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + Port)
             {
                 UseShellExecute = false, RedirectStandardOutput = true
             };
@@ -61,11 +52,8 @@ namespace Tests
             servers = _servers;
             PlayerPrefs.File = Path.GetTempFileName();
             PlayerLoop.RealTime = true;
-            // The GameManager prefab holds these managers and the loading screen on an object kept across scene loads.
+            // The GameManager prefab holds the loading screen on its object, kept across scene loads.
             var game = MonoSingleton<GameManager>.instance;
-            UnityEngine.Object.DontDestroyOnLoad(game.gameObject);
-            UnityEngine.Object.DontDestroyOnLoad(Lobby.gameObject);
-            UnityEngine.Object.DontDestroyOnLoad(MonoSingleton<WebSocketGameManager>.instance.gameObject);
             game.goLoading = new GameObject("Loading");
             game.goLoading.transform.parent = game.transform;
             game.animLoading = game.goLoading.AddComponent<Animator>();
@@ -114,11 +102,7 @@ namespace Tests
             Assert.True(PlayerLoop.RunUntil(() => list.isDone, 300));
             var info = Newtonsoft.Json.JsonConvert.DeserializeObject<DLL_Common.VersionControls.AssetFileListContext>(list.text).assetbundles[0];
 
-            AssetBundleManager_PD.Instance.dicAssetBundle.Remove(info.assetname);
-            var download = AssetBundleManager_PD.Instance.AssetBundleDownload_WWW(info.uri, info.version, info.assetname, new GameObject().AddComponent<UILabel>(), 1, 1);
-            Assert.True(PlayerLoop.RunUntil(() => download.MoveNext() && download.Current, 300));
-            ConfigData.InitCaptionSystem();
-            ConfigData.InitConfigData();
+            Harness.LoadTables(info.uri, info.version, info.assetname);
 
             Assert.NotNull(ConfigData.theCaptainCardDataTable.card_list.Find(p => p.cidx == 1001));
         }
@@ -180,39 +164,13 @@ namespace Tests
             Assert.Null(MonoSingleton<MyUserData>.instance.srvData);
         }
 
-        // The lobby scene's UI as far as a popup needs it: the UI camera, the page manager (its inspector list empty) with
-        // the dim background, and the Popup_Common0 page with the buttons and labels that its Awake looks up.
+        // The lobby scene's UI as far as a popup needs it: the page manager with the dim background, and the common pop-up.
         static GameObject Popup_Common0()
         {
-            new GameObject("Camera", typeof(Camera), typeof(UICamera));
             Resources.Assets["Black_"] = new GameObject("Black_", typeof(UISprite));
-            var pages = new GameObject("PageManager");
-            pages.SetActive(false);
-            pages.AddComponent<PageManager>().registeredPagesList = new List<PageController>();
-            pages.SetActive(true);
+            var pages = PageManager.Instance;
             Resources.Assets.Remove("Black_");
-
-            var page = new GameObject("Popup_Common0");
-            foreach (var path in new[] { "Button_close", "Label_description", "Label_Title/Label_TitleB",
-                "Container_Button1/Button_OK", "Container_Button1/Button_Gold", "Container_Button1/Label_OK",
-                "Container_Button2/Button_OK", "Container_Button2/Button_Cancel", "Container_Button2/Label_OK", "Container_Button2/Label_Cancel" })
-            {
-                var parent = page.transform;
-                foreach (var name in path.Split('/'))
-                {
-                    var child = parent.Find(name);
-                    if (child == null)
-                    {
-                        child = new GameObject(name, name.StartsWith("Button") ? typeof(UIButton) : typeof(UILabel)).transform;
-                        child.parent = parent;
-                    }
-                    parent = child;
-                }
-            }
-            page.AddComponent<PageController_Lobby_Popup_Common0>();
-            page.SetActive(false);
-            PageManager.Instance.registeredPagesDic["Popup_Common0"] = page;
-            return page;
+            return Harness.CommonPopup();
         }
     }
 }

@@ -60,8 +60,9 @@ namespace UnityEngine
             if (h != null) h(condition, trace, type);
         }
 
-        // This machine's player; a test may set a phone to follow the client's store and sign-in paths.
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        // A phone, as the game is built for: on a desktop player the client's own code takes every purchase and ad as
+        // done, so the billing and ad stand-ins (which answer unpaid and not shown) would never be asked.
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }

@@ -32,7 +32,7 @@ namespace DLL_Common.Constraints
         public static long MedalToGem(int openbygem_perone, int notenough_cnt)
         {
             // Any fraction rounds up, so a shortfall that is not zero costs at least 1.
-            var medal_to_gem = Math.Ceiling( (openbygem_perone * (notenough_cnt))  * 0.1);
+            var medal_to_gem = Math.Ceiling( (openbygem_perone * (notenough_cnt))  / 10.0);
             return (long)medal_to_gem;
         }
 
