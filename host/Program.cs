@@ -1,8 +1,6 @@
-// The start: does Unity's part for the first scene, `title`, and no more. It points TitleManager's RootURL (an
-// inspector setting) at the servers' stand-in on 127.0.0.1, creates the title scene's script on a GameObject as
-// Unity would, runs the UnityEngine stand-in's player loop for a bounded number of frames and prints how far the
-// scripts got. Scenes and prefabs are not written: where the scene's layout is missing, the loop logs the exception
-// as Unity does and goes on.
+// The start: does Unity's part for the title scene. It points TitleManager's RootURL at the servers' stand-in on
+// 127.0.0.1, creates TitleManager as the scene would, runs the player loop for a bounded number of frames and
+// prints how far the scripts got.
 // Usage: mono host/bin/Debug/net48/Host.exe [root url, default http://127.0.0.1:8080/] [frames, default 900]
 using System;
 using UnityEngine;

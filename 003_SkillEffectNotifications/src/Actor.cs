@@ -27,7 +27,7 @@ public class Actor : MonoBehaviour
             ack.grid = MonoSingleton<WebSocketGameManager>.instance.gamematch.rID;
             ack.uid = MonoSingleton<MessageManager>.instance.guestLogInResponse.uId;
             ack.nSeq = _nSeq;
-            MonoSingleton<WebSocketGameManager>.instance.SendBinData((int)GameRoomProtocolType.Ack_NoticeRead, ack);
+            MonoSingleton<WebSocketGameManager>.instance.SendBinData(GameRoomProtocolType.Ack_NoticeRead, ack);
         }
 
         ActorManager.Instance.CompleteActor(gameObject);

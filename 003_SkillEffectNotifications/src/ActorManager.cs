@@ -2,9 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Plays each game-room notice as an actor: a GameObject named after the notice carrying the
-/// component Actor_ + that name. Actors run side by side; lsActiveActor keeps the ones still
-/// playing in the order their notices arrived.
+/// Plays each game-room notice as an actor: a GameObject named after the notice with the component
+/// Actor_ + that name. lsActiveActor keeps the actors still playing.
 /// </summary>
 public class ActorManager : MonoBehaviour
 {

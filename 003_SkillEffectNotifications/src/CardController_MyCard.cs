@@ -1,5 +1,5 @@
+using DLL_Common.Enums;
 using DLL_Common.UserAssets;
-using DLL_DataTables.UserAssets;
 using UnityEngine;
 
 /// <summary>
@@ -76,38 +76,14 @@ public partial class CardController
 
     public void SetMyDeckCaptain(long _sid)
     {
-        CaptainCardItem my_card = MyUserData.instance.srvData.captainCardList.Find(p => p.SID == _sid);
-        if (my_card == null)
-        {
-            return;
-        }
-
-        CaptainCardDesc card_info = ConfigData.theCaptainCardDataTable.card_list.Find(p => p.cidx == my_card.ID);
-        if (card_info == null)
-        {
-            return;
-        }
-
-        SetMyDeckCard(my_card.SID, my_card.ID, my_card.Lv, card_info.icon);
-        hp = Util.GetCardHPGOLD_ID(index);
+        if (SetMyDeckCard(RewardType.CARD_CAPTAIN, _sid))
+            hp = Util.GetCardHPGOLD_ID(index);
     }
 
     public void SetMyDeckShip(long _sid)
     {
-        ShipCardItem my_card = MyUserData.instance.srvData.shipCardList.Find(p => p.SID == _sid);
-        if (my_card == null)
-        {
-            return;
-        }
-
-        ShipCardDesc card_info = ConfigData.theShipCardDataTable.card_list.Find(p => p.cidx == my_card.ID);
-        if (card_info == null)
-        {
-            return;
-        }
-
-        SetMyDeckCard(my_card.SID, my_card.ID, my_card.Lv, card_info.icon);
-        gold = Util.GetCardHPGOLD_ID(index);
+        if (SetMyDeckCard(RewardType.CARD_SHIP, _sid))
+            gold = Util.GetCardHPGOLD_ID(index);
     }
 
     /// <summary>
@@ -115,34 +91,34 @@ public partial class CardController
     /// </summary>
     public void SetMyDeckCrew(long _sid)
     {
-        CrewCardItem my_card = MyUserData.instance.srvData.crewCardList.Find(p => p.SID == _sid);
-        if (my_card == null)
+        if (!SetMyDeckCard(RewardType.CARD_CREW, _sid))
         {
             return;
         }
 
-        CrewCardDesc card_info = ConfigData.theCrewCardDataTable.card_list.Find(p => p.cidx == my_card.ID);
-        if (card_info == null)
-        {
-            return;
-        }
-
-        SetMyDeckCard(my_card.SID, my_card.ID, my_card.Lv, card_info.icon);
         hp = Util.GetCardHPGOLD_ID(index);
-        grade = card_info.grade;
+        grade = Util.GetCardGrade_ID(index);
         Util.FindChildRecursive(gameObject, "Sprite_Frame").GetComponent<UISprite>().spriteName = grade == 4 ? ConfigData.Frame2_Grade4 : ConfigData.Frame2_Grade123;
     }
 
-    void SetMyDeckCard(long _sid, int _cidx, int _lv, string _icon)
+    // False, leaving the slot as it was, when the player holds no card of that kind and serial.
+    bool SetMyDeckCard(RewardType _type, long _sid)
     {
+        int cidx = Util.GetCardID_SID(_type, _sid);
+        if (cidx < 0)
+        {
+            return false;
+        }
+
         sid = _sid;
-        index = _cidx;
-        level = _lv;
+        index = cidx;
+        level = Util.GetCardLevel_SID(_type, _sid);
 
         SetIconSkill(index);
         UISprite character = Util.FindChildRecursive(gameObject, "Sprite_Character").GetComponent<UISprite>();
-        character.spriteName = _icon;
+        character.spriteName = Util.GetCardIcon_ID(index);
         character.GrayScale(false);
         character.color = Color.white;
+        return true;
     }
 }

@@ -555,7 +555,7 @@ public static class ConfigData
     public enum CardGrade { NORMAL = 1, RARE = 2, EFIC = 3, LEGEND = 4 }
 
     // Build index of each scene, in the order the game loads them.
-    public enum SCENE_TYPE { TITLE = 0, LOBBY = 1, GAME = 2 }
+    public enum SCENE_TYPE { LOBBY = 1, GAME = 2 }
 
     /// <summary>
     /// These are two frame families, 00 and 01. Grades 1 to 3 share the plain frame and grade 4

@@ -47,8 +47,6 @@ public class DiceManager : MonoBehaviour
     public int[] number = new int[2];
     public bool twinkle;
 
-    DeleGenericNoParam deleComplete;
-
     public void SetDice_Me(int _idx, eDiceOpt _opt)
     {
         dice_Me = ConfigData.theDiceDataTable.movedice_list.Find(p => p.idx == _idx);
@@ -77,7 +75,6 @@ public class DiceManager : MonoBehaviour
     public void Reset()
     {
         StopAllCoroutines();
-        deleComplete = null;
         number[0] = 0;
         number[1] = 0;
         twinkle = false;
@@ -87,11 +84,10 @@ public class DiceManager : MonoBehaviour
     {
         Reset();
         dice_Shown = _dice;
-        deleComplete = _dele;
-        StartCoroutine(Rolling(_dice1, _dice2, _bTwinkle));
+        StartCoroutine(Rolling(_dice1, _dice2, _bTwinkle, _dele));
     }
 
-    IEnumerator Rolling(int _dice1, int _dice2, bool _bTwinkle)
+    IEnumerator Rolling(int _dice1, int _dice2, bool _bTwinkle, DeleGenericNoParam _dele)
     {
         yield return new WaitForSeconds(rollTime);
 
@@ -99,9 +95,7 @@ public class DiceManager : MonoBehaviour
         number[1] = _dice2;
         twinkle = _bTwinkle;
 
-        DeleGenericNoParam dele = deleComplete;
-        deleComplete = null;
-        if (dele != null)
-            dele();
+        if (_dele != null)
+            _dele();
     }
 }

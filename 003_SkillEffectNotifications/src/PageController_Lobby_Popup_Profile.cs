@@ -178,8 +178,8 @@ public class PageController_Lobby_Popup_Profile : PageController
                     // Assumes the dice in the deck exists in diceList; a missing one yields null
                     // here.
                     DiceItem srvItem = MonoSingleton<MyUserData>.instance.srvData.diceList.Find(p => p.ID == dice.dice_idx);
-                    // Only the first entry of base_list and of add_list counts; DEX adds to the
-                    // gold total and HP to the HP total. Any other option is ignored.
+                    // Only the first entry of base_list and of add_list counts; AdditionalGold adds to
+                    // the gold total and AdditionalHeart to the HP total. Any other option is ignored.
                     if (srvItem.opts.base_list.Count > 0)
                     {
                         if (srvItem.opts.base_list[0].dice_opt == eDiceOpt.AdditionalGold)
@@ -304,7 +304,7 @@ public class PageController_Lobby_Popup_Profile : PageController
         Util.FindChildRecursive(container_deck, "Label_HP_Num").GetComponent<UILabel>().text = string.Format("{0}", hp_sum);
         if (pldice != null)
         {
-            // Gold total is the last dice's sectionRate plus DEX from dice options; sp_sum from
+            // Gold total is the last dice's sectionRate plus AdditionalGold from dice options; sp_sum from
             // ship cards is summed but not shown on this path.
             int gold = pldice.sectionRate + dice_spsum;
             Util.FindChildRecursive(container_deck, "Label_Gold_Num").GetComponent<UILabel>().text = string.Format("{0}", gold);

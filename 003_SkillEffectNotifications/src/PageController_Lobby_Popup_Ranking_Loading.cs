@@ -148,7 +148,7 @@ public class PageController_Lobby_Popup_Ranking_Loading : PageController
         goGrid.Reposition();
 
         // In the default lobby state a normal match search starts at once; in any other state a
-        // private match is requested after a delay.
+        // guide match is requested after a delay.
         if (LobbyGUIManager.Instance.lobby_state == default(LobbyGUIManager.LobbyState))
         {
             WebSocketStateLobby.Instance.AskFindGame(GameMode.Normal);

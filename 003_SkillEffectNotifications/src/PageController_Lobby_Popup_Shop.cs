@@ -56,7 +56,7 @@ public class PageController_Lobby_Popup_Shop : PageController
         spriteChest.SetActive(false);
         spriteGold.SetActive(false);
         spriteGem.SetActive(false);
-        // Only GEM, GOLD and BOX item types show an icon; any other type leaves all three hidden.
+        // Only GEM, GOLD and TCBOX item types show an icon; any other type leaves all three hidden.
         if (_product.itm_type == DLL_Common.Enums.RewardType.GEM)
         {
             spriteGem.SetActive(true);

@@ -226,10 +226,9 @@ public static class Util
     }
 
     /// <summary>
-    /// Plays the effect prefab _effect (a name from theRules_SkillEffects_DataTable) on _tr, drawn
-    /// at _sortOrder (-1 keeps the prefab's). _start runs at the effect's start event, _complete
-    /// at its end: its end event when _needEndAnim, else when its particles finish. _detach leaves
-    /// the effect where it started instead of following _tr.
+    /// Plays the effect prefab _effect on _tr at _sortOrder (-1 keeps the prefab's). _start runs at
+    /// its start event, _complete at its end event (_needEndAnim) or when its particles finish.
+    /// _detach leaves it where it started.
     /// </summary>
     public static void ShowSkillEffect(DeleGenericNoParam _start, string _effect, Transform _tr, int _sortOrder, DeleGenericNoParam _complete = null, bool _needEndAnim = false, bool _detach = false)
     {

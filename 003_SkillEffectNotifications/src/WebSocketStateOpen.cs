@@ -34,10 +34,6 @@ public class WebSocketStateOpen : WebSocketState
         MonoSingleton<WebSocketManager>.instance.SendBinData((int)LobbyProtocolType.Request_CheckIn, req);
     }
 
-    public override void Close()
-    {
-    }
-
     /// <summary>
     /// The check-in reply is handled here; the replies of the tutorial match go to the lobby
     /// state's handlers.

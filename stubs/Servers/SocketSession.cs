@@ -13,7 +13,6 @@ using DLL_Common.Protocol;
 using DLL_Common.Protocol.GameRoom;
 using DLL_Common.Protocol.Lobby;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 namespace Servers
 {

@@ -8,21 +8,14 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { Write(LogType.Log, message); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
         public static void LogError(object message) { Write(LogType.Error, message); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 
         static void Write(LogType type, object message)
         {
@@ -37,7 +30,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16
+        IPhonePlayer = 8, Android = 11
     }
 
     public enum SystemLanguage
@@ -48,7 +41,7 @@ namespace UnityEngine
         Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18
     }
 
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 
     public static class Application
     {
@@ -65,7 +58,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
         // The version of the running program (the start program's assembly version).
@@ -104,7 +96,6 @@ namespace UnityEngine
         // Opening a URL is recorded and logged: there is no browser or store here.
         public static readonly List<string> OpenedURLs = new List<string>();
         public static void OpenURL(string url) { OpenedURLs.Add(url); Debug.Log("Application.OpenURL " + url); }
-        public static void Quit() { Debug.Log("Application.Quit"); }
     }
 
     // Kept in a plain file of "key<TAB>value" lines (both URL-escaped); a test may point File elsewhere.
@@ -136,18 +127,9 @@ namespace UnityEngine
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { int i; var v = Get(key); return v != null && int.TryParse(v, out i) ? i : defaultValue; }
         public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            float f; var v = Get(key);
-            return v != null && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : defaultValue;
-        }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key) ?? defaultValue; }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(File));
@@ -160,32 +142,20 @@ namespace UnityEngine
     public static class Screen
     {
         public static int sleepTimeout { get; set; }
-        public static int width { get { return 1280; } }
-        public static int height { get { return 720; } }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class SystemInfo
     {
         public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
-        public static string deviceModel { get { return "PC"; } }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
+    public enum KeyCode { Escape = 27 }
 
     // No keyboard here: no key or button is ever released.
     public static class Input
     {
         public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetButtonUp(string buttonName) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
     }
 
     public struct NetworkPlayer
@@ -201,26 +171,20 @@ namespace UnityEngine
     public struct LayerMask
     {
         static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        public int value;
         public static int NameToLayer(string layerName) { return Array.IndexOf(s_Names, layerName); }
-        public static implicit operator int(LayerMask mask) { return mask.value; }
     }
 
     public static class Caching
     {
         public static bool ready { get { return true; } }
-        public static bool ClearCache() { return true; }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute
     {
         public RequireComponent(Type type) { }
@@ -229,7 +193,4 @@ namespace UnityEngine
     {
         public ContextMenu(string itemName) { }
     }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 }

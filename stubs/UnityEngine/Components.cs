@@ -11,10 +11,7 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] m_Bytes;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text); }
         internal TextAsset(string name, byte[] bytes) { m_Name = name; m_Bytes = bytes; }
-        public byte[] bytes { get { return m_Bytes; } }
         // UTF-8, without a byte order mark.
         public string text
         {
@@ -28,28 +25,10 @@ namespace UnityEngine
     }
 
     public class Font : Object { }
-    public class Texture : Object
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-    }
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { m_Name = name }; }
-    }
+    public class Texture : Object { }
     public class Material : Object
     {
-        public Material() { }
-        public Material(Material source) { if (source != null) { renderQueue = source.renderQueue; shader = source.shader; } }
-        public Material(Shader shader) { this.shader = shader; }
         public int renderQueue { get; set; } = 2000;
-        public Shader shader { get; set; }
-        public Texture mainTexture { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class Renderer : Component
@@ -57,22 +36,15 @@ namespace UnityEngine
         Material[] m_Materials = { new Material() };
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public Material material { get { return m_Materials[0]; } set { m_Materials = new[] { value }; } }
-        public Material sharedMaterial { get { return m_Materials[0]; } set { m_Materials = new[] { value }; } }
-        public Material[] materials { get { return m_Materials; } set { m_Materials = value; } }
         public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value; } }
     }
     public class MeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer { }
     public class SpriteMask : Renderer { }
     public class ParticleSystemRenderer : Renderer { }
     public class LineRenderer : Renderer
     {
         readonly List<Vector3> m_Positions = new List<Vector3> { Vector3.zero, Vector3.zero };
-        public int positionCount { get { return m_Positions.Count; } }
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
     }
 
     public class Collider : Component
@@ -87,12 +59,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public static Camera main { get { return FindObjectOfType<Camera>(); } }
         public float aspect { get; set; } = 16f / 9f;
-        public float orthographicSize { get; set; } = 1f;
-        public bool orthographic { get; set; } = true;
-        public int cullingMask { get; set; } = -1;
-        public float depth { get; set; }
     }
 
     public class GUIText : Behaviour
@@ -106,27 +73,14 @@ namespace UnityEngine
         {
             internal ParticleSystem m_System;
             public float duration { get { return m_System.m_Duration; } set { m_System.m_Duration = value; } }
-            public bool loop { get { return m_System.m_Loop; } set { m_System.m_Loop = value; } }
         }
         internal float m_Duration = 5f;
-        internal bool m_Loop = true;
         public MainModule main { get { return new MainModule { m_System = this }; } }
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Play(bool withChildren) { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Stop(bool withChildren) { isPlaying = false; }
-        public void Clear() { }
     }
 
     public class AudioClip : Object
     {
         public float length { get; set; }
-    }
-
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
     }
 
     // Play and Stop set isPlaying; time stays where it is set (no sound plays).
@@ -135,19 +89,13 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float time { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float spatialBlend { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { isPlaying = false; time = 0f; }
-        public void Pause() { isPlaying = false; }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
     }
 
     public struct AnimatorStateInfo
@@ -161,13 +109,7 @@ namespace UnityEngine
         }
         public float normalizedTime { get { return m_NormalizedTime; } }
         public int fullPathHash { get { return Animator.StringToHash("Base Layer." + m_Name); } }
-        public int shortNameHash { get { return Animator.StringToHash(m_Name ?? ""); } }
-        public int nameHash { get { return fullPathHash; } }
-        public float length { get { return 1f; } }
-        public bool loop { get { return false; } }
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     // Records what is played and set; GetCurrentAnimatorStateInfo reports the last played state of a layer as
     // finished (normalizedTime past 1), since no clip runs here.
@@ -181,8 +123,6 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
         public bool isInitialized { get { return gameObject != null && gameObject.activeInHierarchy; } }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
 
         public static int StringToHash(string name)
         {
@@ -201,8 +141,6 @@ namespace UnityEngine
             m_States[layer < 0 ? 0 : layer] = stateName;
             Played.Add(stateName);
         }
-        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { Play(stateNameHash.ToString(), layer, normalizedTime); }
-        public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             string n;
@@ -215,13 +153,7 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { m_Params[name] = value; }
         public bool GetBool(string name) { object v; return m_Params.TryGetValue(name, out v) && v is bool && (bool)v; }
         public void SetInteger(string name, int value) { m_Params[name] = value; }
-        public int GetInteger(string name) { object v; return m_Params.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-        public void SetFloat(string name, float value) { m_Params[name] = value; }
-        public float GetFloat(string name) { object v; return m_Params.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
         public void SetLayerWeight(int layerIndex, float weight) { m_LayerWeights[layerIndex] = weight; }
-        public float GetLayerWeight(int layerIndex) { float w; return m_LayerWeights.TryGetValue(layerIndex, out w) ? w : layerIndex == 0 ? 1f : 0f; }
-        public void Rebind() { m_States.Clear(); }
-        public void Update(float deltaTime) { }
     }
 
     // Behaviours of animator states: there are no animator controllers here, so no state calls them.

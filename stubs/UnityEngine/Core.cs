@@ -23,7 +23,6 @@ namespace UnityEngine
             set { var c = this as Component; if (c != null && c.m_GameObject != null) c.m_GameObject.m_Name = value; else m_Name = value; }
         }
 
-        public int GetInstanceID() { return m_Id; }
         public override int GetHashCode() { return m_Id; }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -39,15 +38,8 @@ namespace UnityEngine
 
         // Instantiate: a deep copy of the GameObject tree with its components; references inside the tree point at the copies.
         public static Object Instantiate(Object original) { return World.Clone(original, null); }
-        public static Object Instantiate(Object original, Transform parent) { return World.Clone(original, parent); }
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) { return World.Clone(original, parent, worldPositionStays); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return World.Clone(original, null, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return World.Clone(original, parent, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)World.Clone(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)World.Clone(original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)World.Clone(original, parent, worldPositionStays); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)World.Clone(original, null, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)World.Clone(original, parent, position, rotation); }
 
         // Destroy happens at the end of the frame, as in Unity.
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -61,7 +53,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object FindObjectOfType(Type type) { return World.FindAll(type).FirstOrDefault(); }
-        public static T[] FindObjectsOfType<T>() where T : Object { return World.FindAll(typeof(T)).Cast<T>().ToArray(); }
         public static Object[] FindObjectsOfType(Type type) { return World.FindAll(type).ToArray(); }
 
         // MemberwiseClone is protected; the clone code in Scene reaches it through here.
@@ -74,7 +65,6 @@ namespace UnityEngine
         internal bool m_Active = true;
         internal bool m_IsAsset;   // a loaded asset (prefab placeholder): not part of the scene
         internal bool m_Keep;      // DontDestroyOnLoad
-        internal bool m_Awake;     // components get Awake once the object is active
         Transform m_Transform;
 
         public GameObject() : this("New Game Object") { }
@@ -102,8 +92,6 @@ namespace UnityEngine
         {
             get { return m_Active && !m_Destroyed && (m_Transform.m_Parent == null ? !m_IsAsset : m_Transform.m_Parent.gameObject.activeInHierarchy); }
         }
-        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -136,13 +124,10 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return m_Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed); }
-        public Component GetComponent(string type) { return m_Components.FirstOrDefault(c => c.GetType().Name == type && !c.m_Destroyed); }
-        public T[] GetComponents<T>() { return m_Components.Where(c => c is T && !c.m_Destroyed).Cast<T>().ToArray(); }
         public Component[] GetComponents(Type type) { return m_Components.Where(c => type.IsInstanceOfType(c) && !c.m_Destroyed).ToArray(); }
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-        public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
@@ -168,13 +153,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (var t = m_Transform; t != null; t = t.m_Parent)
-                if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
-        }
 
         // SendMessage / BroadcastMessage: the named method of every MonoBehaviour of the object, found by reflection.
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -185,14 +163,6 @@ namespace UnityEngine
             if (!Message(methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            for (var t = m_Transform; t != null; t = t.m_Parent) any |= t.gameObject.Message(methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
         {
@@ -229,8 +199,6 @@ namespace UnityEngine
             return World.Live().FirstOrDefault(g => g.m_Name == name && g.activeInHierarchy);
         }
         public static GameObject FindGameObjectWithTag(string tag) { return World.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return World.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
     }
 
     public class Component : Object
@@ -239,31 +207,18 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject == null ? null : m_GameObject.transform; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-        public bool CompareTag(string t) { return m_GameObject.tag == t; }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-        public Component GetComponentInParent(Type type) { return m_GameObject.GetComponentInParent(type); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInParent<T>(includeInactive); }
 
         public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessageUpwards(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
     }
@@ -283,15 +238,12 @@ namespace UnityEngine
                 if (value) mb.DoEnable(); else mb.DoDisable();
             }
         }
-        public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal bool m_Awoken, m_Started, m_OnEnabled;
 
-        public bool useGUILayout { get; set; }
-        public static void print(object message) { Debug.Log(message); }
 
         internal void DoAwake()
         {
@@ -347,15 +299,8 @@ namespace UnityEngine
             return Coroutine.Start(this, routine, methodName);
         }
         public void StopCoroutine(string methodName) { Coroutine.Stop(this, c => c.m_MethodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Coroutine.Stop(this, c => c.m_Routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Coroutine.Stop(this, c => c == routine); }
         public void StopAllCoroutines() { Coroutine.Stop(this, c => true); }
 
-        public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { PlayerLoop.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { PlayerLoop.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
     }
 
     // The scene: every live GameObject in creation order, clone and destroy.
@@ -476,7 +421,6 @@ namespace UnityEngine
             {
                 mb.DoDisable();
                 Coroutine.Stop(mb, x => true);
-                PlayerLoop.CancelInvoke(mb, null);
                 if (mb.m_Awoken) mb.CallMessage("OnDestroy");
             }
             c.m_Destroyed = true;

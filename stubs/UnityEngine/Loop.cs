@@ -1,11 +1,10 @@
 // Stand-in for Unity's player loop, Time, coroutines and yield instructions. Unity drives the scripts itself;
 // here the start program (host/) and the tests drive them with PlayerLoop.RunFrames / RunUntil.
-// Each frame: posted actions, Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, WaitForEndOfFrame, destroys.
+// Each frame: posted actions, Start, FixedUpdate, Update, coroutines, LateUpdate, WaitForEndOfFrame, destroys.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Linq;
 using System.Threading;
 
 namespace UnityEngine
@@ -17,22 +16,15 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get { return s_Unscaled; } }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 1f / 30f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float timeSinceLevelLoad { get { return time - PlayerLoop.s_LevelLoadTime; } }
-        public static float realtimeSinceStartup { get { return (float)PlayerLoop.s_Clock.Elapsed.TotalSeconds; } }
     }
 
     public static class PlayerLoop
     {
         internal static readonly Stopwatch s_Clock = Stopwatch.StartNew();
-        internal static float s_LevelLoadTime;
         static readonly Queue<Action> s_Posted = new Queue<Action>();
-        static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static double s_LastReal;
-
-        class InvokeEntry { public MonoBehaviour target; public string method; public float due, rate; }
 
         // Length of a frame in the fixed mode (default 1/30 s).
         public static float FrameTime = 1f / 30f;
@@ -76,7 +68,6 @@ namespace UnityEngine
                 if (!mb.m_Started) { mb.m_Started = true; mb.CallMessage("Start"); }
             foreach (var mb in Running()) if (mb.m_Started) mb.CallMessage("FixedUpdate");
             foreach (var mb in Running()) if (mb.m_Started) mb.CallMessage("Update");
-            RunInvokes();
             Coroutine.Resume(false);
             foreach (var mb in Running()) if (mb.m_Started) mb.CallMessage("LateUpdate");
             Coroutine.Resume(true);
@@ -89,28 +80,6 @@ namespace UnityEngine
             foreach (var mb in World.Behaviours.ToArray())
                 if (mb.m_OnEnabled && !mb.m_Destroyed) yield return mb;
         }
-
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float rate)
-        {
-            s_Invokes.Add(new InvokeEntry { target = mb, method = method, due = Time.time + time, rate = rate });
-        }
-        internal static void CancelInvoke(MonoBehaviour mb, string method)
-        {
-            s_Invokes.RemoveAll(e => e.target == (object)mb && (method == null || e.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return s_Invokes.Any(e => e.target == (object)mb && e.method == method);
-        }
-        static void RunInvokes()
-        {
-            foreach (var e in s_Invokes.ToArray())
-            {
-                if (e.due > Time.time || !s_Invokes.Contains(e)) continue;
-                if (e.rate < 0f) s_Invokes.Remove(e); else e.due += Math.Max(e.rate, 1e-4f);
-                if (!e.target.m_Destroyed) e.target.CallMessage(e.method);
-            }
-        }
     }
 
     public class YieldInstruction { }
@@ -121,7 +90,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     // A yield instruction that waits while keepWaiting; the coroutine runs it as a nested routine.
     public abstract class CustomYieldInstruction : IEnumerator
@@ -131,30 +99,11 @@ namespace UnityEngine
         public bool MoveNext() { return keepWaiting; }
         public virtual void Reset() { }
     }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float m_Until;
-        public WaitForSecondsRealtime(float time) { m_Until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_Until; } }
-    }
 
     public sealed class Coroutine : YieldInstruction
     {
         static readonly List<Coroutine> s_All = new List<Coroutine>();
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Routine;
         internal string m_MethodName;
         readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         object m_Wait;
@@ -170,7 +119,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { m_Owner = owner, m_Routine = routine, m_MethodName = methodName };
+            var c = new Coroutine { m_Owner = owner, m_MethodName = methodName };
             c.m_Stack.Push(routine);
             s_All.Add(c);
             c.Step();

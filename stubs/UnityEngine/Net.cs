@@ -39,7 +39,6 @@ namespace UnityEngine
         public float progress { get { return m_Done ? 1f : 0f; } }
         public override bool keepWaiting { get { return !m_Done; } }
         public string error { get { return m_Done ? m_Error : null; } }
-        public byte[] bytes { get { return m_Done && m_Bytes != null ? m_Bytes : new byte[0]; } }
         public string text { get { return m_Done && m_Bytes != null ? new TextAsset(null, m_Bytes).text : ""; } }
         public AssetBundle assetBundle
         {
@@ -106,13 +105,7 @@ namespace UnityEngine
         }
 
         public Object LoadAsset(string name) { Object a; return m_Assets.TryGetValue(name, out a) ? a : null; }
-        public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name) as T; }
-        public Object LoadAsset(string name, Type type) { var a = LoadAsset(name); return type.IsInstanceOfType(a) ? a : null; }
         public AssetBundleRequest LoadAssetAsync(string name) { return new AssetBundleRequest { asset = LoadAsset(name), isDone = true }; }
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return new AssetBundleRequest { asset = LoadAsset<T>(name), isDone = true }; }
-        public string[] GetAllAssetNames() { return m_Assets.Keys.ToArray(); }
-        public bool Contains(string name) { return m_Assets.ContainsKey(name); }
-        public void Unload(bool unloadAllLoadedObjects) { m_Assets.Clear(); }
     }
 
     public class AssetBundleRequest : AsyncOperation

@@ -41,7 +41,6 @@ namespace UnityEngine
         }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         // As in Unity: the asset if it is of the type asked for; for a component type, that component of the prefab.
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -77,6 +76,5 @@ namespace UnityEngine
         }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 }

@@ -9,15 +9,12 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
 
     public struct Scene
     {
@@ -25,8 +22,6 @@ namespace UnityEngine.SceneManagement
         public string name { get { return m_Name; } }
         // The build order of the game: title, lobby, main.
         public int buildIndex { get { return Array.IndexOf(SceneManager.s_BuildScenes, m_Name); } }
-        public bool isLoaded { get { return m_Name != null; } }
-        public bool IsValid() { return m_Name != null; }
     }
 
     public static class SceneManager
@@ -50,7 +45,6 @@ namespace UnityEngine.SceneManagement
         {
             World.Unload();
             s_Active = new Scene { m_Name = sceneName };
-            PlayerLoop.s_LevelLoadTime = Time.time;
             var h = sceneLoaded;
             if (h != null) h(s_Active, LoadSceneMode.Single);
         }
@@ -59,7 +53,5 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal Vector3 m_LocalScale = Vector3.one;
 
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == m_Parent) return;
@@ -30,17 +29,6 @@ namespace UnityEngine
         public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount { get { return m_Children.Count; } }
         public Transform GetChild(int index) { return m_Children[index]; }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
-        public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
-        public void SetSiblingIndex(int index)
-        {
-            if (m_Parent == null) return;
-            m_Parent.m_Children.Remove(this);
-            m_Parent.m_Children.Insert(Mathf.Clamp(index, 0, m_Parent.m_Children.Count), this);
-        }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void DetachChildren() { foreach (var c in m_Children.ToArray()) c.SetParent(null); }
 
         // Find by name among the children, or by a path "a/b/c" below this transform.
         public Transform Find(string n)
@@ -55,7 +43,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string n) { return Find(n); }
         public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
@@ -67,16 +54,7 @@ namespace UnityEngine
         public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
         public Quaternion rotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
         public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
-        public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        public Vector3 lossyScale { get { return m_LocalScale; } }
-        public Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-        public Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-        public Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
-        public void Translate(Vector3 v) { m_LocalPosition += v; }
-        public void Rotate(Vector3 euler) { localEulerAngles += euler; }
-        public void LookAt(Transform target) { }
-        public Vector3 TransformPoint(Vector3 p) { return position + p; }
         public Vector3 InverseTransformPoint(Vector3 p) { return p - position; }
     }
 }

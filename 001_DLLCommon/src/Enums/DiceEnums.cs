@@ -5,7 +5,6 @@ namespace DLL_Common.Enums
     /// </summary>
     public enum eDiceOpt
     {
-        None = 0,
         AdditionalHeart = 1,    // adds to HP
         AdditionalGold = 2,     // adds to gold
         SectionUpgrage = 3,     // adds to dice control

@@ -2,7 +2,6 @@ namespace DLL_Common.Enums
 {
     public enum ShopCorner
     {
-        None = 0,
         Packages = 1,
         DailyCard = 2,
         TreasureBox = 3,
@@ -20,13 +19,11 @@ namespace DLL_Common.Enums
 
     public enum ePackType
     {
-        None = 0,
         BeginnerPack = 1,
     }
 
     public enum MarketType
     {
-        None = 0,
         GooglePlay = 1,
         AppStore = 2,
         AiStore_PRE = 3,

@@ -2,7 +2,6 @@ namespace DLL_Common.Enums.GameRoom
 {
     public enum EffectCategory
     {
-        None = 0,
         FORTRESS = 1,
         TRAP = 2,
     }
@@ -13,7 +12,6 @@ namespace DLL_Common.Enums.GameRoom
     public enum EffectEquipType
     {
         None = 0,
-        FORTRESS = EffectCategory.FORTRESS << 16,
         TRAP = EffectCategory.TRAP << 16,
     }
 
