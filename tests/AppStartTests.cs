@@ -102,10 +102,11 @@ namespace Tests
             }
         }
 
+        // German is one of Unity's languages whose caption column does not ship.
         [Fact]
         public void UnsupportedLanguageIsForcedToEnglish()
         {
-            PlayerPrefs.SetInt("PD_Language", (int)UnityEngine.SystemLanguage.Arabic);
+            PlayerPrefs.SetInt("PD_Language", (int)UnityEngine.SystemLanguage.German);
 
             MonoSingleton<GameManager>.instance.Init();
 

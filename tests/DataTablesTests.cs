@@ -131,6 +131,15 @@ namespace Tests
             Assert.Equal(new[] { "1001 10 0", "2003 3001 2" }, items.Select(i => i.type + " " + i.v1 + " " + i.v2));
             Assert.Equal("nochest", dt.PopItems(3, new FixedRandom(0), items, 2, ref rcid));
             Assert.Equal("nochest", dt.PopItems(99, new FixedRandom(0), items, 1, ref rcid));
+
+            // a roll on a row of a type that drop() doesn't pay yields no item, not the next row's
+            var unpaid = Json<DropList_DataTable>("{'drop_item_list':[{'idx':1,'rarity':1,'type':'DICE'},{'idx':1,'rarity':1,'type':'GOLD','v1':10}]}");
+            unpaid.Optimize();
+            var fix = Json<TCBox_DataTable>("{'tcbox_list':[{'tcbox_idx':5,'ref_idx':1}],'dropclass_list':[{'idx':1,'type':'Fix','chance':100,'ref_idx':1}]}");
+            fix.Optimize(unpaid);
+            items.Clear();
+            Assert.Equal("ok", fix.PopItems(5, new FixedRandom(0), items, 1, ref rcid));
+            Assert.Empty(items);
         }
 
         [Fact]

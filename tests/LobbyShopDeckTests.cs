@@ -233,9 +233,10 @@ namespace Tests
         }
 
         // Job 25: a medal chest not yet full opens by gem, a full one by its medals; the chest index sent is the chest
-        // type's (1 KO, as the lobby's chest buttons and the gacha page count). The reply replaces that chest.
+        // type's (1 KO, as the lobby's chest buttons and the gacha page count). The reply replaces that chest. The free
+        // chest is asked for by the free chest's chidx in the chest table.
         [Fact]
-        public void MedalChestOpensByMedalsWhenFullElseByGem()
+        public void ChestsOpenByTheirChidx_MedalOnesByMedalsWhenFullElseByGem()
         {
             // The shipped chest tables, read as ConfigData reads them (its InitConfigData would also set the constraints).
             var tables = Path.Combine(Harness.Cdn, "datatables");
@@ -257,6 +258,10 @@ namespace Tests
             Harness.Page<PageController_Lobby_Popup_Gacha_Open>("Popup_Gacha_Open");
             PageManager.Instance.OpenPageParamDele<GamePointBonusChestType, GamePointBonusChestType>("Popup_Gacha_Open", GamePointBonusChestType.KO, null);
             Assert.Equal(1, Await<Request_BonusChests_OpenGamePoint>(LobbyProtocolType.Request_BonusChests_OpenGamePoint).chidx);
+
+            Harness.Page<PageController_Lobby_Popup_Gacha_Open>("Popup_Gacha_Open");
+            PageManager.Instance.OpenPageParamDele<FreeBonusChestType, int>("Popup_Gacha_Open", FreeBonusChestType.FREE, null);
+            Assert.Equal(ConfigData.theBonusChestsDataTable.freeChest_List.Single().chidx, Await<Request_BonusChests_OpenFree>(LobbyProtocolType.Request_BonusChests_OpenFree).chidx);
             Assert.Empty(Sent());
         }
 

@@ -147,10 +147,13 @@ namespace Tests
             MonoSingleton<WebSocketGameManager>.instance.Disconnect();
         }
 
-        // A stale session key gets rt 3; the player's OK on the popup takes the client back to the title.
+        // A stale session key gets rt 3, whose popup tells of the expired session; the player's OK on it takes the
+        // client back to the title.
         [Fact]
         public void ExpiredSessionSendsTheClientBackToTheTitle()
         {
+            MonoSingleton<MyUserData>.instance.language = DLL_Common.Enums.SystemLanguage.English;
+            Harness.LoadTables(Path.Combine(Harness.Cdn, "datatables"));
             LogInAndEnterLobby();
             var popup = Popup_Common0();
             Messages.guestLogInResponse.sKey = "stale";
@@ -158,6 +161,7 @@ namespace Tests
             WebSocketStateLobby.Instance.Request_RefreshLobby();
 
             Assert.True(PlayerLoop.RunUntil(() => popup.activeSelf, 300));
+            Assert.Equal("Your session has expired. Returning to the title.", Util.FindChildRecursive(popup, "Label_description").GetComponent<UILabel>().text);
             Util.FindChildRecursive(Util.FindChildRecursive(popup, "Container_Button1"), "Button_OK").SendMessage("OnClick");
             Assert.True(PlayerLoop.RunUntil(() => SceneManager.GetActiveScene().name == "title", 300));
             Assert.True(Lobby.IsCloseState());

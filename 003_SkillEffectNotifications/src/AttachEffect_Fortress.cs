@@ -169,6 +169,7 @@ public class AttachEffect_Fortress : AttachEffect
         this.caster = _uid;
         this.target = _tidx;
         this.efidx = _efidx;
+        this.wise = _wise;
         this.grade = 1;
 
         CrewCardLevelStatDesc card_lv_crew = ConfigData.theCrewCardDataTable.card_lvlist.Find((CrewCardLevelStatDesc p) => p.as_id == _efidx);
@@ -203,8 +204,6 @@ public class AttachEffect_Fortress : AttachEffect
 
         Util.ShowSkillEffect(skillEffectRuleDesc.eft_script, tileController.transform, 55, new DeleGenericNoParam(this.CompleteEffectEnd), false, false);
 
-        // Reads this.wise rather than _wise, and this variant never assigns it, so the value left
-        // from an earlier setup applies.
         if (this.wise == Enums.eDestroyedWise.eMe)
         {
             // A _maxturn of 0 gives a non-finite value here.

@@ -1041,9 +1041,7 @@ public class PageManager : MonoBehaviour {
 				}
 			}
 			
-			// Only one slot is added here, not three. ClosePage still subtracts three afterwards,
-			// so a page restored this way shares depth space with the page below it.
-			pageCount += 1;
+			pageCount += 3;
 			
 			NGUITools.SetActive (registeredPagesDic[_name], true);
 

@@ -320,11 +320,6 @@ public class WebSocketGameManager : MonoSingleton<WebSocketGameManager>
     /// <summary>
     ///게임 서버로 요청
     /// </summary>    
-    public int SendBinData(GameRoomProtocolType reqtype, object param)
-    {
-        return SendBinData((int)reqtype, param);
-    }
-
     public int SendBinData(int reqtype, object param)
     {
         if (MonoSingleton<GameManager>.instance.logger == true)
@@ -349,6 +344,11 @@ public class WebSocketGameManager : MonoSingleton<WebSocketGameManager>
             webSocket.Send(message, 0, (ulong)(8 + paramByte.Length));
 
         return 0;
+    }
+
+    public int SendBinData(GameRoomProtocolType reqtype, object param)
+    {
+        return SendBinData((int)reqtype, param);
     }
 
     /// <summary>

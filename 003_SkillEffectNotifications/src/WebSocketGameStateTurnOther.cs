@@ -197,9 +197,8 @@ public class WebSocketGameStateTurnOther : WebSocketGameState
     /// <param name="_json"></param>
     void Handle_GameRoomServer_Notice_WarpAsk(ref string _json)
     {
-        // Nothing is shown on the other player's turn. The log text names FortressBuildAsk even
-        // though this handler is for WarpAsk.
-        Debug.Log("Other Pass : Handle_GameRoomServer_Notice_FortressBuildAsk");
+        // Nothing is shown on the other player's turn.
+        Debug.Log("Other Pass : Handle_GameRoomServer_Notice_WarpAsk");
     }
 
     /// <summary>

@@ -13,6 +13,6 @@ namespace DLL_Common.Enums
 
     public enum FreeBonusChestType
     {
-        FREE = 0,
+        FREE = 1,
     }
 }

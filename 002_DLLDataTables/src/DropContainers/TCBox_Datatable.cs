@@ -239,11 +239,9 @@ namespace DLL_DataTables.DropContainers
                                 }
                             }
                             break;
-                        // A row of any other type is picked but adds nothing, and the loop keeps
-                        // scanning. Because later rows start above rv, no other row can match, so
-                        // this roll yields no item.
+                        // A row of any other type is picked but adds nothing: this roll yields no item.
                         default:
-                            continue;
+                            return "ok";
                     }
 
                     itmlist.Add(itm);

@@ -50,9 +50,7 @@ namespace DLL_DataTables.RoadMap
 
         public void Valid()
         {
-            // The message text names another table; it is raised for duplicate road map idx
-            // values.
-            if (bValid) throw new System.Exception("ViewAd_DataTable duplicate idx");
+            if (bValid) throw new System.Exception("RoadMapDataTable duplicate idx");
         }
 
         protected bool bOpti = false;

@@ -422,7 +422,7 @@ namespace DLL_DataTables.UserAssets
 
             // Thrown when Optimize found a move dice without a price row, or a repeated move or
             // battle dice idx.
-            if (bValid) throw new Exception("dic_movedice duplicate idx");
+            if (bValid) throw new Exception("movedice without a price row, or duplicate movedice or battledice idx");
         }
     }
 }
