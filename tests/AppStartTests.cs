@@ -61,14 +61,12 @@ namespace Tests
     [Collection("Client")]
     public class AppStartTests : IDisposable
     {
-        public AppStartTests()
-        {
-            PlayerPrefs.File = Path.GetTempFileName();
-        }
+        readonly TempPrefs prefs = new TempPrefs();
 
         public void Dispose()
         {
             MonoSingleton<GameManager>.instance.RootRedirectURL = string.Empty;
+            prefs.Dispose();
         }
 
         static MessageManager Messages { get { return MonoSingleton<MessageManager>.instance; } }
@@ -92,6 +90,7 @@ namespace Tests
 
                 Assert.NotNull(UnityEngine.Object.FindObjectOfType<GameManager>());
                 Assert.Equal("상점", Util.GetCaption("caption_all_101"));
+                Assert.Equal("no_such_caption", Util.GetCaption("no_such_caption"));
                 Assert.Equal("1분 5초", Util.GetStringTimerUnit(65));
             }
             finally

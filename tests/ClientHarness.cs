@@ -44,12 +44,16 @@ namespace Tests
             client = s;
             s.Write(reply, 0, reply.Length);
             var r = new BinaryReader(s);
-            while ((r.ReadByte() & 15) == 2)
+            while (true)
             {
+                int opcode = r.ReadByte() & 15;
                 int len = r.ReadByte() & 127;
                 if (len == 126) len = r.ReadByte() << 8 | r.ReadByte();
                 var mask = r.ReadBytes(4);
                 var data = r.ReadBytes(len);
+                // A ping or pong of the socket's keep-alive carries no request; a close ends the socket.
+                if (opcode == 8) return;
+                if (opcode != 2) continue;
                 for (int i = 0; i < len; i++) data[i] ^= mask[i % 4];
                 var json = Encoding.UTF8.GetString(Convert.FromBase64String(Encoding.ASCII.GetString(data, 8, len - 8)));
                 lock (Frames) Frames.Add(new KeyValuePair<int, string>(BitConverter.ToInt32(data, 4), json));
@@ -88,6 +92,34 @@ namespace Tests
         public void Drop() { client.Close(); }
 
         public void Stop() { listener.Stop(); }
+    }
+
+    // Every client test class is in this collection. Before its first test, MessageManager's auth address (the code's
+    // fixed address until a CheckStatus sets it, and where SetRPI posts) is pointed at a closed port of 127.0.0.1.
+    [CollectionDefinition("Client")]
+    public class ClientCollection : ICollectionFixture<LocalAuthAddress> { }
+
+    public class LocalAuthAddress
+    {
+        public LocalAuthAddress()
+        {
+            typeof(MessageManager).GetField("RootURL", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, "http://127.0.0.1:" + Harness.FreePort() + "/");
+        }
+    }
+
+    // A new PlayerPrefs file in the temp folder while a test runs; Dispose deletes it and points PlayerPrefs back at the
+    // file it had, so that no later write makes it again.
+    internal sealed class TempPrefs : IDisposable
+    {
+        readonly string before = PlayerPrefs.File;
+
+        public TempPrefs() { PlayerPrefs.File = Path.GetTempFileName(); }
+
+        public void Dispose()
+        {
+            File.Delete(PlayerPrefs.File);
+            PlayerPrefs.File = before;
+        }
     }
 
     internal static class Harness

@@ -20,6 +20,7 @@ namespace Tests
     {
         const long Me = 7, Other = 8;
         readonly WireEnd room = new WireEnd();
+        readonly TempPrefs prefs = new TempPrefs();
 
         static WebSocketGameManager Game { get { return MonoSingleton<WebSocketGameManager>.instance; } }
 
@@ -46,6 +47,7 @@ namespace Tests
             Game.Disconnect();
             room.Stop();
             PlayerLoop.RealTime = false;
+            prefs.Dispose();
         }
 
         // A new PageManager, holding only the pages a test gives it.
@@ -124,7 +126,6 @@ namespace Tests
         [Fact]
         public void GameResultUpdatesTheAccountShowsTheResultAndClosesTheRoom()
         {
-            PlayerPrefs.File = System.IO.Path.GetTempFileName();
             Pages();
             var page = Harness.Page<PageController>("Popup_GameOver");
             var user = MonoSingleton<MyUserData>.instance;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using DLL_Common.Adventure;
 using DLL_Common.Attendance;
@@ -21,19 +20,16 @@ namespace Tests
     public class LobbyFeatureTests : IDisposable
     {
         static readonly WireEnd wire = new WireEnd();
-        static readonly string closedUrl = "http://127.0.0.1:" + Harness.FreePort() + "/";
         static MyUserData User { get { return MonoSingleton<MyUserData>.instance; } }
         static WebSocketManager Lobby { get { return MonoSingleton<WebSocketManager>.instance; } }
+        readonly TempPrefs prefs = new TempPrefs();
 
         // A checked-in player (uid 7) in the lobby scene, whose lobby socket is open and in the lobby state.
         public LobbyFeatureTests()
         {
-            PlayerPrefs.File = Path.GetTempFileName();
             PlayerLoop.RealTime = true;
             // An earlier test may have left another scene active, whose pages differ (the notice is Ingame_notice in main).
             UnityEngine.SceneManagement.SceneManager.LoadScene("lobby");
-            // The lobby registers its push token with the auth server (as redirected at check-status): a closed port here.
-            MonoSingleton<GameManager>.instance.RootRedirectURL = closedUrl;
             var data = Harness.CheckedIn();
             data.accPrimeIf.nick = "seven";
             data.BCC = new BonusChestsCabinet();
@@ -55,10 +51,10 @@ namespace Tests
         {
             var lobbyManager = UnityEngine.Object.FindObjectOfType<LobbyManager>();
             if (lobbyManager != null) UnityEngine.Object.DestroyImmediate(lobbyManager.gameObject);
-            MonoSingleton<GameManager>.instance.RootRedirectURL = string.Empty;
             GameManager.GameMode = GameMode.Normal;
             Lobby.Disconnect();
             PlayerLoop.RealTime = false;
+            prefs.Dispose();
         }
 
         // The server pushes a frame; the client's loop hands it to the state until the condition holds.

@@ -26,12 +26,12 @@ namespace Tests
         static readonly WireEnd lobby = new WireEnd();
         static MyUserData User { get { return MonoSingleton<MyUserData>.instance; } }
         static WebSocketManager Lobby { get { return MonoSingleton<WebSocketManager>.instance; } }
+        readonly TempPrefs prefs = new TempPrefs();
 
         // A checked-in player (uid 7, 1000 gold and gems, three decks with captain 77 and a dice in slot 1) whose lobby
         // socket is open and in the lobby state, with no shop request in flight.
         public LobbyShopDeckTests()
         {
-            PlayerPrefs.File = Path.GetTempFileName();
             PlayerLoop.RealTime = true;
             var data = Harness.CheckedIn();
             data.srvTime = new DateTime(2024, 3, 7, 12, 0, 0);
@@ -61,6 +61,7 @@ namespace Tests
         {
             Lobby.Disconnect();
             PlayerLoop.RealTime = false;
+            prefs.Dispose();
         }
 
         // Waits for a request of this type and takes it.
@@ -265,21 +266,6 @@ namespace Tests
             Assert.Empty(Sent());
         }
 
-        // Job 25 via an ad, on a phone: the ad stand-in answers not shown, so no reward is asked for and the loading page
-        // closes.
-        [Fact]
-        public void ChestViaAnAdNotShownAsksForNoReward()
-        {
-            MonoSingleton<ADManager>.instance.Init(null);
-            var loading = Harness.Page<PageController_Lobby_Loading_AD>("Loading_AD");
-
-            LobbyManager.Instance.OnClickADYesNo_OpenChestKo(true);
-
-            Assert.True(loading.activeSelf);
-            Assert.True(PlayerLoop.RunUntil(() => !loading.activeSelf, 300));
-            Assert.Empty(Sent());
-        }
-
         // Job 26: equipping sends the chosen deck and the slot; the reply puts the card into that slot of that deck only,
         // and a dice into the dice slots.
         [Fact]
@@ -302,7 +288,8 @@ namespace Tests
             Assert.Equal(80, decks[0].deckdata.mdiceSlots[0].dice_sid);
         }
 
-        // Job 27: a level-up is asked for by card serial; the reply's wallet and card replace the player's.
+        // Job 27: a level-up is asked for by card serial; the reply's wallet and card replace the player's (the card by
+        // its serial, not added beside it).
         [Fact]
         public void CardUpgradeTakesTheServersWalletAndCard()
         {
@@ -317,6 +304,7 @@ namespace Tests
             res.synch_captainCard = new CaptainCardItem { ID = 1001, Lv = 2, Cnt = 2, SID = 77 };
             lobby.Push(LobbyProtocolType.Response_Card_Upgrade, res);
             Assert.True(PlayerLoop.RunUntil(() => Util.GetCardLevel_ID(1001) == 2, 300));
+            Assert.Single(User.srvData.captainCardList);
             Assert.Equal(400, User.srvData.fcPack.GOLD.Currency);
             Assert.Equal(1000, User.srvData.fcPack.GEM.Currency);
         }

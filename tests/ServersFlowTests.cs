@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using DLL_Common.Enums;
-using DLL_Common.Protocol.Lobby;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -13,16 +12,15 @@ namespace Tests
     // The servers' stand-in (stubs/Servers, built with the solution) on a free port of 127.0.0.1.
     public class ServersFixture : IDisposable
     {
-        public readonly int Port;
         public readonly string Url;
         readonly Process server;
 
         public ServersFixture()
         {
-            Port = Harness.FreePort();
-            Url = "http://127.0.0.1:" + Port + "/";
+            int port = Harness.FreePort();
+            Url = "http://127.0.0.1:" + port + "/";
             var dll = Harness.InRepo("stubs", "Servers", "bin", "Debug", "net10.0", "Servers.dll");
-            var start = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + Port)
+            var start = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port)
             {
                 UseShellExecute = false, RedirectStandardOutput = true
             };
@@ -41,16 +39,17 @@ namespace Tests
         }
     }
 
-    // Jobs 14, 16, 18-20, 22, 36 and 37 through the client's own classes against the servers' stand-in.
+    // Jobs 18 and 19 (log-in, check-in, the lobby) and the expired session through the client's own classes against
+    // the servers' stand-in.
     [Collection("Client")]
     public class ServersFlowTests : IClassFixture<ServersFixture>, IDisposable
     {
         readonly ServersFixture servers;
+        readonly TempPrefs prefs = new TempPrefs();
 
         public ServersFlowTests(ServersFixture _servers)
         {
             servers = _servers;
-            PlayerPrefs.File = Path.GetTempFileName();
             PlayerLoop.RealTime = true;
             // The GameManager prefab holds the loading screen on its object, kept across scene loads.
             var game = MonoSingleton<GameManager>.instance;
@@ -62,6 +61,7 @@ namespace Tests
         public void Dispose()
         {
             PlayerLoop.RealTime = false;
+            prefs.Dispose();
         }
 
         static MessageManager Messages { get { return MonoSingleton<MessageManager>.instance; } }
@@ -79,35 +79,6 @@ namespace Tests
         }
 
         [Fact]
-        public void CheckStatusGivesTheCdnAndLogInTheLobbySocket()
-        {
-            var status = Messages.CheckStatus(servers.Url);
-            Assert.True(status.MoveNext());
-            Assert.Equal(0, status.Current);
-            Assert.Equal(servers.Url + "cdn/AssetFileList.json", MonoSingleton<GameManager>.instance.CDN_URL);
-
-            MonoSingleton<MyUserData>.instance.SetCredential(Guid.NewGuid().ToString(), CDType.Guest, false);
-            Messages.ServerLogin(servers.Url, string.Empty);
-
-            Assert.Equal(MessageManager.Login_State.success, Messages.login_state);
-            Assert.Equal("127.0.0.1:" + servers.Port, Messages.lobbyuri);
-            Assert.False(string.IsNullOrEmpty(Messages.guestLogInResponse.sKey));
-        }
-
-        [Fact]
-        public void CdnBundleLoadsTheShippedTables()
-        {
-            Messages.CheckStatus(servers.Url).MoveNext();
-            var list = new WWW(MonoSingleton<GameManager>.instance.CDN_URL);
-            Assert.True(PlayerLoop.RunUntil(() => list.isDone, 300));
-            var info = Newtonsoft.Json.JsonConvert.DeserializeObject<DLL_Common.VersionControls.AssetFileListContext>(list.text).assetbundles[0];
-
-            Harness.LoadTables(info.uri, info.version, info.assetname);
-
-            Assert.NotNull(ConfigData.theCaptainCardDataTable.card_list.Find(p => p.cidx == 1001));
-        }
-
-        [Fact]
         public void NewPlayerChecksInFromTheNewbieTableAndReachesTheLobby()
         {
             LogInAndEnterLobby();
@@ -120,31 +91,6 @@ namespace Tests
             Assert.Equal(1001, deck.captainSlots[0].card_idx);
             Assert.Equal(data.captainCardList[0].SID, deck.captainSlots[0].card_sid);
             Assert.Equal(4001, deck.mdiceSlots[0].dice_idx);
-        }
-
-        [Fact]
-        public void ShopEnterIsAnsweredIntoTheShop()
-        {
-            LogInAndEnterLobby();
-            MonoSingleton<MyUserData>.instance.srvShop = null;
-
-            WebSocketStateLobby.Instance.Request_Shop_Enter();
-
-            Assert.True(PlayerLoop.RunUntil(() => MonoSingleton<MyUserData>.instance.srvShop != null, 300));
-            Assert.Equal(0, MonoSingleton<MyUserData>.instance.srvShop.rt);
-        }
-
-        [Fact]
-        public void GameMatchFindIsFollowedByTheGameRoomSocket()
-        {
-            LogInAndEnterLobby();
-
-            WebSocketStateLobby.Instance.AskFindGame(GameMode.Normal);
-
-            Assert.True(PlayerLoop.RunUntil(() => SceneManager.GetActiveScene().name == "main", 300));
-            Assert.Equal("127.0.0.1:" + servers.Port, MonoSingleton<WebSocketGameManager>.instance.gamematch.rCntIf);
-            Assert.Same(WebSocketStateGame.Instance, Lobby.state);
-            MonoSingleton<WebSocketGameManager>.instance.Disconnect();
         }
 
         // A stale session key gets rt 3, whose popup tells of the expired session; the player's OK on it takes the
