@@ -42,7 +42,7 @@ namespace DLL_DataTables.Newbie
 
         /// <summary>
         /// For each deck, card slot ids must be exactly 0..max with no gaps or repeats, checked by
-        /// sum: slots 0,1,2,3 give 6 and max 3 gives 0+1+2+3 = 6.
+        /// distinct ids, their count and sum: slots 0,1,2,3 give 6 and max 3 gives 0+1+2+3 = 6.
         /// </summary>
         protected bool CheckSlot()
         {
@@ -62,15 +62,18 @@ namespace DLL_DataTables.Newbie
             {
                 max_deck_size = 0;
                 max_slot = 0;
+                HashSet<int> seen_slots = new HashSet<int>();
 
                 foreach (var y2 in newbie_decks)
                 {
                     if (x.Value != y2.deckid) continue;
                     // Non-card slots are ignored, so they may use any slot id.
                     if (y2.slot_type != RewardType.Card) continue;
+                    if (!seen_slots.Add(y2.slot_id)) return false;
                     max_deck_size += y2.slot_id;
                     if (max_slot < y2.slot_id) max_slot = y2.slot_id;
                 }
+                if (seen_slots.Count > 0 && seen_slots.Count != max_slot + 1) return false;
                 int isss = 0;
 
                 for (int i = max_slot; i >= 0; i--)
@@ -78,8 +81,6 @@ namespace DLL_DataTables.Newbie
                     isss += i;
                 }
 
-                // A sum check alone lets some wrong sets pass, e.g. slots 1,2 and 0,3 both sum
-                // like 0..2 only when the totals match.
                 if (isss != max_deck_size) return false;
             }
 
