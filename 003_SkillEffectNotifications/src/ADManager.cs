@@ -78,14 +78,13 @@ public class ADManager : MonoSingleton<ADManager>
                 Advertisement.Initialize("YOUR_UNITY_ADS_ANDROID_GAME_ID");
             }
 
+            currentFuncType = FuncType.Init;
+            // The init timeout starts before OnInit, which stops it once every platform has reported.
+            StartCoroutine("LoopTimeOut");
+
             // Reports success right away without waiting for the SDK, so the finish callback runs
             // inside this call.
             OnInit(ADType.UnityAds, true);
-
-            currentFuncType = FuncType.Init;
-            // The init timeout starts after OnInit has already stopped it, so it runs on and calls
-            // mFinishCallback a second time after 15 seconds.
-            StartCoroutine("LoopTimeOut");
 
             isInit = true;
         }
@@ -139,12 +138,12 @@ public class ADManager : MonoSingleton<ADManager>
                     Advertisement.Show("rewardedVideo", unityAdsOption);
                 }
                 else {
-                    // When not ready the callback receives false here, yet the show timeout below
-                    // still starts and calls it with false again after 5 seconds.
+                    // When not ready the callback receives false here and the show timeout is not started.
                     if (mCommonCallback != null) {
                         mCommonCallback(false);
                     }
                     Debug.LogError("UnityADS 준비가되지 않았습니다. 확인해주세요!!");
+                    return;
                 }
                 break;
                     
