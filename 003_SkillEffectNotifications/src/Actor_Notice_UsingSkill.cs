@@ -148,11 +148,15 @@ public class Actor_Notice_UsingSkill : Actor
         {      
            // The combo list is indexed by caster uid.
            FortressComboInfo f = notice.fortcomboupdatelist[notice.caster_uid].Find(p => p.idx == tc.seq);
-           // If no entry matches tc.seq, neither the combo page nor CompleteComboPage runs, so the
-           // chain stops before acknowledging.
+           // If no entry matches tc.seq, the combo page is skipped and the chain continues with
+           // CompleteComboPage.
            if(f != null)
            {
                 PageManager.Instance.OpenPageParam<DLL_Common.Protocol.GameRoom.FortressComboInfo>("Ingame_Combo", f, CompleteComboPage);
+           }
+           else
+           {
+                CompleteComboPage();
            }
         }
         else
