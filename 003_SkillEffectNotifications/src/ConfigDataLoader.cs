@@ -275,7 +275,7 @@ public static class ConfigData
         tex = AssetBundleManager_PD.Instance.LoadAssetBundle("datatables", "DT_RankGame_RankRules.xlsx") as TextAsset;
         csvString = tex.text;
         theRankGame_RankRules_DataTable = Newtonsoft.Json.JsonConvert.DeserializeObject<RankGame_RankRules_DataTable>(csvString);
-        theBattleBoardDataTable.Optimize();
+        theRankGame_RankRules_DataTable.Optimize();
 
         tex = AssetBundleManager_PD.Instance.LoadAssetBundle("datatables", "DT_BonusChests.xlsx") as TextAsset;
         csvString = tex.text;
