@@ -35,6 +35,7 @@ public class FabricManager : MonoSingleton<FabricManager> {
     }
 
     public void FabricAnswerCustomLog(string eventName) {
+        var attributes = new Dictionary<string, string>(dicCustomAttributes);
         dicCustomAttributes.Clear();
 
         if (Application.isEditor) {
@@ -42,7 +43,7 @@ public class FabricManager : MonoSingleton<FabricManager> {
         }
 
         if (Application.isMobilePlatform) {    
-            AppsFlyer.trackRichEvent(eventName, dicCustomAttributes);
+            AppsFlyer.trackRichEvent(eventName, attributes);
             Analytics.CustomEvent(eventName);
         }
     }
