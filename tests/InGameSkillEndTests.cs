@@ -199,7 +199,8 @@ namespace Tests
         }
 
         // The main scene's GameGUIManager as far as its network warning: the map root, and the in-game
-        // UI whose first child holds the warning as its tenth child.
+        // UI whose first child holds the warning as its tenth child, beside its animator and the round
+        // banners that Awake reads.
         static GameObject NetworkWarning()
         {
             foreach (GameGUIManager old in UnityEngine.Object.FindObjectsOfType(typeof(GameGUIManager)))
@@ -209,7 +210,16 @@ namespace Tests
             map.transform.parent = gui.transform;
             new GameObject("Map").transform.parent = map.transform;
             var panel = new GameObject("Panel");
-            panel.transform.parent = new GameObject("Ingame_Player").transform;
+            var player = new GameObject("Ingame_Player");
+            panel.transform.parent = player.transform;
+            new GameObject("Ingame_Player", typeof(Animator)).transform.parent = player.transform;
+            var round = new GameObject("Round", typeof(Animator));
+            round.transform.parent = player.transform;
+            new GameObject("Label_RoundNum", typeof(UILabel)).transform.parent = round.transform;
+            var roundWarning = new GameObject("RoundWarning", typeof(Animator));
+            roundWarning.transform.parent = player.transform;
+            foreach (var label in new[] { "Label_RoundNum_warning", "Label_RoundNum_warning_W" })
+                new GameObject(label, typeof(UILabel)).transform.parent = roundWarning.transform;
             GameObject warning = null;
             for (int i = 0; i < 10; i++)
             {

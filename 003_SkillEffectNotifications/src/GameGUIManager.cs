@@ -181,22 +181,22 @@ public class GameGUIManager : MonoBehaviour
 			ui.transform.localPosition = Vector3.zero;
 			ui.transform.localScale = Vector3.one;
 			ui.name = "Ingame_Player";
-			animGUI = Util.FindChildRecursive(ui, "Ingame_Player").GetComponent<Animator>();
-			animQuake = Util.FindChildRecursive(base.gameObject, "MapRoot").GetComponent<Animator>();
-			animROUND = Util.FindChildRecursive(ui, "Round").GetComponent<Animator>();
-			lbROUND = Util.FindChildRecursive(animROUND.gameObject, "Label_RoundNum").GetComponent<UILabel>();
-			lbROUND.text = "1";
-			animROUND_Warning = Util.FindChildRecursive(ui, "RoundWarning").GetComponent<Animator>();
-			lbROUND_Warning_F = Util.FindChildRecursive(animROUND_Warning.transform, "Label_RoundNum_warning").GetComponent<UILabel>();
-			lbROUND_Warning_B = Util.FindChildRecursive(animROUND_Warning.transform, "Label_RoundNum_warning_W").GetComponent<UILabel>();
-			lbROUND.enabled = true;
-			lbROUND_Warning_F.enabled = false;
-			lbROUND_Warning_B.enabled = false;
 		}
 		else
 		{
 			ui = GameObject.Find("Ingame_Player");
 		}
+		animGUI = Util.FindChildRecursive(ui, "Ingame_Player").GetComponent<Animator>();
+		animQuake = Util.FindChildRecursive(base.gameObject, "MapRoot").GetComponent<Animator>();
+		animROUND = Util.FindChildRecursive(ui, "Round").GetComponent<Animator>();
+		lbROUND = Util.FindChildRecursive(animROUND.gameObject, "Label_RoundNum").GetComponent<UILabel>();
+		lbROUND.text = "1";
+		animROUND_Warning = Util.FindChildRecursive(ui, "RoundWarning").GetComponent<Animator>();
+		lbROUND_Warning_F = Util.FindChildRecursive(animROUND_Warning.transform, "Label_RoundNum_warning").GetComponent<UILabel>();
+		lbROUND_Warning_B = Util.FindChildRecursive(animROUND_Warning.transform, "Label_RoundNum_warning_W").GetComponent<UILabel>();
+		lbROUND.enabled = true;
+		lbROUND_Warning_F.enabled = false;
+		lbROUND_Warning_B.enabled = false;
 		// The network warning is found by child position, so reordering the UI prefab breaks it.
 		goNetwork = ui.transform.GetChild(0).GetChild(9).gameObject;
 		SetUIComp();
@@ -2921,8 +2921,9 @@ public class GameGUIManager : MonoBehaviour
 		animGUI.SetTrigger("disappear");
 		if (deleCompleteBubbleTalk != null)
 		{
-			deleCompleteBubbleTalk();
+			DeleGenericNoParam deleGenericNoParam = deleCompleteBubbleTalk;
 			deleCompleteBubbleTalk = null;
+			deleGenericNoParam();
 		}
 	}
 
