@@ -320,8 +320,8 @@ public class GameManager : MonoSingleton<GameManager>
 		this.goLoading.SetActive(true);
 		this.animLoading.Play("loading_appear", 0, 0f);
 		AsyncOperation ao = SceneManager.LoadSceneAsync("title");
-		// The state is set to play here and never set back to complete in this method, so queued
-		// notices stay held after this load.
+		// The state is set to play here and set back to complete once the load finishes, so queued
+		// notices are held only during this load.
 		this.state_notice = GameManager.NoticeState.play;
 		while (!ao.isDone)
 		{
@@ -329,6 +329,7 @@ public class GameManager : MonoSingleton<GameManager>
 		}
 		GC.Collect();
 		Resources.UnloadUnusedAssets();
+		this.state_notice = GameManager.NoticeState.complete;
 		yield break;
 	}
 
