@@ -975,10 +975,12 @@ public class GameNotificationManager : MonoBehaviour
         DLL_Common.Protocol.GameRoom.Tutorial.SNotice_Tutorial_PopUp notice = JsonConvert.DeserializeObject<DLL_Common.Protocol.GameRoom.Tutorial.SNotice_Tutorial_PopUp>(_json);
         TutorialPopUp popup_desc = ConfigData.theTutoTable.popup_list.Find(p => p.tuto_step == notice.tuto_step && p.instep == notice.instep && p.popup_step == notice.popup_step);
 
-        // When no table row matches, the method returns without calling CompleteNoti, so this
-        // notice stays counted until the next -3 marker resets the count.
+        // When no table row matches, the notice is completed at once and the method returns.
         if (popup_desc == null)
+        {
+            CompleteNoti();
             return;
+        }
 
         // "-" in a table column means that part of the step is absent.
         if (!popup_desc.title.Equals("-"))
