@@ -54,10 +54,11 @@ public class GoldPlayer : MonoBehaviour
         else {
             InGameManager.Instance.SetGoldYouUp(notice_stolen.receiver_post, notice_stolen.amount);
         }
-        // Cleared after the call so the callback runs at most once per SetStolen.
+        // Cleared before the call so the callback runs at most once per SetStolen.
         if (deleStolen != null) {
-            deleStolen();
+            DeleGenericNoParam dele = deleStolen;
             deleStolen = null;
+            dele();
         }
     }
 
