@@ -198,6 +198,24 @@ namespace Tests
             Assert.True(done);
         }
 
+        // Job 44: a sub-notice with nothing to play (an effect already gone, a tutorial pop-up with no
+        // table row) is passed over, so that the chain still calls back.
+        [Fact]
+        public void SubNoticesWithNothingToPlayStillCallBack()
+        {
+            Harness.LoadTables(System.IO.Path.Combine(Harness.Cdn, "datatables"));
+            PlayerLoop.RealTime = false;
+            Harness.Board();
+            var popup = new DLL_Common.Protocol.GameRoom.Tutorial.SNotice_Tutorial_PopUp { tuto_step = 99 };
+            var group = new List<SubNotificationDesc> { Sub(new SNotice_SEN_Finish { efseqid = 99 }), Sub(new SNotice_SEN_Defend_StatDN { efseqid = 99 }) };
+            group.Add(new SubNotificationDesc { t_idx = (GameRoomProtocolType)popup.pID, jsondata = JsonConvert.SerializeObject(popup) });
+            bool done = false;
+
+            GameNotificationManager.Instance.SubNotification(new List<List<SubNotificationDesc>> { group }, () => done = true);
+
+            Assert.True(PlayerLoop.RunUntil(() => done, 60));
+        }
+
         // The main scene's GameGUIManager as far as its network warning: the map root, and the in-game
         // UI whose first child holds the warning as its tenth child, beside its animator and the round
         // banners that Awake reads.

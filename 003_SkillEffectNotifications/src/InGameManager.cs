@@ -979,6 +979,10 @@ public class InGameManager : UnityEngine.MonoBehaviour
 		if (!this.dicEffect.ContainsKey(_notice.efseqid))
 		{
 			UnityEngine.Debug.LogError("null이면 안된다.");
+			if (_dele != null)
+			{
+				_dele();
+			}
 			return;
 		}
 		AttachEffect component = this.dicEffect[_notice.efseqid].GetComponent<AttachEffect>();
@@ -990,6 +994,10 @@ public class InGameManager : UnityEngine.MonoBehaviour
 		if (!this.dicEffect.ContainsKey(_notice.efseqid))
 		{
 			UnityEngine.Debug.LogError("null이면 안된다.");
+			if (_dele != null)
+			{
+				_dele();
+			}
 			return;
 		}
 		AttachEffect component = this.dicEffect[_notice.efseqid].GetComponent<AttachEffect>();
