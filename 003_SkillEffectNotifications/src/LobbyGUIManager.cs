@@ -2188,6 +2188,7 @@ public class LobbyGUIManager : MonoBehaviour
         // UpdateCaptainLobby positions.
         SetNormalLobby();
         UpdateCaptainLobby();
+        btStart.onClick.Clear();
         SetNormalLobbyCommon();
 
         SetMiniBanner();
