@@ -920,6 +920,7 @@ public class PageController_Ingame_Battle : PageControllerPopupYesNo
         else
         {
             this.anim_roll.Play("battle_roll_even", 0, 0.0f);
+            this.Lock(false);
 
             if (null != GameGUIManager.Instance.tutorial)
             {

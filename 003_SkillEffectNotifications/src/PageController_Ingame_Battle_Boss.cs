@@ -650,6 +650,7 @@ public class PageController_Ingame_Battle_Boss : PageController {
             this.HideRoll();
         } else {
             anim_roll.Play("battle_roll_even", 0, 0);
+            Lock(false);
             SoundManager.Instance.PlayEffect_ID("EF_224", false, false);
         }
     }
