@@ -81,9 +81,8 @@ public class PageController_Ingame_Use_Skill : PageController
             twRotation.PlayForward();
         }
 
-        // Below 3 the warning tick plays each turn, including the turn that closes the page; Close
-        // turns it off.
-        if (sec < 3)
+        // Below 3 the warning tick plays each turn while the page stays open; Close turns it off.
+        if (sec >= 0 && sec < 3)
         {
             SoundManager.Instance.PlayEffectTimer_On("EF_1068");
         }
