@@ -57,6 +57,7 @@ public class PageControllerPopupYesNo_Perchase : PageControllerPopupYesNo {
 		if(sec < 0)
 		{
 			PageManager.Instance.ClosePage(this.gameObject.name);
+			return;
 		}
 		else
 		{
@@ -65,7 +66,7 @@ public class PageControllerPopupYesNo_Perchase : PageControllerPopupYesNo {
 			twRotation.PlayForward();
 		}
 		
-		// The warning sound starts below 3 and also plays on the closing tick.
+		// The warning sound starts below 3 while the popup stays open; Close turns it off.
 		if(3 > sec)
 		{
 			SoundManager.Instance.PlayEffectTimer_On("EF_1068");

@@ -100,6 +100,7 @@ public class PageController_Ingame_Use_Skill_Attack : PageController
         if (sec < 0)
         {
             PageManager.Instance.ClosePage(gameObject.name);
+            return;
         }
         else
         {
