@@ -101,7 +101,7 @@ public class PageController_Lobby_Popup_Battleboard_Loadmap : PageController
 
 	private void SetBattleborad(int _index)
 	{
-		for (int i = 0; i < maxPage; i++)
+		for (int i = 0; i < trBossRoot.childCount; i++)
 		{
 			trBossRoot.GetChild(i).gameObject.SetActive(false);
 		}
