@@ -309,6 +309,21 @@ namespace Tests
             Assert.Equal(1000, User.srvData.fcPack.GEM.Currency);
         }
 
+        // Job 27: a dice is paid in the currency its shop row names: a gold dice takes gold and leaves the gems.
+        [Fact]
+        public void DiceIsPaidInItsShopCurrency()
+        {
+            foreach (var label in new[] { "lbGold", "lbGem" }) Harness.Set(LobbyGUIManager.Instance, label, new GameObject(label).AddComponent<UILabel>());
+            var page = new GameObject("Popup_Character_Detail").AddComponent<PageController_Lobby_Popup_Character_Detail>();
+            Harness.Set(page, "dice_shop", new CommonProductDesc { SICODE = 31, price_type = RewardType.GOLD, price_v1 = 300 });
+
+            page.SendMessage("OnClickBuyDice");
+
+            Assert.Equal(ShopCorner.Dice, Await<Request_Shop_CheckDate>(LobbyProtocolType.Request_Shop_CheckDate).corner);
+            Assert.Equal(700, User.srvData.fcPack.GOLD.Currency);
+            Assert.Equal(1000, User.srvData.fcPack.GEM.Currency);
+        }
+
         // Jobs 27 and 24: a dated buy (here the daily card) goes on only once the server finds its date valid; otherwise
         // the shop is entered again to resync, and the buy is not sent.
         [Fact]

@@ -1696,7 +1696,23 @@ public class PageController_Lobby_Popup_Character_Detail : PageController
 			return;
 		}
 
-		// Dice are paid in gems; too few opens a prompt whose confirm goes to the gem shop.
+		if (dice_shop.price_type == RewardType.GOLD)
+		{
+			if (dice_shop.price_v1 > MyUserData.instance.srvData.fcPack.GOLD.Currency)
+			{
+				PageManager.Instance.OpenPageParam<long>("Popup_Notenough", dice_shop.price_v1 - MyUserData.instance.srvData.fcPack.GOLD.Currency);
+				return;
+			}
+
+			MyUserData.instance.srvData.fcPack.GOLD.free_cur -= dice_shop.price_v1;
+			LobbyGUIManager.Instance.SetGold();
+
+			DeleGenericNoParam dele_gold = new DeleGenericNoParam(CompleteBuyDice);
+			WebSocketStateLobby.Instance.Request_Shop_CheckDate(ShopCorner.Dice, dice_shop.SICODE, dele_gold);
+			return;
+		}
+
+		// Other dice are paid in gems; too few opens a prompt whose confirm goes to the gem shop.
 		if (dice_shop.price_v1 > MyUserData.instance.srvData.fcPack.GEM.Currency)
 		{
 			PageManager.Instance.OpenPageParamDele<string, int>("Popup_Common0", Util.GetCaption("caption_all_100"), dele_move_gem_shop);
