@@ -457,7 +457,7 @@ public class PageController_Lobby_Popup_Gacha : PageController
         {
             // "gacha_card_open_05" is the dice open animation. Every other open animation goes on
             // to the count-up bar.
-            if (_name.StartsWith("gacha_card_open_5"))
+            if (_name.StartsWith("gacha_card_open_05"))
             {
                 ShowProgressbar(true);
             }
@@ -552,8 +552,14 @@ public class PageController_Lobby_Popup_Gacha : PageController
 
         // Unloads any captain models still attached from the previous card, so they do not pile up
         // under the dummy.
-        for (int i0 = 0; i0 < trDummy.childCount; i0++)
+        for (int i0 = trDummy.childCount - 1; i0 >= 0; i0--)
         {
+            if (trDummy.GetChild(i0).GetComponent<AnimController>() != null)
+            {
+                ObjectLoader.Instance.Unload(trDummy.GetChild(i0).gameObject);
+                continue;
+            }
+
             for (int i1 = 0; i1 < trDummy.GetChild(i0).childCount; i1++)
             {
                 ObjectLoader.Instance.Unload(trDummy.GetChild(i0).GetChild(i1).gameObject);
