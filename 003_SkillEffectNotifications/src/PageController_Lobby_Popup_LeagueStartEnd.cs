@@ -78,8 +78,11 @@ public class PageController_Lobby_Popup_LeagueStartEnd : PageController
                 //보상으로 받은 박스 정보
                 TCBoxPrimeInfo reward_box_info = ConfigData.theTCBoxDataTable.tcbox_list
                     .Find(p => p.tcbox_idx == reward.reward_v1);                
-                comp.GetSprite("Sprite_Reward_2").spriteName = reward_box_info.icon;
-                comp.GetLabel("Label_Reward_2").text = Util.GetCaption(reward_box_info.name);
+                if (reward_box_info != null)
+                {
+                    comp.GetSprite("Sprite_Reward_2").spriteName = reward_box_info.icon;
+                    comp.GetLabel("Label_Reward_2").text = Util.GetCaption(reward_box_info.name);
+                }
             }
         }
 
