@@ -130,8 +130,11 @@ public class PageController_Lobby_Popup_Mailbox : PageController
         if (_mail.mail.itm.type == 2006)
         {
             DLL_DataTables.DropContainers.TCBoxPrimeInfo tcBoxInfo = ConfigData.theTCBoxDataTable.tcbox_list.Find(p => p.tcbox_idx == _mail.mail.itm.v1);
-            Debug.Log(tcBoxInfo.box_open);
-            PageManager.Instance.OpenPageParam<string>("Popup_Gacha_Open", tcBoxInfo.box_open, null);
+            if (tcBoxInfo != null)
+            {
+                Debug.Log(tcBoxInfo.box_open);
+                PageManager.Instance.OpenPageParam<string>("Popup_Gacha_Open", tcBoxInfo.box_open, null);
+            }
         }
         else
         {
