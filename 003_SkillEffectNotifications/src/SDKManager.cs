@@ -823,7 +823,7 @@ public class SDKManager : MonoBehaviour
                     Util.Log("SDKManager : FBLogin Fail. " + fbResult.Error, LogOption.SDK);
                 }
 
-                callback(!fbResult.Cancelled, fbResult.Error);
+                callback(!fbResult.Cancelled && string.IsNullOrEmpty(fbResult.Error), fbResult.Error);
             });
         }
     }
