@@ -132,10 +132,12 @@ public class ShopController : MonoBehaviour
 
 		tg_package.Set(true, true);
 		tg_googs.Set(false, true);
+		tg_League.Set(false, true);
 
 		state = ShopState.package;
 		goPackage.SetActive(true);
 		goGoogs.SetActive(false);
+		goLeague.SetActive(false);
 
 		// Lets the children of the newly active tab reset their scroll view. Children without a
 		// receiver are ignored.
@@ -150,10 +152,12 @@ public class ShopController : MonoBehaviour
 
 		tg_package.Set(false, true);
 		tg_googs.Set(true, true);
+		tg_League.Set(false, true);
 
 		state = ShopState.goods;
 		goGoogs.SetActive(true);
 		goPackage.SetActive(false);
+		goLeague.SetActive(false);
 
 		goGoogs.BroadcastMessage("InitScrollView_Add", goGoogs, SendMessageOptions.DontRequireReceiver);
 		panel.Refresh();
@@ -567,6 +571,8 @@ public class ShopController : MonoBehaviour
 		{
 			foreach(DLL_Common.Shops.PackageProduct row in MyUserData.instance.srvShop.thePackageList)
 			{
+				if (row.remainSec < 0) continue;
+
 				// Binds the rows in order to the items already built and ignores any rows beyond
 				// the item count.
 				if (idxArr <= lsPackage.Count - 1)
