@@ -123,6 +123,7 @@ public class SoundController : MonoBehaviour
     public void PlayFadeIn()
     {
         StopCoroutine("FadeOutSound");
+        outing = false;
         StopCoroutine("FadeInSound");
         StartCoroutine("FadeInSound");
     }
