@@ -26,8 +26,12 @@ public class TestMainPanelDragScrollView : MonoBehaviour {
             {
                 UIDragScrollView so_info = collider_info.gameObject.GetComponent<UIDragScrollView>();
                 // If the existing component points at another scroll view, a second component is
-                // added rather than retargeting it. Here a null scrollView would throw on Equals.
-                if (false == so_info.scrollView.Equals(sv))
+                // added rather than retargeting it. One with no scroll view is retargeted in place.
+                if (null == so_info.scrollView)
+                {
+                    so_info.scrollView = sv;
+                }
+                else if (false == so_info.scrollView.Equals(sv))
                 {
                     UIDragScrollView so = collider_info.gameObject.AddComponent<UIDragScrollView>();
                     so.scrollView = sv;
