@@ -186,7 +186,7 @@ public class TileManager : MonoBehaviour
         tc.level = _notice.lv;
 
         // Separate ifs, not else-if: level is read after assignment, and level 0 goes to
-        // AttackBuild without calling _dele.
+        // AttackBuild and then calls _dele.
         if (tc.level == 1)
         {
             tc.MakeBuild(_notice, _dele);
@@ -200,6 +200,7 @@ public class TileManager : MonoBehaviour
         if (tc.level == 0)
         {
             AttackBuild(_notice);
+            _dele();
         }
     }
 
