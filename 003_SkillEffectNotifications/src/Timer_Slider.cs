@@ -40,7 +40,7 @@ public class Timer_Slider : MonoBehaviour
             // String-name start and stop are paired; StopCoroutine by name only stops coroutines
             // started by that name.
             StopCoroutine("ProcessTimer_Slider");
-            StartCoroutine("ProcessTimer_Slider", (int)(remain_time - past_time));
+            StartCoroutine("ProcessTimer_Slider", (int)(end_time - GameManager.GametimeSinceStartup));
         }
     }
 
@@ -83,6 +83,7 @@ public class Timer_Slider : MonoBehaviour
         if (_type == ViewAdType.FreeGem) // Free Jam 타이머
         {
             LobbyGUIManager.Instance.anim_lobby.Play("lobby_free_jam_open_cooldown", 5);
+            end_time = GameManager.GametimeSinceStartup + (int)(_remain_sec - past_time);
 
             StopCoroutine("ProcessTimer_Slider");
             StartCoroutine("ProcessTimer_Slider", (int)(_remain_sec - past_time));
