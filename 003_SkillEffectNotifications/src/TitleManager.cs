@@ -327,6 +327,7 @@ public class TitleManager : MonoBehaviour
                 Util.GetCaption("caption_system_0010"), SendMessageOptions.DontRequireReceiver);
             PageManager.Instance.GetPageGameObject("Popup_Common0").GetComponent<PageController_Lobby_Popup_Common0>()
                 .SetButton(Util.GetCaption("caption_system_0011"), string.Empty);
+            StopCoroutine("ProcessLoading");
         }
 
         yield return null;
