@@ -158,16 +158,11 @@ public class WebSocketGameStateEndGame : WebSocketGameState
             }
         }
 
-        if(notice.guidemode != null)
+        // Without a guide list there is no step to mark done, but the result screen is still
+        // played for a guide-mode result.
+        if(notice.guidemode != null && MonoSingleton<MyUserData>.instance.srvData.guide_list != null)
         {
             //  가이드 튜토리얼 관련 처리
-            if(MonoSingleton<MyUserData>.instance.srvData.guide_list == null)
-            {
-                // This return also skips PlayActor, so without a guide list the result screen is
-                // never played for a guide-mode result.
-                return;
-            }
-
             GuideModeInfo guideInfo = MonoSingleton<MyUserData>.instance.srvData.guide_list.Find(
                 p => p.guide_step == notice.guidemode.cur_step);
             if(guideInfo != null)
