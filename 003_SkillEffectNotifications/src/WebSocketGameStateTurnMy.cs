@@ -624,12 +624,10 @@ public class WebSocketGameStateTurnMy : WebSocketGameState
 			if( null != protocol.BCC.freeBC )	MonoSingleton<MyUserData>.instance.srvData.BCC.freeBC = protocol.BCC.freeBC;
 			if( null != protocol.BCC.gpBC )		MonoSingleton<MyUserData>.instance.srvData.BCC.gpBC = protocol.BCC.gpBC;
 		}
-		if (null != protocol.guidemode)
+		// Guide steps are marked only when the local guide list exists; the result actor below
+		// plays either way.
+		if (null != protocol.guidemode && null != MonoSingleton<MyUserData>.instance.srvData.guide_list)
 		{
-			// This early return also skips the PlayActor call below, so the result screen is not
-			// played when a guide update arrives but the local guide list is null.
-			if (null == MonoSingleton<MyUserData>.instance.srvData.guide_list)
-				return;
 			foreach (DLL_Common.UserAssets.GuideModeInfo info in MonoSingleton<MyUserData>.instance.srvData.guide_list)
 			{
 				// Every guide step at or below the reached cur_step is marked done. For example,
