@@ -165,6 +165,24 @@ namespace Tests
             Assert.Equal(new[] { false, true }, user.srvData.guide_list.Select(g => g.bDone).ToArray());
         }
 
+        // Job 45: a guide-mode result for a player without a guide list still shows the result, on
+        // whichever turn it comes.
+        [Fact]
+        public void GuideResultWithoutAGuideListStillShowsTheResult()
+        {
+            foreach (var state in new WebSocketGameState[] { WebSocketGameStateEndGame.Instance, WebSocketGameStateTurnMy.Instance, WebSocketGameStateTurnOther.Instance })
+            {
+                Pages();
+                var page = Harness.Page<PageController>("Popup_GameOver");
+                MonoSingleton<MyUserData>.instance.srvData.guide_list = null;
+                Game.state = state;
+
+                room.Push(GameRoomProtocolType.Notice_GameResult, new Notice_GameResult { guidemode = new Notice_GameResult.GuideMode { cur_step = 1 } });
+
+                Assert.True(PlayerLoop.RunUntil(() => page.activeSelf, 100), state.ToString());
+            }
+        }
+
         static SubNotificationDesc Sub(SkillEffectNotification notice)
         {
             return new SubNotificationDesc { t_idx = (GameRoomProtocolType)notice.pID, jsondata = JsonConvert.SerializeObject(notice) };

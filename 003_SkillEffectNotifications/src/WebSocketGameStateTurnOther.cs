@@ -594,12 +594,10 @@ public class WebSocketGameStateTurnOther : WebSocketGameState
 
             // The guide step is marked done by matching guide_step to the notice's cur_step. If no
             // entry matches, nothing changes.
-            if (notice.guidemode != null)
+            if (notice.guidemode != null && MonoSingleton<MyUserData>.instance.srvData.guide_list != null)
             {
-                // When guide_list is null, the method returns here, so the Notice_GameResult actor
-                // below is not played for this notice.
-                if (MonoSingleton<MyUserData>.instance.srvData.guide_list == null)
-                    return;
+                // A null guide_list skips this block, so the Notice_GameResult actor below still
+                // plays for this notice.
                 var _guide_info = MonoSingleton<MyUserData>.instance.srvData.guide_list.Find((p) =>
                 {
                     return p.guide_step == notice.guidemode.cur_step;
