@@ -94,7 +94,7 @@ namespace Tests
         }
 
         // A stale session key gets rt 3, whose popup tells of the expired session; the player's OK on it takes the
-        // client back to the title.
+        // client back to the title, and the lobby socket stays closed.
         [Fact]
         public void ExpiredSessionSendsTheClientBackToTheTitle()
         {
@@ -112,6 +112,11 @@ namespace Tests
             Assert.True(PlayerLoop.RunUntil(() => SceneManager.GetActiveScene().name == "title", 300));
             Assert.True(Lobby.IsCloseState());
             Assert.Null(MonoSingleton<MyUserData>.instance.srvData);
+
+            // The lobby's keep-alive (every 55 s) ended with the socket: nothing reconnects the old session.
+            PlayerLoop.RealTime = false;
+            PlayerLoop.RunFrames(60 * 30);
+            Assert.True(Lobby.IsNullWebSocket());
         }
 
         // The lobby scene's UI as far as a popup needs it: the page manager with the dim background, and the common pop-up.

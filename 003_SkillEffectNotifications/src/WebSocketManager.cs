@@ -27,7 +27,7 @@ public class WebSocketManager : MonoSingleton<WebSocketManager>
 
     public WebSocketState state;
 
-    private int m_Reqtype = 0;
+    private int m_Reqtype = -100;
     private System.Object m_Param = null;
     private bool connected = false;
     private string m_ip = string.Empty;
@@ -125,6 +125,8 @@ public class WebSocketManager : MonoSingleton<WebSocketManager>
     public void Disconnect()
     {
         Debug.Log("Disconnect");
+        StopCoroutine("CheckAlive");
+        state.Close();
         state = WebSocketStateClose.Instance;
 
         if(webSocket != null)
@@ -294,7 +296,8 @@ public class WebSocketManager : MonoSingleton<WebSocketManager>
     void OnClosed(BestHTTP.WebSocket.WebSocket ws, ushort code, string message)
     {
         Util.Log(string.Format("OnClosed : {0}", message), LogOption.Lobby, "FF0000");
-        ws = null;
+        if (webSocket == ws)
+            webSocket = null;
     }
 
     // Called when an error occured on client side
@@ -376,16 +379,17 @@ public class WebSocketManager : MonoSingleton<WebSocketManager>
         }
         else
         {
-            if (webSocket.IsOpen == false && connected == true)
+            if (webSocket.IsOpen == false)
             {
-                Connect(address);
+                if (connected == true)
+                    Connect(address);
 
                 m_Reqtype = reqtype;
 
                 m_Param = param;
             }
-
-            webSocket.Send(data, (ulong)0, (ulong)(8 + json.Length));
+            else
+                webSocket.Send(data, (ulong)0, (ulong)(8 + json.Length));
         }
     }
 
