@@ -325,11 +325,13 @@ namespace Tests
         }
 
         // Jobs 27 and 24: a dated buy (here the daily card) goes on only once the server finds its date valid; otherwise
-        // the shop is entered again to resync, and the buy is not sent.
+        // the shop is entered again to resync, even from today's kept shop, and the buy is not sent.
         [Fact]
         public void DatedBuyGoesOnOnlyWhenTheDateIsValid()
         {
             DeleGenericNoParam buy = () => WebSocketStateLobby.Instance.Request_Shop_DailyCard_Buy(1, 21, 3);
+            User.srvShop = new Response_Shop_Enter();
+            User.EnterShopDate = 307;
 
             WebSocketStateLobby.Instance.Request_Shop_CheckDate(ShopCorner.DailyCard, 21, buy);
             Assert.Equal(ShopCorner.DailyCard, Await<Request_Shop_CheckDate>(LobbyProtocolType.Request_Shop_CheckDate).corner);

@@ -1443,6 +1443,7 @@ public class WebSocketStateLobby : WebSocketState
 		else
 		{
 			//클라 정보가 잘못되어서 Request_Shop_Enter() 서버와 재동기화
+			MonoSingleton<MyUserData>.instance.EnterShopDate = 0;
 			Request_Shop_Enter();
 
 			PageManager.Instance.OpenPage("Popup_Common0", Util.GetCaption("caption_all_304"));
