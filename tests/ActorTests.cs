@@ -15,7 +15,7 @@ namespace Tests
             return "{\"t_idx\":" + type + ",\"jsondata\":\"{}\"}";
         }
 
-        // Job 42/44: a turn-state notice plays as its actor; its sub-notices run group by group in
+        // A turn-state notice plays as its actor; its sub-notices run group by group in
         // order, and only the notice that asks for it is acknowledged, with its own nSeq.
         [Fact]
         public void TurnNoticePlaysItsActorInOrderAndAcksOnlyWhenAsked()

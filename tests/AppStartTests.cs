@@ -57,7 +57,7 @@ namespace Tests
         public void Dispose() { listener.Close(); }
     }
 
-    // Jobs 13-18: the title's start, from the GameManager to the login, on the stand-ins.
+    // The title's start, from the GameManager to the login, on the stand-ins.
     [Collection("Client")]
     public class AppStartTests : IDisposable
     {
@@ -77,7 +77,7 @@ namespace Tests
             return _result.Current;
         }
 
-        // Job 13: the title's TitleManager makes the GameManager, which loads the system captions in the player's
+        // The title's TitleManager makes the GameManager, which loads the system captions in the player's
         // language; the rest of Awake needs the title layout (not written) and stops there.
         [Fact]
         public void TitleAwakeBootsTheGameManagerWithCaptionsInThePlayersLanguage()
@@ -114,7 +114,7 @@ namespace Tests
             Assert.Equal("Shop", Util.GetCaption("caption_all_101"));
         }
 
-        // Job 14: CheckStatus posts the client's os, market and version; rt 0 with a redirect sends the login there.
+        // CheckStatus posts the client's os, market and version; rt 0 with a redirect sends the login there.
         [Fact]
         public void CheckStatusSendsTheVersionAndTakesTheRedirect()
         {
@@ -156,7 +156,7 @@ namespace Tests
             Assert.Equal((int)ErrorCode.Unknown, First(Messages.CheckStatus(auth.Url)));
         }
 
-        // Job 15: a first start on a phone asks Google Play, which answers not signed in, so a guest credential is
+        // A first start on a phone asks Google Play, which answers not signed in, so a guest credential is
         // made and kept as Base64 JSON under pd_guid; the next start keeps it.
         [Fact]
         public void FirstStartFallsBackToAGuestCredential()
@@ -198,7 +198,7 @@ namespace Tests
             }
         }
 
-        // Job 16 (issue 14): the shipped CDN folder through the stand-in's WWW and AssetBundle, as the title downloads
+        // The shipped CDN folder through the stand-in's WWW and AssetBundle, as the title downloads
         // it; every table loads, and a caption and a constraint come out as the files say.
         [Fact]
         public void ConfigDataLoadsEveryTableFromTheShippedCdn()
@@ -226,7 +226,7 @@ namespace Tests
             }
         }
 
-        // Job 17: on a phone the store connects and lists the shop's products without a price (billing answers
+        // On a phone the store connects and lists the shop's products without a price (billing answers
         // nothing paid), and the title goes on once CompleteBillingInfo comes.
         [Fact]
         public void InAppBillingSetupCompletesWithoutPrices()
@@ -243,7 +243,7 @@ namespace Tests
             Assert.Equal(string.Empty, sdk.GetLocalizedPrice(ConfigData.theShop_StableProductsDataTable.iapcode_list[0]));
         }
 
-        // Job 18: the guest's LogIn request as the auth server gets it, and the lobby address taken from lb_cntif.
+        // The guest's LogIn request as the auth server gets it, and the lobby address taken from lb_cntif.
         [Fact]
         public void GuestLogInSendsTheCredentialAndTakesTheLobbyAddress()
         {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 40-42: the player's answers in a game (move roll, build, siege, combat dice) leave through the
+    // The player's answers in a game (move roll, build, siege, combat dice) leave through the
     // main scene's InGameManager and its rule set (Mode/WebSocket: ModeWebSocket) to the turn states and the
     // room socket. The scene's HUD, pages and horses are not written, so the notices' visual side stops there.
     [Collection("Client")]
@@ -54,7 +54,7 @@ namespace Tests
             return request;
         }
 
-        // Job 40: InGameManager.RollDice hands the released gauge to the rule set, which asks the room for a
+        // InGameManager.RollDice hands the released gauge to the rule set, which asks the room for a
         // plain move roll (no fixed faces).
         [Fact]
         public void MoveRollIsAskedOfTheRoom()
@@ -66,7 +66,7 @@ namespace Tests
             Assert.False(roll.bUseC);
         }
 
-        // Job 41: the build page's and the siege page's answers (the delegates InGameManager hands them) go out
+        // The build page's and the siege page's answers (the delegates InGameManager hands them) go out
         // as the build reply and as the siege decision: fight or pay the toll.
         [Fact]
         public void BuildAndSiegeAnswersGoToTheRoom()
@@ -81,7 +81,7 @@ namespace Tests
             Assert.Equal(Reply_SiegeWarAsk.Decision.PayToll, Read<Reply_SiegeWarAsk>(sent[2], GameRoomProtocolType.Reply_SiegeWarAsk).decision);
         }
 
-        // Job 41: once the toll has played, the giver and the receiver each acknowledge it with its nSeq,
+        // Once the toll has played, the giver and the receiver each acknowledge it with its nSeq,
         // whoever's turn it is.
         [Fact]
         public void PaidTollIsAcknowledgedByGiverAndReceiver()
@@ -100,7 +100,7 @@ namespace Tests
             Assert.Equal(new long[] { 31, 32 }, sent.Select(f => Read<Ack_NoticeRead>(f, GameRoomProtocolType.Ack_NoticeRead).nSeq));
         }
 
-        // Job 42: both captains roll in a captain combat, so the gauge (0..1, sent as a truncated percent)
+        // Both captains roll in a captain combat, so the gauge (0..1, sent as a truncated percent)
         // goes out on either player's turn.
         [Fact]
         public void CaptainCombatDiceAreRolledOnEitherTurn()
@@ -115,7 +115,7 @@ namespace Tests
             Assert.Equal(50, Read<Reply_RollCombatDiceForCaptainCombat>(sent[1], GameRoomProtocolType.Reply_RollCombatDiceForCaptainCombat).gagebar);
         }
 
-        // Job 42: only the player whose turn it is fights the boss; a boss roll on the other's turn is
+        // Only the player whose turn it is fights the boss; a boss roll on the other's turn is
         // dropped, while a siege-battle roll (job 41) goes out on either turn.
         [Fact]
         public void BossCombatDiceAreRolledOnlyOnMyTurn()

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 43-47: skills, sub-notifications, game end, reconnect and cheat dice, over a game socket to 127.0.0.1.
+    // Skills, sub-notifications, game end, reconnect and cheat dice, over a game socket to 127.0.0.1.
     [Collection("Client")]
     public class InGameSkillEndTests : IDisposable
     {
@@ -57,7 +57,7 @@ namespace Tests
                 UnityEngine.Object.DestroyImmediate(old.gameObject);
         }
 
-        // Job 43: the HUD's captain, ship and crew buttons ask the room for their skill; a ship skill
+        // The HUD's captain, ship and crew buttons ask the room for their skill; a ship skill
         // with a target tile is used at once.
         [Fact]
         public void SkillButtonsAskTheRoomForTheirSkill()
@@ -77,7 +77,7 @@ namespace Tests
             Assert.Equal(5, atOnce.dest);
         }
 
-        // Job 43: a warp tile asks only the player standing on it where to go; the picked tile goes
+        // A warp tile asks only the player standing on it where to go; the picked tile goes
         // back as Reply_WarpAsk and the ask is over, so a later ship skill does not reopen it.
         [Fact]
         public void WarpAskSendsThePickedTileAndEnds()
@@ -101,7 +101,7 @@ namespace Tests
             Assert.False(ActorManager.Instance.IsActiveActor("Notice_WarpAsk"));
         }
 
-        // Job 43: a room that no longer exists answers with an error: the player is told, and OK takes
+        // A room that no longer exists answers with an error: the player is told, and OK takes
         // them out of the room to the lobby.
         [Fact]
         public void ErrorOfAGoneRoomTellsThePlayerAndLeavesForTheLobby()
@@ -120,7 +120,7 @@ namespace Tests
             Assert.True(PlayerLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "lobby", 100));
         }
 
-        // Job 45: after the end notice the room sends the result. The account takes the new board and
+        // After the end notice the room sends the result. The account takes the new board and
         // league, the medals with this game's bonus, the gold and the chests; the played guide step is
         // done; the result page opens and the room is closed, so that it is not reconnected.
         [Fact]
@@ -165,7 +165,7 @@ namespace Tests
             Assert.Equal(new[] { false, true }, user.srvData.guide_list.Select(g => g.bDone).ToArray());
         }
 
-        // Job 45: a guide-mode result for a player without a guide list still shows the result, on
+        // A guide-mode result for a player without a guide list still shows the result, on
         // whichever turn it comes.
         [Fact]
         public void GuideResultWithoutAGuideListStillShowsTheResult()
@@ -188,7 +188,7 @@ namespace Tests
             return new SubNotificationDesc { t_idx = (GameRoomProtocolType)notice.pID, jsondata = JsonConvert.SerializeObject(notice) };
         }
 
-        // Job 44: sub-notices play group by group. Removing an equipped skill plays a finish effect on
+        // Sub-notices play group by group. Removing an equipped skill plays a finish effect on
         // each of its targets; the next group waits until all of them have ended, and the end marker
         // calls back last.
         [Fact]
@@ -216,7 +216,7 @@ namespace Tests
             Assert.True(done);
         }
 
-        // Job 44: a sub-notice with nothing to play (an effect already gone, a tutorial pop-up with no
+        // A sub-notice with nothing to play (an effect already gone, a tutorial pop-up with no
         // table row) is passed over, so that the chain still calls back.
         [Fact]
         public void SubNoticesWithNothingToPlayStillCallBack()
@@ -266,7 +266,7 @@ namespace Tests
             return warning;
         }
 
-        // Job 46: when the game socket is lost the client reconnects at once, warns of the network and
+        // When the game socket is lost the client reconnects at once, warns of the network and
         // asks to rejoin its room. A rejoin on its own turn resumes it; a refused rejoin ends the game
         // and takes the player back to the lobby.
         [Fact]
@@ -294,7 +294,7 @@ namespace Tests
             Assert.True(PlayerLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "lobby", 100));
         }
 
-        // Job 47: the cheat panel's buttons fix the faces of the next moving roll; the room is asked to
+        // The cheat panel's buttons fix the faces of the next moving roll; the room is asked to
         // use them only while both dice are fixed.
         [Fact]
         public void CheatPanelFixesTheFacesOfTheNextRoll()
@@ -326,7 +326,7 @@ namespace Tests
             Assert.Equal(60, rolls[1].gagebar);
         }
 
-        // Job 46: while the phone has no network, the game socket is kept alive with a KeepAlive at
+        // While the phone has no network, the game socket is kept alive with a KeepAlive at
         // most every 5 seconds.
         [Fact]
         public void WithoutNetworkTheRoomIsKeptAliveEveryFiveSeconds()

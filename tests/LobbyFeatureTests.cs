@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 28-37: the lobby features, through WebSocketStateLobby and its pages, over a lobby socket on 127.0.0.1
+    // The lobby features, through WebSocketStateLobby and its pages, over a lobby socket on 127.0.0.1
     // whose other end records what the client sends and pushes the server's frames.
     [Collection("Client")]
     public class LobbyFeatureTests : IDisposable
@@ -92,7 +92,7 @@ namespace Tests
             return Harness.Page<T>(name).AddComponent<PageData>();
         }
 
-        // Job 28: the own profile is asked for once, cached by uid, and shown from the cache while fresh.
+        // The own profile is asked for once, cached by uid, and shown from the cache while fresh.
         [Fact]
         public void ProfileIsRequestedAndCachedByUid()
         {
@@ -113,7 +113,7 @@ namespace Tests
             Assert.Empty(wire.Sent<Request_LeaderBoards_GetPlayerRankGameProfile>(LobbyProtocolType.Request_LeaderBoards_GetPlayerRankGameProfile));
         }
 
-        // Job 28: each board tab is fetched once and shown from its cache while younger than Profile_Refresh_Time;
+        // Each board tab is fetched once and shown from its cache while younger than Profile_Refresh_Time;
         // a nickname change renames the player, uses up the change and drops every board so that they refetch.
         [Fact]
         public void LeaderboardTabsCacheUntilStaleAndNicknameChangeDropsThem()
@@ -149,7 +149,7 @@ namespace Tests
             Assert.Null(User.srvLeaderBoard_League);
         }
 
-        // Job 29: opening the mailbox asks for the list; taking one mail sends its id, and the reply's rewards land in
+        // Opening the mailbox asks for the list; taking one mail sends its id, and the reply's rewards land in
         // the wallet.
         [Fact]
         public void MailboxListsAndTakesAMail()
@@ -169,7 +169,7 @@ namespace Tests
             Assert.Equal(1500, User.srvData.fcPack.GOLD.Currency);
         }
 
-        // Job 30: the adventure list is fetched once and then shown from its cache until a time-limited task has run
+        // The adventure list is fetched once and then shown from its cache until a time-limited task has run
         // out; a claim sends its category, quest and mail ids.
         [Fact]
         public void AdventureListCachesUntilATimeLimitedTaskRunsOut()
@@ -197,7 +197,7 @@ namespace Tests
             Assert.Equal(11, take.qidx);
         }
 
-        // Job 30: a quest found or first done drops the cached list and opens the daily quest's pop-up with the task.
+        // A quest found or first done drops the cached list and opens the daily quest's pop-up with the task.
         [Fact]
         public void QuestDoneNoticeDropsTheListAndOpensItsPopup()
         {
@@ -212,7 +212,7 @@ namespace Tests
             Assert.Equal(12, ((PerformAdventureTaskCli)today.Got.Single()).curqidx);
         }
 
-        // Job 31: the road map page asks for the taken rewards on open; a claimed reward is added once to both lists.
+        // The road map page asks for the taken rewards on open; a claimed reward is added once to both lists.
         [Fact]
         public void RoadMapListsAndTakesARewardOnce()
         {
@@ -237,7 +237,7 @@ namespace Tests
             Assert.Equal(new[] { 2, 3 }, User.srvData.roadmap_list);
         }
 
-        // Job 32: the server's attendance notice opens the daily reward board with it; the lobby's daily button asks
+        // The server's attendance notice opens the daily reward board with it; the lobby's daily button asks
         // for the list and the board opens with the reply.
         [Fact]
         public void AttendanceOpensTheDailyRewardBoard()
@@ -254,7 +254,7 @@ namespace Tests
             Assert.IsType<Response_Attendance_GetList>(board.Got[1]);
         }
 
-        // Job 33: an ad reward asked for in the lobby and answered once a game has started is taken by the game state:
+        // An ad reward asked for in the lobby and answered once a game has started is taken by the game state:
         // the wallet is filled and every ad timer restarts from now.
         [Fact]
         public void AdRewardAnsweredInAGameFillsTheWalletAndRestampsTheAdTimers()
@@ -274,7 +274,7 @@ namespace Tests
             Assert.True(User.srvData.viewad_list.Single().timesec >= 0);
         }
 
-        // Job 33, the ad gate: on a phone a chest is opened by ad only when the ad reports it was watched; an ad not
+        // The ad gate: on a phone a chest is opened by ad only when the ad reports it was watched; an ad not
         // shown asks for no reward and says so.
         [Fact]
         public void ChestByAdAsksForTheRewardOnlyAfterAWatchedAd()
@@ -301,7 +301,7 @@ namespace Tests
             }
         }
 
-        // Job 34: the push toggle is set on the server, and the reply's setting is what the player keeps.
+        // The push toggle is set on the server, and the reply's setting is what the player keeps.
         [Fact]
         public void PushToggleIsKeptAsTheServerAnswers()
         {
@@ -314,7 +314,7 @@ namespace Tests
                 () => User.srvData.accPrimeIf.isRecvPush == 0);
         }
 
-        // Job 34, device transfer: each answer reaches its caller once; the entered code is confirmed only on success.
+        // Device transfer: each answer reaches its caller once; the entered code is confirmed only on success.
         [Fact]
         public void LinkDeviceAnswersReachTheirCallerOnce()
         {
@@ -339,7 +339,7 @@ namespace Tests
             Receive(LobbyProtocolType.Response_LinkDevice_EnterCode, new Response_LinkDevice_EnterCode { rt = ResultCode.SUCCESS }, () => got.Count > 2);
         }
 
-        // Job 35: the title tutorial's last page asks for the tutorial match.
+        // The title tutorial's last page asks for the tutorial match.
         [Fact]
         public void TitleTutorialAsksForTheTutorialMatch()
         {
@@ -351,7 +351,7 @@ namespace Tests
             Assert.Equal(GameMode.TUTORIAL, GameManager.GameMode);
         }
 
-        // Job 35: the guide's reward (claimed when the lobby's reward pop-up closes) and the guide skip both open the
+        // The guide's reward (claimed when the lobby's reward pop-up closes) and the guide skip both open the
         // chest pop-up for the reward box; the skip sends the first step not yet done, the deck tutorial its own step.
         [Fact]
         public void GuideRewardAndSkipOpenTheChestPopup()
@@ -376,7 +376,7 @@ namespace Tests
             Assert.False(chest.activeSelf);
         }
 
-        // Job 36: a league or battle board promotion kept from the last game shows its pop-up once.
+        // A league or battle board promotion kept from the last game shows its pop-up once.
         [Fact]
         public void PromotionPopupsShowOnce()
         {
@@ -395,7 +395,7 @@ namespace Tests
             Assert.Equal(0, User.bbupgrade);
         }
 
-        // Job 36: the last league season's result opens the league pop-up with it.
+        // The last league season's result opens the league pop-up with it.
         [Fact]
         public void LastLeagueSeasonOpensTheLeaguePopup()
         {
@@ -407,7 +407,7 @@ namespace Tests
             Assert.Equal(4, ((Notice_LastLeagueSeasonInfo)league.Got.Single()).season_cnt);
         }
 
-        // Job 36: a server announcement is a caption filled with its values, shown as the lobby notice.
+        // A server announcement is a caption filled with its values, shown as the lobby notice.
         [Fact]
         public void AnnouncementShowsItsCaptionFilledAsTheLobbyNotice()
         {
@@ -421,7 +421,7 @@ namespace Tests
             Assert.Equal("Bob won 3", notice.Got.Single());
         }
 
-        // Job 36: a lobby error reaches the page on top and opens the error pop-up, except the link-device codes
+        // A lobby error reaches the page on top and opens the error pop-up, except the link-device codes
         // 63 and 64, which the page alone answers.
         [Fact]
         public void LobbyErrorsGoToThePageOnTopAndTheErrorPopup()
@@ -439,7 +439,7 @@ namespace Tests
             Assert.Equal(40, ((CommonErrorResponse)common.Got.Single()).rt);
         }
 
-        // Job 37: the match search is asked with the mode and deck; the server's match takes the client to the game
+        // The match search is asked with the mode and deck; the server's match takes the client to the game
         // room, where it joins the game it was given, and the lobby socket waits in its game state.
         [Fact]
         public void MatchFoundJoinsTheGameRoom()
@@ -472,7 +472,7 @@ namespace Tests
             }
         }
 
-        // Job 37: closing the search page cancels the search.
+        // Closing the search page cancels the search.
         [Fact]
         public void ClosingTheSearchCancelsIt()
         {

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 20-27: lobby entry and refresh, the shop and its purchases, chests, the deck and the card page, through
+    // Lobby entry and refresh, the shop and its purchases, chests, the deck and the card page, through
     // WebSocketStateLobby and its callers over a lobby socket on 127.0.0.1. The lobby's layout is not written, so
     // each reply is followed up to the first view it updates.
     [Collection("Client")]
@@ -100,7 +100,7 @@ namespace Tests
             return item.AddComponent<ShopItemController>();
         }
 
-        // Job 20: the lobby, once built, tells the server it is active (the server's notices follow); a guide lobby doesn't.
+        // The lobby, once built, tells the server it is active (the server's notices follow); a guide lobby doesn't.
         [Fact]
         public void ActivatedLobbyIsSentFromTheNormalLobbyOnly()
         {
@@ -116,7 +116,7 @@ namespace Tests
             Assert.Empty(Sent());
         }
 
-        // Job 21: back from a game the socket returns to the lobby state, the lobby scene loads and the lobby is
+        // Back from a game the socket returns to the lobby state, the lobby scene loads and the lobby is
         // refreshed; the reply's chests replace the player's. While tutorial step 3 is open there is no refresh.
         [Fact]
         public void ReturnFromAGameRefreshesTheLobbyOutsideTutorialStep3()
@@ -141,7 +141,7 @@ namespace Tests
             Assert.Empty(Sent());
         }
 
-        // Job 22 (the plain round trip is in ServersFlowTests): today's shop is kept until an expiring package has run
+        // Today's shop (the plain round trip is in ServersFlowTests) is kept until an expiring package has run
         // out; one request at a time; the reply's packages are stamped with the local clock.
         [Fact]
         public void ShopEnterKeepsTodaysShopUntilAPackageExpires()
@@ -167,7 +167,7 @@ namespace Tests
             Assert.InRange(GameManager.GametimeSinceStartup - User.srvShop.thePackageList[0].timesec, 0f, 1f);
         }
 
-        // Job 23: a gold product is asked for only when the player confirmed and the wallet covers the price; the wallet
+        // A gold product is asked for only when the player confirmed and the wallet covers the price; the wallet
         // then takes the server's figures.
         [Fact]
         public void GoldIsBoughtOnlyWhenConfirmedAndCovered()
@@ -191,7 +191,7 @@ namespace Tests
             Assert.True(PlayerLoop.RunUntil(() => User.srvData.fcPack.GOLD.Currency == 6000, 300));
         }
 
-        // Job 24: gems for money on a phone. The date check passes; the billing stand-in answers not paid, so nothing is
+        // Gems for money on a phone. The date check passes; the billing stand-in answers not paid, so nothing is
         // prepared. When the store does report it paid (the test's call), the consume still answers not paid: the
         // purchase the server prepared is cancelled with its sequence, no receipt is sent and nothing is granted.
         [Fact]
@@ -233,7 +233,7 @@ namespace Tests
             }
         }
 
-        // Job 25: a medal chest not yet full opens by gem, a full one by its medals; the chest index sent is the chest
+        // A medal chest not yet full opens by gem, a full one by its medals; the chest index sent is the chest
         // type's (1 KO, as the lobby's chest buttons and the gacha page count). The reply replaces that chest. The free
         // chest is asked for by the free chest's chidx in the chest table.
         [Fact]
@@ -266,7 +266,7 @@ namespace Tests
             Assert.Empty(Sent());
         }
 
-        // Job 26: equipping sends the chosen deck and the slot; the reply puts the card into that slot of that deck only,
+        // Equipping sends the chosen deck and the slot; the reply puts the card into that slot of that deck only,
         // and a dice into the dice slots.
         [Fact]
         public void DeckSaveGoesToTheChosenDeckAndSlot()
@@ -288,7 +288,7 @@ namespace Tests
             Assert.Equal(80, decks[0].deckdata.mdiceSlots[0].dice_sid);
         }
 
-        // Job 27: a level-up is asked for by card serial; the reply's wallet and card replace the player's (the card by
+        // A level-up is asked for by card serial; the reply's wallet and card replace the player's (the card by
         // its serial, not added beside it).
         [Fact]
         public void CardUpgradeTakesTheServersWalletAndCard()
@@ -309,7 +309,7 @@ namespace Tests
             Assert.Equal(1000, User.srvData.fcPack.GEM.Currency);
         }
 
-        // Job 27: a dice is paid in the currency its shop row names: a gold dice takes gold and leaves the gems.
+        // A dice is paid in the currency its shop row names: a gold dice takes gold and leaves the gems.
         [Fact]
         public void DiceIsPaidInItsShopCurrency()
         {
@@ -324,7 +324,7 @@ namespace Tests
             Assert.Equal(1000, User.srvData.fcPack.GEM.Currency);
         }
 
-        // Jobs 27 and 24: a dated buy (here the daily card) goes on only once the server finds its date valid; otherwise
+        // A dated buy (here the daily card) goes on only once the server finds its date valid; otherwise
         // the shop is entered again to resync, even from today's kept shop, and the buy is not sent.
         [Fact]
         public void DatedBuyGoesOnOnlyWhenTheDateIsValid()

@@ -39,7 +39,7 @@ namespace Tests
         }
     }
 
-    // Jobs 18 and 19 (log-in, check-in, the lobby) and the expired session through the client's own classes against
+    // Log-in, check-in, the lobby and the expired session through the client's own classes against
     // the servers' stand-in.
     [Collection("Client")]
     public class ServersFlowTests : IClassFixture<ServersFixture>, IDisposable
