@@ -214,7 +214,7 @@ public class PageController_Ingame_GameOver : PageController
             lbGold.transform.parent.GetChild(3).GetComponent<UISprite>().enabled = false;
 
             DLL_DataTables.Tutorial.TutorialReward find = ConfigData.theTutoTable.tuto_reward.Find(p => p.tuto_step == 1);
-            if(find != null && (int)find.type == 2003)
+            if(find != null && find.type == DLL_Common.Enums.RewardType.CARD_CREW)
             {
                 grid.GetChild(4).gameObject.SetActive(true);
             }
@@ -234,15 +234,15 @@ public class PageController_Ingame_GameOver : PageController
                 }
                 if(find != null)
                 {
-                    // Type 2003 fills slot 3 with the card icon and name from v1; type 2006 only
+                    // A crew card fills slot 3 with the card icon and name from v1; a box only
                     // shows slot 4.
-                    if((int)find.type == 2003)
+                    if(find.type == DLL_Common.Enums.RewardType.CARD_CREW)
                     {
                         grid.GetChild(3).gameObject.SetActive(true);
                         Util.FindChildRecursive(grid.GetChild(3), "Sprite_Character").GetComponent<UISprite>().spriteName = Util.GetCardIcon_ID(find.v1);
                         Util.FindChildRecursive(grid.GetChild(3), "Label_LvNum").GetComponent<UILabel>().text = Util.GetCardName_ID(find.v1);
                     }
-                    if((int)find.type == 2006)
+                    if(find.type == DLL_Common.Enums.RewardType.TCBOX)
                     {
                         grid.GetChild(4).gameObject.SetActive(true);
                     }

@@ -91,7 +91,7 @@ public class PageController_Lobby_Popup_Adventure_Guide : PageController
 				comp.GetLabel("Label_Gem_Num").text = reward.v1.ToString("N0");
 			}
 			// ! Reward Box
-			if ((int)reward.type == 2006)
+			if (reward.type == DLL_Common.Enums.RewardType.TCBOX)
 			{
 				// v1 holds the box index; a box index absent from the table leaves tcBoxInfo null
 				// and the next lines throw.
@@ -103,7 +103,7 @@ public class PageController_Lobby_Popup_Adventure_Guide : PageController
 				comp.GetLabel("Label_Box_Name").text = Util.GetCaption(tcBoxInfo.name);
 			}
 			// ! Reward Card
-			if ((int)reward.type == 2001)
+			if (reward.type == DLL_Common.Enums.RewardType.CARD_CAPTAIN)
 			{
 				UserAssets.CaptainCardDesc cardTable = ConfigData.theCaptainCardDataTable.card_list.Find(p => p.cidx == reward.v1);
 				comp.GetGameObject("Reward_Card").SetActive(true);
@@ -117,7 +117,7 @@ public class PageController_Lobby_Popup_Adventure_Guide : PageController
 				// whatever their grade.
 				comp.GetSprite("Sprite_Frame_Card").spriteName = ConfigData.Frame_Efic;
 			}
-			if ((int)reward.type == 2002)
+			if (reward.type == DLL_Common.Enums.RewardType.CARD_SHIP)
 			{
 				UserAssets.ShipCardDesc cardTable = ConfigData.theShipCardDataTable.card_list.Find(p => p.cidx == reward.v1);
 				comp.GetGameObject("Reward_Card").SetActive(true);
@@ -126,7 +126,7 @@ public class PageController_Lobby_Popup_Adventure_Guide : PageController
 				comp.GetSprite("Sprite_Character").spriteName = cardTable.icon;
 				comp.GetSprite("Sprite_Frame_Card").spriteName = ConfigData.Frame_Normal;
 			}
-			if ((int)reward.type == 2003)
+			if (reward.type == DLL_Common.Enums.RewardType.CARD_CREW)
 			{
 				UserAssets.CrewCardDesc cardTable = ConfigData.theCrewCardDataTable.card_list.Find(p => p.cidx == reward.v1);
 				comp.GetGameObject("Reward_Card").SetActive(true);

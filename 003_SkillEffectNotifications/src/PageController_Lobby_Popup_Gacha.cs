@@ -705,9 +705,8 @@ public class PageController_Lobby_Popup_Gacha : PageController
         trans_gold  = 0L;
         during      = 1f;
 
-        // 2004 is checked here where the switch above checks RewardType.DICE. Dice show their name
-        // and hide the numeric counter.
-        if (_item.type == 2004)
+        // Dice show their name and hide the numeric counter.
+        if ((RewardType)_item.type == RewardType.DICE)
         {
             Transform   dice_mid = Util.FindChildRecursive(gameObject, "Container_middle_Dice").transform;
             

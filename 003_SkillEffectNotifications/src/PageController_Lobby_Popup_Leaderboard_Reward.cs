@@ -40,7 +40,7 @@ public class PageController_Lobby_Popup_Leaderboard_Reward : PageController
             // Rows are matched to grades from the end: with 7 children, grade 1 uses child 6 and
             // grade 7 uses child 0, so the child count must equal the highest grade.
             GameObject go_box = Util.FindChildRecursive(trGrid.GetChild(cnt - grade.grade), "Reward_Box").gameObject;
-            // The box is shown only if the grade has a reward of type 2006, so it is hidden first.
+            // The box is shown only if the grade has a box reward, so it is hidden first.
             go_box.SetActive(false);
 
             foreach (LeagueReward grade_reward in ConfigData.theLeagueTable.reward_list.FindAll(p => p.idx == grade.reward))
@@ -50,7 +50,7 @@ public class PageController_Lobby_Popup_Leaderboard_Reward : PageController
                     Util.FindChildRecursive(trGrid.GetChild(cnt - grade.grade), "Label_RewardGemNum").GetComponent<UILabel>().text = string.Format("{0:N0}", grade_reward.reward_v1);
                 }
 
-                if ((int)grade_reward.reward_t == 2006)
+                if (grade_reward.reward_t == RewardType.TCBOX)
                 {
                     // "-" is used as the sprite name when the box id is not in the box table.
                     string icon_name = "-";

@@ -65,7 +65,7 @@ public class PageController_Lobby_Popup_LeagueEnd : PageController
             }            
             // Same reward type number the reward overview treats as a box: the sprite comes from
             // the box table, and is empty when the id is not found.
-            if ((int)reward_info.reward_t == 2006)
+            if (reward_info.reward_t == DLL_Common.Enums.RewardType.TCBOX)
             {
                 Util.FindChildRecursive(grid.gameObject, "Reward_Box").SetActive(true);
                 string icon_name = string.Empty;

@@ -72,8 +72,8 @@ public class PageController_Lobby_Popup_LeagueStartEnd : PageController
                 comp.GetLabel("Label_Reward_1").text = reward.reward_v1.ToString("N0");
             }
 
-            // Reward type 2006 is compared as a raw number; reward_v1 is then the box table index.
-            if ((int)reward.reward_t == 2006)
+            // For a box reward_v1 is the box table index.
+            if (reward.reward_t == RewardType.TCBOX)
             {
                 //보상으로 받은 박스 정보
                 TCBoxPrimeInfo reward_box_info = ConfigData.theTCBoxDataTable.tcbox_list

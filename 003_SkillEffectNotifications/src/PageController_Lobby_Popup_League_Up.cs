@@ -83,8 +83,8 @@ public class PageController_Lobby_Popup_League_Up : PageController
                     = reward_info.reward_v1.ToString("N0");
             }
 
-            // Type 2006 is a box: v1 is the box table index and v2 is the count shown as "xN".
-            if ((int)reward_info.reward_t == 2006)
+            // For a box v1 is the box table index and v2 is the count shown as "xN".
+            if (reward_info.reward_t == RewardType.TCBOX)
             {
                 Util.FindChildRecursive(grid.gameObject, "Reward_Box").SetActive(true);
                 

@@ -125,9 +125,9 @@ public class PageController_Lobby_Popup_Mailbox : PageController
         sv.RestrictBounds_RemoveItem();
         grid_cull.SetCull();
 
-        // Item type 2006 is a box and opens the box-opening popup for it; every other item opens
+        // A box opens the box-opening popup for it; every other item opens
         // the generic gacha popup.
-        if (_mail.mail.itm.type == 2006)
+        if ((DLL_Common.Enums.RewardType)_mail.mail.itm.type == DLL_Common.Enums.RewardType.TCBOX)
         {
             DLL_DataTables.DropContainers.TCBoxPrimeInfo tcBoxInfo = ConfigData.theTCBoxDataTable.tcbox_list.Find(p => p.tcbox_idx == _mail.mail.itm.v1);
             if (tcBoxInfo != null)

@@ -403,9 +403,9 @@ public class ShopController : MonoBehaviour
 			conner.transform.localPosition = new Vector3(0, posY, 0);
 			UIGrid grid = conner.GetComponentInChildren<UIGrid>();
 
-			// Dice are the common products whose itm_type casts to 2004, ordered by SICODE.
+			// Dice are the common products whose itm_type is DICE, ordered by SICODE.
 			// UpdateShopList repeats this query and must match it.
-			List<DLL_DataTables.Shops.CommonProductDesc> ls = ConfigData.theShop_StableProductsDataTable.corner_common.Where(p => (int)p.itm_type == 2004).OrderBy(row => row.SICODE).ToList();
+			List<DLL_DataTables.Shops.CommonProductDesc> ls = ConfigData.theShop_StableProductsDataTable.corner_common.Where(p => p.itm_type == DLL_Common.Enums.RewardType.DICE).OrderBy(row => row.SICODE).ToList();
 
 			foreach(DLL_DataTables.Shops.CommonProductDesc row in ls)
 			{
@@ -599,7 +599,7 @@ public class ShopController : MonoBehaviour
 		}
 
 		idxArr = 0;
-		List<DLL_DataTables.Shops.CommonProductDesc> lsDiceRows = ConfigData.theShop_StableProductsDataTable.corner_common.Where(p => (int)p.itm_type == 2004).OrderBy(row => row.SICODE).ToList();
+		List<DLL_DataTables.Shops.CommonProductDesc> lsDiceRows = ConfigData.theShop_StableProductsDataTable.corner_common.Where(p => p.itm_type == DLL_Common.Enums.RewardType.DICE).OrderBy(row => row.SICODE).ToList();
 		foreach (DLL_DataTables.Shops.CommonProductDesc row in lsDiceRows)
 		{
 			if (idxArr <= lsDice.Count - 1)

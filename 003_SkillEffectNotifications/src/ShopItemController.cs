@@ -250,7 +250,7 @@ public class ShopItemController : MonoBehaviour
 			return;
 		}
 
-		if(MonoSingleton<MyUserData>.instance.srvShop.theDailyCardCorner.innerList[dailyOrderID].itmList[0].itm.type == 2003)
+		if(MonoSingleton<MyUserData>.instance.srvShop.theDailyCardCorner.innerList[dailyOrderID].itmList[0].itm.type == (int)RewardType.CARD_CREW)
 		{
 			Util.FindChildRecursive(gameObject, "Sprite_Character").GetComponent<UISprite>().atlas = LobbyGUIManager.Instance.atlas_crew;
 		}

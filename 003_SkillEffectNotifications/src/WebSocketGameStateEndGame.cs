@@ -94,19 +94,19 @@ public class WebSocketGameStateEndGame : WebSocketGameState
             foreach (var n in notice.mdice_bonus.list)
             {
                 //  3보스 처치
-                if ((int)n.type == 4001)
+                if (n.type == DLL_Common.Enums.RewardType.MEDAL_BOSS)
                 {
                     MonoSingleton<MyUserData>.instance.srvMedal.takenBossMedals += n.value;
                 }
                 
                 //  히든 보스 콤보 성공
-                if ((int)n.type == 4002)
+                if (n.type == DLL_Common.Enums.RewardType.MEDAL_COMBO)
                 {
                     MonoSingleton<MyUserData>.instance.srvMedal.combo += n.value;
                 }
 
                 //  카드 배틀 승리
-                if ((int)n.type == 4003)
+                if (n.type == DLL_Common.Enums.RewardType.MEDAL_KO)
                 {
                     MonoSingleton<MyUserData>.instance.srvMedal.ko += n.value;
                 }
