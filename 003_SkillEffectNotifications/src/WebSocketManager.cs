@@ -264,20 +264,20 @@ public class WebSocketManager : MonoSingleton<WebSocketManager>
             Util.Log(_json, LogOption.log, "52CC29");
         }
 
-        // Errors and announcements are handled here at once and never reach the state; 100051 is
-        // dropped without effect.
-        if (protocolType == 1)
+        // Errors and announcements are handled here at once and never reach the state; a keep-alive
+        // reply is dropped without effect.
+        if (protocolType == (int)LobbyProtocolType.ErrorResponse)
         {
             Handle_Response_Error(ref _json);
             return;
         }
 
-        if(protocolType == 100051)
+        if(protocolType == (int)LobbyProtocolType.Response_KeepAlive)
         {
             return;
         }
 
-        if (protocolType == 100080)
+        if (protocolType == (int)LobbyProtocolType.Notice_Announcement)
         {
             Handle_Noitce_Announcement(ref _json);
             return;
