@@ -56,11 +56,11 @@ namespace DLL_DataTables.Newbie
                 }
             }
 
-            int max_deck_size = 0;
+            int slot_sum = 0;
             int max_slot = 0;
             foreach (var x in D_deck)
             {
-                max_deck_size = 0;
+                slot_sum = 0;
                 max_slot = 0;
                 HashSet<int> seen_slots = new HashSet<int>();
 
@@ -70,18 +70,18 @@ namespace DLL_DataTables.Newbie
                     // Non-card slots are ignored, so they may use any slot id.
                     if (y2.slot_type != RewardType.Card) continue;
                     if (!seen_slots.Add(y2.slot_id)) return false;
-                    max_deck_size += y2.slot_id;
+                    slot_sum += y2.slot_id;
                     if (max_slot < y2.slot_id) max_slot = y2.slot_id;
                 }
                 if (seen_slots.Count > 0 && seen_slots.Count != max_slot + 1) return false;
-                int isss = 0;
+                int expected_slot_sum = 0;
 
                 for (int i = max_slot; i >= 0; i--)
                 {
-                    isss += i;
+                    expected_slot_sum += i;
                 }
 
-                if (isss != max_deck_size) return false;
+                if (expected_slot_sum != slot_sum) return false;
             }
 
             return true;
