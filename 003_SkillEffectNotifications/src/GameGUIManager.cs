@@ -1035,7 +1035,7 @@ public class GameGUIManager : MonoBehaviour
 	{
 		yourHorseController.Emotion_Select();
 		// Turns red 3 seconds before the timeout. A timeout of 3 or less turns red right away.
-		yield return Util.GetWaitForSeconds((float)_timeOut - 3f);
+		yield return Util.GetWaitForSeconds(_timeOut - 3f);
 		Debug.Log("EmotionSelectTimer1");
 		yourHorseController.Emotion_Select_Red();
 	}

@@ -86,7 +86,7 @@ public class HealthPlayer : MonoBehaviour {
         if (now <= 0) now = 0;
         myLabel.text = now.ToString();
         
-        Tweener t = DOVirtual.Float((float) old, (float) now, 0.3f, OnUpdateSliderMe).SetEase(Ease.Linear);
+        Tweener t = DOVirtual.Float(old, now, 0.3f, OnUpdateSliderMe).SetEase(Ease.Linear);
     }
 
     void OnUpdateSliderMe (float _value) {
@@ -99,7 +99,7 @@ public class HealthPlayer : MonoBehaviour {
         if (now <= 0) now = 0;
         yourLabel.text = now.ToString();
 
-        Tweener t = DOVirtual.Float((float) old, (float) now, 0.3f, OnUpdateSliderYou).SetEase(Ease.Linear);
+        Tweener t = DOVirtual.Float(old, now, 0.3f, OnUpdateSliderYou).SetEase(Ease.Linear);
     }
 
     void OnUpdateSliderYou (float _value) {
@@ -112,7 +112,7 @@ public class HealthPlayer : MonoBehaviour {
         if (now <= 0) now = 0;
         bossLabel.text = now.ToString();
 
-        Tweener t = DOVirtual.Float((float) old, (float) now, 0.3f, OnUpdateSliderBoss).SetEase(Ease.Linear);
+        Tweener t = DOVirtual.Float(old, now, 0.3f, OnUpdateSliderBoss).SetEase(Ease.Linear);
     }
 
     public void HideHealthBoss() {

@@ -374,7 +374,7 @@ public class MyUserData : MonoSingleton<MyUserData> {
         PlayerPrefs.SetInt("bbUpgrade", 0);
         PlayerPrefs.SetInt("PD_Language", (int)Application.systemLanguage);
         PlayerPrefs.SetString("NewCardList", "[]");
-        PlayerPrefs.SetInt("pd_Alarm", (int)1);//디폴트 on
+        PlayerPrefs.SetInt("pd_Alarm", 1);//디폴트 on
         PlayerPrefs.SetInt("pd_wins", 0);
         PlayerPrefs.SetInt("PD_checkAppPar", 0);
         // Note that rpi itself is stored under PD_RPI_125, a different key.

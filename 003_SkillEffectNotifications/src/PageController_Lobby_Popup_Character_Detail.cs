@@ -1867,7 +1867,7 @@ public class PageController_Lobby_Popup_Character_Detail : PageController
 			tween = 0.1f;
 		}
 		
-		Tweener t = DOVirtual.Float( (float)pre_cnt, (float)cur_cnt, tween, OnShopProgressbar ).SetEase( Ease.Linear );
+		Tweener t = DOVirtual.Float( pre_cnt, cur_cnt, tween, OnShopProgressbar ).SetEase( Ease.Linear );
 
 		PageRefresh(string.Empty);
 		
@@ -2045,7 +2045,7 @@ public class PageController_Lobby_Popup_Character_Detail : PageController
 		}
 		anim_progress.Play( "character_detail_progress_full_upgrade", 0, 0f ); 
 		
-		Tweener t = DOVirtual.Float( (float)cur_cnt, (float)pre_cnt, tween, OnUpgradeProgressbar ).SetEase( Ease.Linear );
+		Tweener t = DOVirtual.Float( cur_cnt, pre_cnt, tween, OnUpgradeProgressbar ).SetEase( Ease.Linear );
 		
 		PageRefresh( string.Empty );
 		
@@ -2146,7 +2146,7 @@ public class PageController_Lobby_Popup_Character_Detail : PageController
 		cur_gamegold = preGameGold;
 		lbGoldNum.text = preGameGold.ToString( "N0" );
 
-		Tweener t = DOVirtual.Float( (float)preGameGold, (float)curGameGold, 0.3f, Label_StartingGold_Num ).SetEase( Ease.Linear );
+		Tweener t = DOVirtual.Float( preGameGold, curGameGold, 0.3f, Label_StartingGold_Num ).SetEase( Ease.Linear );
 	}
 
 	/// <summary>
@@ -2217,8 +2217,8 @@ public class PageController_Lobby_Popup_Character_Detail : PageController
 		Tweener base_prog = DOVirtual.Float(slider1.value, afterBaseOptValue/baseMax, 0.3f, OptionBaseProgress).SetEase( Ease.Linear );
 		Tweener add_prog = DOVirtual.Float(slider2.value, afterAddOptValue/addMax, 0.3f, OptionAddProgress).SetEase( Ease.Linear );
 
-		Tweener base_opt = DOVirtual.Float(beforeBaseOptValue, (float)afterBaseOptValue, 0.3f, OptionBaseText).SetEase(Ease.Linear);
-		Tweener add_opt = DOVirtual.Float(beforeAddOptValue, (float)afterAddOptValue, 0.3f, OptionAddText).SetEase(Ease.Linear);
+		Tweener base_opt = DOVirtual.Float(beforeBaseOptValue, afterBaseOptValue, 0.3f, OptionBaseText).SetEase(Ease.Linear);
+		Tweener add_opt = DOVirtual.Float(beforeAddOptValue, afterAddOptValue, 0.3f, OptionAddText).SetEase(Ease.Linear);
 	}
 
 	void CompleteProgree()

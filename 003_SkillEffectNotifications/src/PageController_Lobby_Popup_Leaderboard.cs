@@ -59,10 +59,10 @@ public class PageController_Lobby_Popup_Leaderboard : PageController
         // League and the shared "other" grid order rows by ranking through Sort_Ranking; the
         // bounty grid keeps its own sorting setting.
         grid_league.sorting = UIGrid.Sorting.Custom;
-        grid_league.onCustomSort = (System.Comparison<Transform>)Sort_Ranking;
+        grid_league.onCustomSort = Sort_Ranking;
 
         grid_ko.sorting = UIGrid.Sorting.Custom;
-        grid_ko.onCustomSort = (System.Comparison<Transform>)Sort_Ranking;
+        grid_ko.onCustomSort = Sort_Ranking;
 
         // close
         EventDelegate ed = new EventDelegate(this, "OnClickClose");

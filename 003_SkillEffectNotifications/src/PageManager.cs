@@ -177,7 +177,7 @@ public class PageManager : MonoBehaviour {
 		foreach(KeyValuePair<string, GameObject > pageIter in registeredPagesDic)
 		{
 			
-			PageController page = pageIter.Value.GetComponent<PageController>() as PageController;
+			PageController page = pageIter.Value.GetComponent<PageController>();
 			
 			if (page.gameObject.activeInHierarchy == false)
 			{
@@ -1403,7 +1403,7 @@ public class PageManager : MonoBehaviour {
 	private void LoadAndRegisterPage(string _name)
 	{
 		GameObject pageGameObject = Instantiate( Resources.Load(registeredFolderName + _name)) as GameObject;
-		PageController page = pageGameObject.GetComponent<PageController>() as PageController;
+		PageController page = pageGameObject.GetComponent<PageController>();
 		if(page.anchor_bottom == false)
 		{
 			pageGameObject.transform.parent = pageHolder_center;	

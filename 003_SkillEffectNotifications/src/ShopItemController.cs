@@ -818,7 +818,7 @@ public class ShopItemController : MonoBehaviour
 		{
 			// Non-premium packages confirm in a popup first; its result reaches ResultBuy through
 			// dele.
-			PageManager.Instance.OpenPageParamDele("Popup_Common0", conner, (DeleGenericOneParam<int>)dele);			
+			PageManager.Instance.OpenPageParamDele("Popup_Common0", conner, dele);			
 		}
 	}
 
@@ -843,7 +843,7 @@ public class ShopItemController : MonoBehaviour
 
 	void OnClickBuy_Gold()
 	{
-		PageManager.Instance.OpenPageParamDele("Popup_Shop", gold, (DeleGenericOneParam<int>)dele);
+		PageManager.Instance.OpenPageParamDele("Popup_Shop", gold, dele);
 	}
 
 	void OnClickBuy_Dice()
@@ -917,7 +917,7 @@ public class ShopItemController : MonoBehaviour
 
 	void OnClickBuy_TreasureBox()
 	{
-		PageManager.Instance.OpenPageParamDele("Popup_Box", chest, (DeleGenericOneParam<int>)dele);		
+		PageManager.Instance.OpenPageParamDele("Popup_Box", chest, dele);		
 	}
 
 	/// <summary>
@@ -985,7 +985,7 @@ public class ShopItemController : MonoBehaviour
 			}
 			else
 			{
-				PageManager.Instance.OpenPageParamDele("Popup_Common0", Util.GetCaption("caption_all_100"), (DeleGenericOneParam<int>)dele_move_shop);				
+				PageManager.Instance.OpenPageParamDele("Popup_Common0", Util.GetCaption("caption_all_100"), dele_move_shop);				
 				PageManager.Instance.GetPageGameObject("Popup_Common0").GetComponent<PageController_Lobby_Popup_Common0>().SetButton(Util.GetCaption("caption_all_101"), string.Empty);
 			}
 		}
@@ -1023,7 +1023,7 @@ public class ShopItemController : MonoBehaviour
 		}
 		else
 		{
-			PageManager.Instance.OpenPageParamDele("Popup_Common0", Util.GetCaption("caption_all_100"), (DeleGenericOneParam<int>)dele_move_shop);				
+			PageManager.Instance.OpenPageParamDele("Popup_Common0", Util.GetCaption("caption_all_100"), dele_move_shop);				
 			PageManager.Instance.GetPageGameObject("Popup_Common0").GetComponent<PageController_Lobby_Popup_Common0>().SetButton(Util.GetCaption("caption_all_101"), string.Empty);
 		}
 	}
@@ -1050,7 +1050,7 @@ public class ShopItemController : MonoBehaviour
 		}
 		else
 		{
-			PageManager.Instance.OpenPageParamDele("Popup_Common0", Util.GetCaption("caption_all_100"), (DeleGenericOneParam<int>)dele_move_shop);				
+			PageManager.Instance.OpenPageParamDele("Popup_Common0", Util.GetCaption("caption_all_100"), dele_move_shop);				
 			PageManager.Instance.GetPageGameObject("Popup_Common0").GetComponent<PageController_Lobby_Popup_Common0>().SetButton(Util.GetCaption("caption_all_101"), string.Empty);
 		}
 	}

@@ -43,7 +43,7 @@ public class TestRewardAnimation : MonoBehaviour {
 		fisrt_path_angle = Mathf.Atan2(diff_pos.y, diff_pos.x) * 180.0f / Mathf.PI;
 		Quaternion qRot;
 		qRot = new Quaternion ();
-		qRot.eulerAngles = new Vector3 ((float)0, (float)UnityEngine.Random.Range (-20, 20), (float)UnityEngine.Random.Range (-70, 70));
+		qRot.eulerAngles = new Vector3 (0, UnityEngine.Random.Range (-20, 20), UnityEngine.Random.Range (-70, 70));
 		this.transform.localRotation = qRot;
 
 		//init value. .

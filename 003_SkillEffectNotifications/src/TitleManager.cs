@@ -122,10 +122,10 @@ public class TitleManager : MonoBehaviour
         DeleGenericOneParam<int> deleCheck = null;
         DeleGenericOneParam<int> deleLogin = ErrorLogin;
 
-        while ((int) Result.Current != 0)
+        while (Result.Current != 0)
         {
             reCheckStatus = false;
-            if ((int) Result.Current == 15000002)
+            if (Result.Current == 15000002)
             {
                 DeleGenericOneParam<int> okDele =  CheckUpdate;
                 PageManager.Instance.OpenPageParamDele<string, int>("Popup_Common0",
@@ -137,7 +137,7 @@ public class TitleManager : MonoBehaviour
                 yield break;
             }
 
-            if ((int) Result.Current == 47)
+            if (Result.Current == 47)
             {
                 PageManager.Instance.OpenPage("Popup_Common0",
                     string.Format(Util.GetCaption("caption_system_0023"),
@@ -149,7 +149,7 @@ public class TitleManager : MonoBehaviour
                 yield break;
             }
 
-            if ((int) Result.Current == 2 && deleCheck == null)
+            if (Result.Current == 2 && deleCheck == null)
             {
                 deleCheck = ErrorCheckStatus;
                 PageManager.Instance.OpenPageParamDele<string, int>("Popup_Common0",

@@ -60,7 +60,7 @@ public class WebSocketGameStateEndGame : WebSocketGameState
         // 변경 여부는 Singletone으로 처리한다. 
         if (notice.chgGrade > 0)
         {
-            MonoSingleton<MyUserData>.instance.bbupgrade = (int)notice.rankGameSummary.bbid;
+            MonoSingleton<MyUserData>.instance.bbupgrade = notice.rankGameSummary.bbid;
         }
         else
         {

@@ -73,7 +73,7 @@ public class WebSocketGameStateReconnect : WebSocketGameState
     {
         Response_ReJoinGame response = JsonConvert.DeserializeObject<Response_ReJoinGame>(_json);
         // Any nonzero rt ends the game screen instead of resuming.
-        if ((int)response.rt != 0)
+        if (response.rt != 0)
         {
             InGameManager.Instance.CloseGameResult();
         }

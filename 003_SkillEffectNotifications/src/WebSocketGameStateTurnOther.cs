@@ -536,17 +536,17 @@ public class WebSocketGameStateTurnOther : WebSocketGameState
                     if (bonus.type == BignumberEnum.GAME_BONUS_BOSS_MEAL_ADDITIONAL)
                     {
                         //보스 잡고 추가된 훈장
-                        MonoSingleton<MyUserData>.instance.srvMedal.takenBossMedals += (int)bonus.value;
+                        MonoSingleton<MyUserData>.instance.srvMedal.takenBossMedals += bonus.value;
                     }
                     if (bonus.type == BignumberEnum.GAME_BONUS_CONTINUOUS_TRAVEL_MEDAL)
                     {
                         //연속 여행 훈장
-                        MonoSingleton<MyUserData>.instance.srvMedal.combo += (int)bonus.value;
+                        MonoSingleton<MyUserData>.instance.srvMedal.combo += bonus.value;
                     }
                     if (bonus.type == BignumberEnum.GAME_BONUS_ADDITIONAL_MATCH)
                     {
                         //경쟁자와 만나서 추가된 훈장
-                        MonoSingleton<MyUserData>.instance.srvMedal.ko += (int)bonus.value;
+                        MonoSingleton<MyUserData>.instance.srvMedal.ko += bonus.value;
                     }
                 }
             }

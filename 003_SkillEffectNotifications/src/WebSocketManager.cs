@@ -389,7 +389,7 @@ public class WebSocketManager : MonoSingleton<WebSocketManager>
                 m_Param = param;
             }
             else
-                webSocket.Send(data, (ulong)0, (ulong)(8 + json.Length));
+                webSocket.Send(data, 0, (ulong)(8 + json.Length));
         }
     }
 

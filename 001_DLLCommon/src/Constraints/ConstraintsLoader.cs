@@ -109,13 +109,13 @@ namespace DLL_Common.Constraints
                                 case "Double":
                                     // Only this block handles Double, which Delay_RollingDice
                                     // needs.
-                                    try { _field.SetValue(null, (double)double.Parse(n.value.Trim())); }
+                                    try { _field.SetValue(null, double.Parse(n.value.Trim())); }
                                     catch { }
                                     break;
                                 case "String":
                                     // Strings are trimmed here. The default case below assigns the
                                     // value untrimmed.
-                                    try { _field.SetValue(null, (string)n.value.Trim()); }
+                                    try { _field.SetValue(null, n.value.Trim()); }
                                     catch { }
                                     break;
                                 default:
