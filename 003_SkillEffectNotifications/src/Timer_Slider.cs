@@ -19,7 +19,6 @@ public class Timer_Slider : MonoBehaviour
     /// </summary>
     double past_time; // 꺼졌다가 켜졌을 때 계산된 시간(경과)
     public int remain_count; // 남은 보상 횟수
-    long remain_time;
     long max_time;
     public ViewAdType ad_type;
 
@@ -74,7 +73,6 @@ public class Timer_Slider : MonoBehaviour
     {
         ad_type = _type;
         remain_count = _remain_cnt;
-        remain_time = _remain_sec;
         max_time = _max;
         // The start value is rounded up, so past_time can be up to a second smaller than the real
         // elapsed time.
