@@ -102,12 +102,11 @@ public class WebSocketStateGame : WebSocketState
         // 전리품 사용가능 재화 갱신
         if (_update.BCC != null)
         {
-            // A local currency field is overwritten only when it already holds a value; a null
-            // local field stays null.
-            if (MonoSingleton<MyUserData>.instance.srvData.BCC.freeBC != null)
+            // A currency field is overwritten only when the update carries a value for it.
+            if (_update.BCC.freeBC != null)
                 MonoSingleton<MyUserData>.instance.srvData.BCC.freeBC = _update.BCC.freeBC;
 
-            if (MonoSingleton<MyUserData>.instance.srvData.BCC.gpBC != null)
+            if (_update.BCC.gpBC != null)
                 MonoSingleton<MyUserData>.instance.srvData.BCC.gpBC = _update.BCC.gpBC;
         }
 
