@@ -255,7 +255,7 @@ namespace Tests
         }
 
         // An ad reward asked for in the lobby and answered once a game has started is taken by the game state:
-        // the wallet is filled and every ad timer restarts from now.
+        // the wallet and the chests that the update carries are filled, and every ad timer restarts from now.
         [Fact]
         public void AdRewardAnsweredInAGameFillsTheWalletAndRestampsTheAdTimers()
         {
@@ -267,9 +267,13 @@ namespace Tests
             var res = new Response_ViewAd_Take { view_type = ViewAdType.FreeGem };
             res.assetsUpdates.fcPack.GEM = new FinanceAsset { free_cur = 25 };
             res.viewad_list.Add(new ViewAdInfo { type = ViewAdType.FreeGem, remaincnt = 2, timesec = -1 });
+            var freeChests = User.srvData.BCC.freeBC = new FreeBonusChests();
+            res.assetsUpdates.BCC = new BonusChestsCabinet { gpBC = new GamePointBonusChests() };
             Receive(LobbyProtocolType.Response_ViewAd_Take, res, () => User.srvData.viewad_list.Count > 0);
 
             Assert.Equal(25, User.srvData.fcPack.GEM.Currency);
+            Assert.Same(freeChests, User.srvData.BCC.freeBC);
+            Assert.NotNull(User.srvData.BCC.gpBC);
             Assert.Equal(2, User.srvData.viewad_list.Single().remaincnt);
             Assert.True(User.srvData.viewad_list.Single().timesec >= 0);
         }
@@ -393,6 +397,31 @@ namespace Tests
             User.bbupgrade = 2;
             PageManager.Instance.OpenPage("Popup_Battleboard_Up", string.Empty);
             Assert.Equal(0, User.bbupgrade);
+        }
+
+        // A helper page gives back on close the slots it took, and calls the close callback it was opened with;
+        // a quest button lifted for the tutorial goes back to its own depth.
+        [Fact]
+        public void HelperPagesAndLiftedButtonsGoBackAsTheyWere()
+        {
+            Harness.Page<PageController>("PageCharacterInGame");
+            int count = PageManager.Instance.pageCount;
+            bool closed = false;
+            PageManager.Instance.OpenCharacterIngamePage("hello", () => closed = true);
+            PageManager.Instance.ClosePage("PageCharacterInGame");
+            Assert.Equal(count, PageManager.Instance.pageCount);
+            Assert.True(closed);
+
+            var quest = Harness.Page<PageController>("Lobby_Quest");
+            var button = new GameObject("Button_Take", typeof(UISprite));
+            button.transform.parent = new GameObject("quest_0").transform;
+            button.transform.parent.parent = quest.transform;
+            quest.SetActive(true);
+            button.GetComponent<UISprite>().depth = 5;
+            PageManager.Instance.AddQuestListTakeRewardButtonDepth("Button_Take", 2);
+            Assert.Equal(205, button.GetComponent<UISprite>().depth);
+            PageManager.Instance.BackQuestListTakeRewardButtonDepth("Button_Take", 2);
+            Assert.Equal(5, button.GetComponent<UISprite>().depth);
         }
 
         // The last league season's result opens the league pop-up with it.

@@ -302,14 +302,15 @@ public class PageManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// These helper pages add one slot, not three. They do not set the dim or check priority.
+	/// These helper pages take three slots, as OpenPage does, since ClosePage gives back three.
+	/// They do not set the dim or check priority.
 	/// </summary>
 	public void OpenCharacterPage(string _contents, DelegateClose _closeDele)
 	{
 		Debug.Log ("OpenCharacterPage");
 		if(false == registeredPagesDic["PageCharacter"].activeInHierarchy)
 		{
-			pageCount++;
+			pageCount += 3;
 			NGUITools.SetActive (registeredPagesDic["PageCharacter"], true);
 			registeredPagesDic["PageCharacter"].SendMessage ("Open", pageCount, SendMessageOptions.DontRequireReceiver);
 			registeredPagesDic["PageCharacter"].SendMessage ("SetContents", _contents, SendMessageOptions.DontRequireReceiver);
@@ -322,11 +323,12 @@ public class PageManager : MonoBehaviour {
 	{
 		if(false == registeredPagesDic["PageCharacterInGame"].activeInHierarchy)
 		{
-			pageCount++;
+			pageCount += 3;
 			NGUITools.SetActive (registeredPagesDic["PageCharacterInGame"], true);
 			registeredPagesDic["PageCharacterInGame"].SendMessage ("Open", pageCount, SendMessageOptions.DontRequireReceiver);
 			registeredPagesDic["PageCharacterInGame"].SendMessage ("SetContents", _contents, SendMessageOptions.DontRequireReceiver);
 			registeredPagesDic["PageCharacterInGame"].SendMessage ("SetTouchClose", _isTouchClose, SendMessageOptions.DontRequireReceiver);
+			registeredPagesDic["PageCharacterInGame"].SendMessage ("SetDeleClose", _closeDele, SendMessageOptions.DontRequireReceiver);
 		}
 		else
 		{
@@ -421,7 +423,7 @@ public class PageManager : MonoBehaviour {
 	{
 		if(false == registeredPagesDic["PageWaitServer"].activeInHierarchy)
 		{
-			pageCount++;
+			pageCount += 3;
 			NGUITools.SetActive (registeredPagesDic["PageWaitServer"], true);
 			registeredPagesDic["PageWaitServer"].SendMessage ("Open", pageCount, SendMessageOptions.DontRequireReceiver);
 		}
@@ -1326,11 +1328,11 @@ public class PageManager : MonoBehaviour {
 						UIWidget[] uiwidgetS = sprUnderstand.transform.GetComponentsInChildren<UIWidget>();
 						foreach(UIWidget uiwidget in uiwidgetS)
 						{
-							// This mirrors the Add method, but it subtracts count hundreds from
-							// the reduced depth. Example: depth 205 with count 2 becomes 5 and
-							// then -195, not 5.
-							uiwidget.depth = uiwidget.depth % 100;
+							// Undoes the Add method: count hundreds come off, then the depth is
+							// reduced to its last two digits. Example: depth 205 with count 2
+							// becomes 5.
 							uiwidget.depth -= count * 100;
+							uiwidget.depth = uiwidget.depth % 100;
 						}
 					}
 				}
