@@ -97,9 +97,9 @@ public class ButtonController_Crew : ButtonController {
 
         int grade = 1;
         CrewCardDesc card_desc = ConfigData.theCrewCardDataTable.card_list.Find (p => p.cidx == _slot.card_idx);
-        // Grade falls back to 1 when the card is missing, but the icon lines below still read
-        // card_desc and throw on null.
-        if (card_desc != null) grade = card_desc.grade;
+        // An unknown card index leaves the button as base.Init left it, as ChangeCard does.
+        if (card_desc == null) return;
+        grade = card_desc.grade;
         
         Util.FindChildRecursive(gameObject, "Sprite_Character_empty").GetComponent<UISprite>().spriteName = card_desc.icon;
         Util.FindChildRecursive(gameObject, "Sprite_Character").GetComponent<UISprite>().spriteName = card_desc.icon;
