@@ -543,9 +543,8 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Loops the cached clip for _time seconds on audioLoop. When a load is needed (no cached clip,
-	/// or _random set), this call only loads and caches it without playing, so the sound starts on
-	/// the next call.
+	/// Loops the clip for _time seconds on audioLoop. When no clip is cached, or _random is set,
+	/// the clip is loaded and cached first.
 	/// </summary>
 	public void PlayEffect_ID(string _id, float _time, bool _random = false)
 	{
@@ -610,10 +609,7 @@ public class SoundManager : MonoBehaviour {
 				EffectClipDic.Add(_id, tmpClip);
 			}
 		}
-		else
-		{
-			StartCoroutine(ProcessLoopAudio(tmpClip,_time));
-		}
+		StartCoroutine(ProcessLoopAudio(tmpClip,_time));
 	}
 
 
