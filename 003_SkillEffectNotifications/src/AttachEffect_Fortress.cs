@@ -335,15 +335,18 @@ public class AttachEffect_Fortress : AttachEffect
     }
 
     /// <summary>
-    /// The 0.1 s drain has not run yet when RunFinish is called directly, so that call returns
-    /// unless the bar is already at 0; the tween's OnFinished then retries a frame after it ends.
+    /// A bar already at 0 finishes at once. Otherwise the direct RunFinish call returns, and the
+    /// 0.1 s drain's OnFinished runs it a frame after the drain ends.
     /// </summary>
     public override void Finish(CompleteSubNotification _dele)
     {
         Debug.Log("Finish");
-        var test = DOVirtual.Float(this.slider.value, 0.0f, 0.1f, OnProgressbar).SetEase(Ease.Linear);
-        test.ForceInit();
-        test.OnComplete(this.OnFinished);
+        if (this.slider.value > 0.0f)
+        {
+            var test = DOVirtual.Float(this.slider.value, 0.0f, 0.1f, OnProgressbar).SetEase(Ease.Linear);
+            test.ForceInit();
+            test.OnComplete(this.OnFinished);
+        }
 
         this.dele_finish = _dele;
         this.runFinish = true;
